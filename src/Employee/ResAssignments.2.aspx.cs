@@ -1,0 +1,46 @@
+#region Namespaces
+
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Web.SessionState;
+using System.Web.Profile;
+using System.Web.Configuration;
+using Ajax;
+
+#endregion
+
+public partial class Employee_ResAssignments : System.Web.UI.Page,IRequiresSessionState
+{
+    protected new void InitializeCulture()
+    {
+        if (Convert.ToString (Session["DefaultTheme"]) ==  "")
+        {
+            this.Page.Theme = Convert.ToString(this.Profile.GetPropertyValue("Theme"));
+        }
+        else
+        {
+            this.Page.Theme = Convert.ToString(Session["DefaultTheme"]);
+        }
+
+        base.InitializeCulture();
+    }
+
+    protected DefaultProfile Profile
+    {
+        get { return (DefaultProfile)this.Context.Profile; }
+    }
+
+    protected new HttpApplication ApplicationInstance
+    {
+        get { return this.Context.ApplicationInstance; }
+    }
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+    }
+}
