@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true"
-    CodeFile="Payslip.aspx.cs" Inherits="Payslip" Title="Pay Slip" %>
+    CodeBehind="Payslip.aspx.cs" Inherits="Payslip" Title="Pay Slip" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 
 <script language="javascript" type="text/javascript">

@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using Ajax;
 
-using NsCAP;
 using NsCAPDAL;
 public partial class Payslip : System.Web.UI.Page
 {
