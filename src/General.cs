@@ -1,5 +1,8 @@
 using System;
 using System.Configuration;
+using System.Globalization;
+using System.Web;
+using System.Web.UI.WebControls;
 
 // Shared helpers of the College Automation Package that the Employee pages call.
 public class General
@@ -12,6 +15,37 @@ public class General
     public static DateTime ConvertUTCTimeToIndianTime()
     {
         return DateTime.UtcNow.AddMinutes(330);
+    }
+
+    // A date typed in Indian order, dd/MM/yyyy, as dd-MMM-yyyy (05/01/2024 -> 05-Jan-2024); other text is returned as it is.
+    public static string DateConversion(string date)
+    {
+        DateTime d;
+        if (DateTime.TryParseExact(date, new[] { "dd/MM/yyyy", "d/M/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out d))
+            return d.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture);
+        return date;
+    }
+
+    public static string IndianDateFormat(DateTime date)
+    {
+        return date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+    }
+
+    public static string GetMonthName(int month, bool fullName)
+    {
+        return fullName ? CultureInfo.InvariantCulture.DateTimeFormat.GetMonthName(month) : CultureInfo.InvariantCulture.DateTimeFormat.GetAbbreviatedMonthName(month);
+    }
+
+    // Keeps a user who is not an administrator (LevelId 1) to his own department in a department list.
+    public static void SetStaffDepartment(DropDownList ddl)
+    {
+        var session = HttpContext.Current.Session;
+        if (session == null || Convert.ToString(session["LevelId"]) == "1")
+            return;
+        ListItem item = ddl.Items.FindByValue(Convert.ToString(session["DepartmentId"]));
+        if (item != null)
+            ddl.SelectedValue = item.Value;
+        ddl.Enabled = false;
     }
 
     // The letter-head of a printable report with its heading.

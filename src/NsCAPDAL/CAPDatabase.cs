@@ -1,6 +1,7 @@
 using System;
 using System.Configuration;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using Mono.Data.Sqlite;
 
@@ -11,6 +12,12 @@ namespace NsCAPDAL
     {
         static readonly object _createLock = new object();
         static readonly string _connectionString = ConfigurationManager.ConnectionStrings["CAP"].ConnectionString;
+
+        static CAPDatabase()
+        {
+            SqliteFunction.RegisterFunction(typeof(VarcharFunction));
+            SqliteFunction.RegisterFunction(typeof(ConvertFunction));
+        }
 
         internal static SqliteConnection Open()
         {
@@ -35,10 +42,22 @@ namespace NsCAPDAL
             return command;
         }
 
-        static int Execute(SqliteConnection connection, string sql, params object[] parameters)
+        internal static int Execute(SqliteConnection connection, string sql, params object[] parameters)
         {
             using (var command = Command(connection, sql, parameters))
                 return command.ExecuteNonQuery();
+        }
+
+        internal static int Execute(string sql, params object[] parameters)
+        {
+            using (var connection = Open())
+                return Execute(connection, sql, parameters);
+        }
+
+        internal static object Scalar(SqliteConnection connection, string sql, params object[] parameters)
+        {
+            using (var command = Command(connection, sql, parameters))
+                return command.ExecuteScalar();
         }
 
         // Runs the statements of sql with the parameters given as name, value pairs; one table per SELECT.
@@ -54,6 +73,35 @@ namespace NsCAPDAL
         internal static DataTable Table(string sql, params object[] parameters)
         {
             return Query(sql, parameters).Tables[0];
+        }
+
+        // A date or date-time as the pages send it (dd-MMM-yyyy, dd/MM/yyyy, a DateTime, ...) in the stored form yyyy-MM-dd[ HH:mm:ss].
+        internal static string IsoDate(object date)
+        {
+            DateTime d = date is DateTime ? (DateTime)date : DateTime.ParseExact(date.ToString().Trim(), DateFormats, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces);
+            return d.ToString(d.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        static readonly string[] DateFormats = { "dd-MMM-yyyy", "d-MMM-yyyy", "dd/MM/yyyy", "d/M/yyyy", "yyyy-MM-dd", "dd-MMM-yyyy hh:mm tt",
+            "dd-MMM-yyyy h:mm tt", "dd-MMM-yyyy hh:mm:ss tt", "dd-MMM-yyyy HH:mm:ss", "dd/MM/yyyy hh:mm tt", "yyyy-MM-dd HH:mm:ss" };
+
+        // SQL Server's convert(varchar(n), date, 103) that pages hand to the DAL: dd/MM/yyyy.
+        [SqliteFunction(Name = "varchar", Arguments = 1, FuncType = FunctionType.Scalar)]
+        class VarcharFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args) { return "varchar"; }
+        }
+
+        [SqliteFunction(Name = "convert", Arguments = 3, FuncType = FunctionType.Scalar)]
+        class ConvertFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                DateTime d;
+                if (Convert.ToInt32(args[2]) == 103 && DateTime.TryParse(Convert.ToString(args[1], CultureInfo.InvariantCulture), CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
+                    return d.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
+                return args[1];
+            }
         }
     }
 }
