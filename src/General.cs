@@ -11,6 +11,16 @@ public class General
 
     public static string CollegePlace { get { return ConfigurationManager.AppSettings["CollegePlace"]; } }
 
+    public static string CollegeShortName { get { return ConfigurationManager.AppSettings["CollegeShortName"]; } }
+
+    public static string PrincipalName { get { return ConfigurationManager.AppSettings["PrincipalName"]; } }
+
+    public static string SocietyName { get { return ConfigurationManager.AppSettings["SocietyName"]; } }
+
+    public static string Village { get { return ConfigurationManager.AppSettings["Village"]; } }
+
+    public static string District { get { return ConfigurationManager.AppSettings["District"]; } }
+
     // India Standard Time, UTC + 5:30.
     public static DateTime ConvertUTCTimeToIndianTime()
     {
@@ -53,6 +63,12 @@ public class General
     {
         return "<table width='100%' class='reportHead'><tr><td align='center'><b>" + CollegeName + "</b><br/>" + CollegePlace
             + "</td></tr><tr><td align='center' class='reportHeading1'>" + heading + "</td></tr></table>";
+    }
+
+    // The letter-head of a printable certificate, without a heading.
+    public static string ReportHead()
+    {
+        return "<table width='100%' class='reportHead'><tr><td align='center'><b>" + CollegeName + "</b><br/>" + CollegePlace + "</td></tr></table>";
     }
 
     // The buttons under a report: Print and Close, which runs onCloseScript.

@@ -13,9 +13,8 @@ using iTextSharp.text.pdf;
 
 public partial class Employee_empcertificates : System.Web.UI.Page
 {
-    protected void Page_Load(object sender, EventArgs e)
+    protected void Page_LoadComplete(object sender, EventArgs e)
     {
-        Ajax.Utility.RegisterTypeForAjax(typeof(staffattendancereport));
         if (!IsPostBack)
         {
             if (Request.QueryString["Type"] != null)

@@ -12,7 +12,6 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;
 using System.Data.Common;
-using NsCAP;
 
 public partial class Employee_joiningreport : System.Web.UI.Page
 {
@@ -169,19 +168,19 @@ public partial class Employee_joiningreport : System.Web.UI.Page
         string mode = "";
         float topmargin = 1.16f, rightmargin = 1.16f, bottommargin = 1.16f, leftmargin = 1.16f;
         Document doc = new Document(new iTextSharp.text.Rectangle(594.9f, 841.35f), leftmargin, rightmargin, topmargin, bottommargin);
-        Font fn2 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        Font fn3 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        Font fn4 = FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.BOLD | iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        Font fn5 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        Font fn6 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 16, iTextSharp.text.Font.BOLD | iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        Font fn7 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        Font fn8 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        Font fn10 = FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        Font fnBold = FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+        Font fn2 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        Font fn3 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        Font fn4 = FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.BOLD | iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        Font fn5 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        Font fn6 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 16, iTextSharp.text.Font.BOLD | iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        Font fn7 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        Font fn8 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        Font fn10 = FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        Font fnBold = FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
-        string path = System.Web.HttpContext.Current.Server.MapPath("~\\TempPhotos\\");
+        string path = System.Web.HttpContext.Current.Server.MapPath("~/TempPhotos/");
 
-        string newFilepath = path + "\\" + "jt.pdf";
+        string newFilepath = path + "/" + "jt.pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(newFilepath, FileMode.Create))
         {
 
@@ -237,13 +236,14 @@ public partial class Employee_joiningreport : System.Web.UI.Page
                 iTextSharp.text.Chunk chunk2 = new iTextSharp.text.Chunk(" " + (gender == "F" ? "D/o " : "S/o ") + fathername, fn10);
                 iTextSharp.text.Chunk chunk3 = new iTextSharp.text.Chunk(" hereby accepted your appointment order dated " + orderDate, fn10);
                 iTextSharp.text.Chunk chunk4 = new iTextSharp.text.Chunk(" for the post of " + designation, fn10);
-                iTextSharp.text.Chunk chunk5 = new iTextSharp.text.Chunk("in the department of " + deptName, fn10);
-                iTextSharp.text.Chunk chunk6 = new iTextSharp.text.Chunk("in Riverbend Institute of Technology, Lakeside", fn10);
+                iTextSharp.text.Chunk chunk5 = new iTextSharp.text.Chunk(" in the department of " + deptName, fn10);
+                iTextSharp.text.Chunk chunk6 = new iTextSharp.text.Chunk(" in Riverbend Institute of Technology, Lakeside", fn10);
                 iTextSharp.text.Chunk chunk7 = new iTextSharp.text.Chunk(" and I am reporting to my duties on " + reportDate, fn10);
                 Phrase newphrase1 = new Phrase();
                 newphrase1.Add(chunk1);
                 newphrase1.Add(chunk2);
                 newphrase1.Add(chunk3);
+                newphrase1.Add(chunk4);
                 newphrase1.Add(chunk5);
                 newphrase1.Add(chunk6);
                 newphrase1.Add(chunk7);
@@ -295,7 +295,7 @@ public partial class Employee_joiningreport : System.Web.UI.Page
                 if (mode == string.Empty)
                 {
                     mode = "success";
-                    HttpContext.Current.Session["receiptno"] = "sc.pdf";
+                    HttpContext.Current.Session["receiptno"] = "jt.pdf";
                 }
             }
        }

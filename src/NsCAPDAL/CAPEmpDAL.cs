@@ -58,5 +58,17 @@ namespace NsCAPDAL
                 + lines + "'E' ORDER BY d.SeqNo;" + lines + "'D' ORDER BY d.SeqNo;",
                 "@desig", designationId, "@month", int.Parse(parts[0]), "@year", int.Parse(parts[1]));
         }
+
+        // The salary of the employees of a comma-separated id list ("5,7,0"): earnings (amount or percent of basic) and deductions.
+        public DataSet GetEmployeesSalaryDetails(string employeeIds)
+        {
+            const string ids = " IN (SELECT value FROM json_each('[' || @ids || ']'))";
+            return CAPDatabase.Query(
+                "SELECT e.EmployeeId, e.SalaryHeadId, h.HeadName, e.Amount, e.Percent FROM tblEmployeeEarnings e JOIN tblSalaryHeads h ON h.SalaryHeadId = e.SalaryHeadId"
+                + " WHERE e.EmployeeId" + ids + " ORDER BY e.EmployeeId, e.SalaryHeadId;"
+                + "SELECT d.EmployeeId, d.DeductionId, h.DeductionHead AS HeadName, d.Amount, d.Percent FROM tblEmployeeDeductions d JOIN tblDeductionHeads h ON h.DeductionId = d.DeductionId"
+                + " WHERE d.EmployeeId" + ids + " ORDER BY d.EmployeeId, d.DeductionId;",
+                "@ids", employeeIds);
+        }
     }
 }

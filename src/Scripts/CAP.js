@@ -30,3 +30,9 @@ function OnClickRowCheckBox(tableId, cellIndex) {
     var head = rows.length ? $(rows[0].cells[cellIndex]).find(":checkbox")[0] : null;
     if (head) head.checked = all;
 }
+
+// Callback of the PDF generators (letters, certificates): on "success" opens the one viewer, which shows the PDF named in Session["receiptno"].
+function ShowPdf(response) {
+    if (response.value == "success") window.open("ViewPdf.aspx");
+    else alert(response.error ? response.error.Message : response.value);
+}

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Web;
+using System.Web.Hosting;
 using System.Web.Script.Serialization;
+using System.Web.SessionState;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -52,6 +55,25 @@ namespace CAP.Tests
         {
             var json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
+        }
+
+        // A request of a site at Site (~/ maps there; ~/TempPhotos/ exists) with a fresh session, made HttpContext.Current.
+        public static readonly string Site = Path.Combine(Path.GetTempPath(), "cap-test-site");
+
+        class SiteRequest : SimpleWorkerRequest
+        {
+            public SiteRequest() : base("/", Site, "default.aspx", "", TextWriter.Null) { }
+            public override string MapPath(string path) { return Path.Combine(Site, path.TrimStart('/')); }
+        }
+
+        public static HttpContext Request()
+        {
+            Directory.CreateDirectory(Path.Combine(Site, "TempPhotos"));
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            HttpContext.Current = new HttpContext(new SiteRequest());
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("t", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            return HttpContext.Current;
         }
 
         public void Dispose()

@@ -481,23 +481,23 @@ public partial class Employee_empcertificates : System.Web.UI.Page
         return Designations;
     }
 
-    [AjaxMethod(HttpSessionStateRequirement.Read)]
+    [AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
     public string GenerateRelievingLetter(string deptName, string[] arrEmpName, string[] arrDesignation, string[] arrDoj, string[] arrGender, string[] arrFatherName, string conduct, string regDate)
     {
         string strResult = "";
         iTextSharp.text.Document doc = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(594.9f, 841.35f), 1.16f, 1.16f, 1.16f, 1.16f);                        //a4 page size
-        iTextSharp.text.Font fntTitle = iTextSharp.text.FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader = iTextSharp.text.FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader2 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntTitle1 = iTextSharp.text.FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntSubTitle = iTextSharp.text.FontFactory.GetFont("Times-Roman", 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntSubTitle1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntData = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+        iTextSharp.text.Font fntTitle = iTextSharp.text.FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader = iTextSharp.text.FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader2 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntTitle1 = iTextSharp.text.FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntSubTitle = iTextSharp.text.FontFactory.GetFont("Times-Roman", 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntSubTitle1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntData = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
-        string strpath = HttpContext.Current.Server.MapPath("~\\TempPhotos\\");
-        string filename = strpath + @"\" + "rl.pdf";
+        string strpath = HttpContext.Current.Server.MapPath("~/TempPhotos/");
+        string filename = strpath + @"/" + "rl.pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Create))
         {
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, fs);
@@ -533,9 +533,9 @@ public partial class Employee_empcertificates : System.Web.UI.Page
                     iTextSharp.text.Chunk ck1 = new iTextSharp.text.Chunk(arrEmpName[p] + " ", fntTitle);
                     iTextSharp.text.Chunk ck2 = new iTextSharp.text.Chunk((arrGender[p] == "F" ? "D/o " : "S/o ") + arrFatherName[p], fntTitle);
                     iTextSharp.text.Chunk ck3 = new iTextSharp.text.Chunk(" worked as  " + arrDesignation[p], fntTitle);
-                    iTextSharp.text.Chunk ck5 = new iTextSharp.text.Chunk("in the department of " + deptName, fntTitle);
+                    iTextSharp.text.Chunk ck5 = new iTextSharp.text.Chunk(" in the department of " + deptName, fntTitle);
                     iTextSharp.text.Chunk ck6 = new iTextSharp.text.Chunk(" in Westbrook Institute of Technology LAKEVIEW, from " + arrDoj[p] + " to " + regDate, fntTitle);
-                    iTextSharp.text.Chunk ck7 = new iTextSharp.text.Chunk((arrGender[p] == "F" ? "She " : "He ") + " relived from the duties on " + regDate + ".", fntTitle);
+                    iTextSharp.text.Chunk ck7 = new iTextSharp.text.Chunk(" " + (arrGender[p] == "F" ? "She " : "He ") + " relived from the duties on " + regDate + ".", fntTitle);
                     
                     iTextSharp.text.Phrase phrase = new iTextSharp.text.Phrase();
                     phrase.Add(ck1);
@@ -584,7 +584,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
                 if (strResult == string.Empty)
                 {
                     strResult = "success";
-                    HttpContext.Current.Session["receiptno"] = "sc.pdf";
+                    HttpContext.Current.Session["receiptno"] = "rl.pdf";
                 }
             
             }
@@ -592,23 +592,23 @@ public partial class Employee_empcertificates : System.Web.UI.Page
         return strResult;
     }
 
-    [AjaxMethod(HttpSessionStateRequirement.Read)]
+    [AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
     public string GenerateServiceCertificate(string deptName, string[] arrEmpName, string[] arrDesignation, string[] arrDoj, string purpose)
     {
         string strResult = "";
         iTextSharp.text.Document doc = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(594.9f, 841.35f), 1.16f, 1.16f, 1.16f, 1.16f);                        //a4 page size
-        iTextSharp.text.Font fntTitle = iTextSharp.text.FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader = iTextSharp.text.FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader2 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntTitle1 = iTextSharp.text.FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntSubTitle = iTextSharp.text.FontFactory.GetFont("Times-Roman", 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntSubTitle1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntData = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+        iTextSharp.text.Font fntTitle = iTextSharp.text.FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader = iTextSharp.text.FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader2 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntTitle1 = iTextSharp.text.FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntSubTitle = iTextSharp.text.FontFactory.GetFont("Times-Roman", 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntSubTitle1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntData = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
-        string strpath = HttpContext.Current.Server.MapPath("~\\TempPhotos\\");
-        string filename = strpath + @"\" + "rl.pdf";
+        string strpath = HttpContext.Current.Server.MapPath("~/TempPhotos/");
+        string filename = strpath + @"/" + "sc.pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Create))
         {
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, fs);
@@ -688,23 +688,23 @@ public partial class Employee_empcertificates : System.Web.UI.Page
         return strResult;
     }
 
-    [AjaxMethod(HttpSessionStateRequirement.Read)]
+    [AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
     public string GenerateSalaryCertificate(string deptName, string[] arrEmpName, string[] arrDesignation, string[] arrDoj, string[] arrGender, string[] arrFatherName, string salary, string purpose)
     {
         string strResult = "";
         iTextSharp.text.Document doc = new iTextSharp.text.Document(new iTextSharp.text.Rectangle(594.9f, 841.35f), 1.16f, 1.16f, 1.16f, 1.16f);                        //a4 page size
-        iTextSharp.text.Font fntTitle = iTextSharp.text.FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader = iTextSharp.text.FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntHeader2 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntTitle1 = iTextSharp.text.FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntSubTitle = iTextSharp.text.FontFactory.GetFont("Times-Roman", 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntSubTitle1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntData = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-        iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.BLACK);
+        iTextSharp.text.Font fntTitle = iTextSharp.text.FontFactory.GetFont("Monotype Corsiva", 9, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader = iTextSharp.text.FontFactory.GetFont("Arial", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntHeader2 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntTitle1 = iTextSharp.text.FontFactory.GetFont("Arial", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntSubTitle = iTextSharp.text.FontFactory.GetFont("Times-Roman", 12, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntSubTitle1 = iTextSharp.text.FontFactory.GetFont("Times-Roman", 16, iTextSharp.text.Font.UNDERLINE, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntData = iTextSharp.text.FontFactory.GetFont("Times-Roman", 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+        iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
-        string strpath = HttpContext.Current.Server.MapPath("~\\TempPhotos\\");
-        string filename = strpath + @"\" + "rl.pdf";
+        string strpath = HttpContext.Current.Server.MapPath("~/TempPhotos/");
+        string filename = strpath + @"/" + "rl.pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Create))
         {
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, fs);
@@ -743,8 +743,8 @@ public partial class Employee_empcertificates : System.Web.UI.Page
                     iTextSharp.text.Chunk ck2 = new iTextSharp.text.Chunk(" working as " + arrDesignation[p], fntTitle);
                     iTextSharp.text.Chunk ck3 = new iTextSharp.text.Chunk(" in the department of " + deptName, fntTitle);
                     iTextSharp.text.Chunk ck4 = new iTextSharp.text.Chunk(" from " + arrDoj[p] + ".", fntTitle);
-                    iTextSharp.text.Chunk ck5 = new iTextSharp.text.Chunk((arrGender[p] == "F" ? "Her" : "His") + " salary is " + salary, fntTitle);
-                    iTextSharp.text.Chunk ck6 = new iTextSharp.text.Chunk(amt.ConvertIntoWords(Convert.ToDecimal(salary)) + " per month.", fntTitle);
+                    iTextSharp.text.Chunk ck5 = new iTextSharp.text.Chunk(" " + (arrGender[p] == "F" ? "Her" : "His") + " salary is " + salary, fntTitle);
+                    iTextSharp.text.Chunk ck6 = new iTextSharp.text.Chunk(" " + amt.ConvertIntoWords(Convert.ToDecimal(salary)) + " per month.", fntTitle);
 
 
                     iTextSharp.text.Phrase phrase = new iTextSharp.text.Phrase();
@@ -768,11 +768,6 @@ public partial class Employee_empcertificates : System.Web.UI.Page
 
                     phrase = new iTextSharp.text.Phrase();
                     phrase.Add(ck1);
-                    phrase.Add(ck2);
-                    phrase.Add(ck3);
-                    phrase.Add(ck4);
-                    phrase.Add(ck5);
-                    phrase.Add(ck6);
                     p1 = new iTextSharp.text.Paragraph();
                     p1.Add(phrase);
                     cell = new iTextSharp.text.pdf.PdfPCell(p1);
@@ -800,7 +795,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
                 if (strResult == string.Empty)
                 {
                     strResult = "success";
-                    HttpContext.Current.Session["receiptno"] = "sc.pdf";
+                    HttpContext.Current.Session["receiptno"] = "rl.pdf";
                 }
             }
         }

@@ -160,7 +160,7 @@ public partial class Employee_empofferletter : System.Web.UI.Page
         sb.Append("<tr><td style='height:20px'>&nbsp;</td></tr>");
         sb.Append("<tr><td align='left' class='certificateData'><p style='text-align:justify;line-height:25px'>");
         sb.Append("On the recommendation of the selection committee the management of ");
-        sb.Append(CollegeName + " is pleased to offer you the position of " + designation + ".");
+        sb.Append(CollegeName + " is pleased to offer you the position of " + designation);
         sb.Append(" in " + deptCode + " Department. Our offer to you is based on the following terms and conditions.");
         sb.Append("</p></td></tr>");
         sb.Append("<tr><td style='height:25px'>&nbsp;</td></tr>");
@@ -191,9 +191,6 @@ public partial class Employee_empofferletter : System.Web.UI.Page
         sb.Append("</p></li>");
         sb.Append("<li><p>");
         sb.Append("This appointment is subject to your proving medically fit. For this purpose you are required to submit, at the time of joining, a medical fitness certificate from an approved registered medical practitioner. College reserves the right to send you for a medical check-up at all times.");
-        sb.Append("</p></li>");
-        sb.Append("<li><p>");
-        sb.Append("The age of superannuation is 60 (Sixty) years.");
         sb.Append("</p></li>");
         sb.Append("<li><p>");
         sb.Append("The age of superannuation is 60 (Sixty) years.");
@@ -258,23 +255,23 @@ public partial class Employee_empofferletter : System.Web.UI.Page
     }
 
 
-    [AjaxMethod(HttpSessionStateRequirement.Read)]
+    [AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
     public string GenerateAppoinementOrder(string deptName, string designation, string interviewdate, string empName, string gender, string address)
     {
         string msg = "";
         Rectangle one = new Rectangle(594.9f, 841.35f);
         Document doc = new Document(one, 1.16f, 1.16f, 1.16f, 1.16f);
-        Font pagefoot = FontFactory.GetFont("Monotype Corsiva", 9, Font.NORMAL, BaseColor.BLACK);
-        Font etext = FontFactory.GetFont("Arial", 9, Font.BOLD, BaseColor.BLACK);
-        Font Page_Certify = FontFactory.GetFont("Times-Roman", 22, Font.BOLD, BaseColor.BLACK);
-        Font headfoot = FontFactory.GetFont("Times-Roman", 16, Font.BOLD, BaseColor.BLACK);
-        Font Para_Head = FontFactory.GetFont("Arial", 16, Font.BOLD | Font.UNDERLINE, BaseColor.BLACK);
-        Font Para_Content = FontFactory.GetFont("Times-Roman", 12, Font.BOLD, BaseColor.BLACK);
-        Font Certify = FontFactory.GetFont("Times-Roman", 16, Font.BOLD | Font.UNDERLINE, BaseColor.BLACK);
-        Font Chunkk_Italic = FontFactory.GetFont("Times-Roman", 10, Font.NORMAL, BaseColor.BLACK);
-        Font Address_Foot = FontFactory.GetFont("Times-Roman", 9, Font.BOLD, BaseColor.BLACK);
-        string s = HttpContext.Current.Server.MapPath("~\\TempPhotos\\");
-        string file1 = s + "\\ao.pdf";
+        Font pagefoot = FontFactory.GetFont("Monotype Corsiva", 9, Font.NORMAL, BaseColor.Black);
+        Font etext = FontFactory.GetFont("Arial", 9, Font.BOLD, BaseColor.Black);
+        Font Page_Certify = FontFactory.GetFont("Times-Roman", 22, Font.BOLD, BaseColor.Black);
+        Font headfoot = FontFactory.GetFont("Times-Roman", 16, Font.BOLD, BaseColor.Black);
+        Font Para_Head = FontFactory.GetFont("Arial", 16, Font.BOLD | Font.UNDERLINE, BaseColor.Black);
+        Font Para_Content = FontFactory.GetFont("Times-Roman", 12, Font.BOLD, BaseColor.Black);
+        Font Certify = FontFactory.GetFont("Times-Roman", 16, Font.BOLD | Font.UNDERLINE, BaseColor.Black);
+        Font Chunkk_Italic = FontFactory.GetFont("Times-Roman", 10, Font.NORMAL, BaseColor.Black);
+        Font Address_Foot = FontFactory.GetFont("Times-Roman", 9, Font.BOLD, BaseColor.Black);
+        string s = HttpContext.Current.Server.MapPath("~/TempPhotos/");
+        string file1 = s + "/ao.pdf";
         using (FileStream fs = new FileStream(file1, FileMode.Create))
         {
             PdfWriter writer = PdfWriter.GetInstance(doc, fs);
@@ -496,7 +493,7 @@ public partial class Employee_empofferletter : System.Web.UI.Page
                 if (msg == string.Empty)
                 {
                     msg = "success";
-                    HttpContext.Current.Session["receiptno"] = "sc.pdf";                   
+                    HttpContext.Current.Session["receiptno"] = "ao.pdf";                   
                 }
 
             }
