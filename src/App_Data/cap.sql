@@ -250,3 +250,24 @@ CREATE TABLE tblPaySlipDetails (
     Type TEXT NOT NULL,
     SeqNo INTEGER NOT NULL
 );
+
+-- Leaves: the leave rules of the designations and the monthly CL/SL/EL register.
+-- The days of a leave type a designation is entitled to in a year.
+CREATE TABLE tblLeaveRules (
+    DesigId INTEGER NOT NULL REFERENCES tblDesignations(DesignationId),
+    LId INTEGER NOT NULL REFERENCES tblLeaveTypes(LId),
+    NoOfDays INT NOT NULL,
+    PRIMARY KEY (DesigId, LId)
+);
+
+-- A month's (26th of the month before to the 25th) opening, credited, availed and closing CL, SL and EL per employee.
+CREATE TABLE tblEmployeeMonthlyLeaves (
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    Month INT NOT NULL,
+    Year INT NOT NULL,
+    CLOpen FLOAT NOT NULL, SLOpen FLOAT NOT NULL, ELOpen FLOAT NOT NULL,
+    CLCredit FLOAT NOT NULL, SLCredit FLOAT NOT NULL, ELCredit FLOAT NOT NULL,
+    CLAvailed FLOAT NOT NULL, SLAvailed FLOAT NOT NULL, ELAvailed FLOAT NOT NULL,
+    CLClosed FLOAT NOT NULL, SLClosed FLOAT NOT NULL, ELClosed FLOAT NOT NULL,
+    PRIMARY KEY (EmployeeId, Month, Year)
+);

@@ -8,10 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Text;
 using NsCAPDAL;
-using NsCAPGeneral;
 using Ajax;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
 
 public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
 {
@@ -371,17 +368,17 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
             DataRow row = dt.NewRow();
             row["EmployeeId"] = empIds[i];
             row["OCL"] = amtArray[0];
-            row["OEL"] = amtArray[1];
-            row["OSL"] = amtArray[2];
+            row["OEL"] = amtArray[2];
+            row["OSL"] = amtArray[1];
             row["CCL"] = amtArray[3];
-            row["CEL"] = amtArray[4];
-            row["CSL"] = amtArray[5];
+            row["CEL"] = amtArray[5];
+            row["CSL"] = amtArray[4];
             row["ACL"] = amtArray[6];
-            row["AEL"] = amtArray[7];
-            row["ASL"] = amtArray[8];
+            row["AEL"] = amtArray[8];
+            row["ASL"] = amtArray[7];
             row["CLCL"] = amtArray[9];
-            row["CLEL"] = amtArray[10];
-            row["CLSL"] = amtArray[11];
+            row["CLEL"] = amtArray[11];
+            row["CLSL"] = amtArray[10];
             row["MonthYear"] = Month + "/" + Year;
             dt.Rows.Add(row);
         }
@@ -506,10 +503,10 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
                     sb.Append(Emp["CLCredit"].ToString());
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
-                    sb.Append(Emp["ELCredit"].ToString());
+                    sb.Append(Emp["SLCredit"].ToString());
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
-                    sb.Append(Emp["SLCredit"].ToString());
+                    sb.Append(Emp["ELCredit"].ToString());
 
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
@@ -518,11 +515,11 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
 
-                    sb.Append(Emp["ELAvailed"].ToString());
+                    sb.Append(Emp["SLAvailed"].ToString());
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
 
-                    sb.Append(Emp["SLAvailed"].ToString());
+                    sb.Append(Emp["ELAvailed"].ToString());
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
 
@@ -530,11 +527,11 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
 
-                    sb.Append(Emp["ELClosed"].ToString());
+                    sb.Append(Emp["SLClosed"].ToString());
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
 
-                    sb.Append(Emp["SLClosed"].ToString());
+                    sb.Append(Emp["ELClosed"].ToString());
                     sb.Append("</td>");
                     sb.Append("<td align='center'>&nbsp;</td>");
                     sb.Append("</tr>");

@@ -59,8 +59,8 @@ public class Employee_rptstaffleaves : System.Web.UI.Page,IRequiresSessionState
                                 double ul = Convert.ToDouble(dr["UL"]);
                                 sbres.Append("<tr><td class='cellBorder'>" + sno + "</td>");
                                 sbres.Append("<td class='cellBorder' align='left'>" + arrtype[0]["LName"].ToString() + "</td>");
-                                sbres.Append("<td class='cellBorder'>" + ol.ToString("#.00") + "</td>");
-                                sbres.Append("<td class='cellBorder'>" + ul.ToString("#.00") + "</td>");
+                                sbres.Append("<td class='cellBorder'>" + ol.ToString("0.00") + "</td>");
+                                sbres.Append("<td class='cellBorder'>" + ul.ToString("0.00") + "</td>");
                                 sbres.Append("<td class='cellBorder'>" + string.Format("{0:0.00}", ol - ul) + "</td>");
                                 sbres.Append("</tr>");
                                 sno += 1;

@@ -19,6 +19,13 @@ namespace NsCAPDAL
                 "@id", designationId);
         }
 
+        // Designations of one type, T teaching or N non-teaching.
+        public DataTable GetDesignations(char designationType)
+        {
+            return CAPDatabase.Table("SELECT DesignationId, Designation, DesignationType FROM tblDesignations WHERE DesignationType = @type ORDER BY Designation",
+                "@type", designationType.ToString());
+        }
+
         // Leave types; 0 = all of them.
         public DataTable GetLeaveTypes(int leaveTypeId)
         {

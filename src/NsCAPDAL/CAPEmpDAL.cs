@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 
 namespace NsCAPDAL
@@ -57,6 +58,138 @@ namespace NsCAPDAL
                 "SELECT e.EmployeeId, e.EmployeeCode, e.EmployeeName, strftime('%d/%m/%Y', e.DOJ) AS DOJ" + slips + " ORDER BY e.EmployeeCode;"
                 + lines + "'E' ORDER BY d.SeqNo;" + lines + "'D' ORDER BY d.SeqNo;",
                 "@desig", designationId, "@month", int.Parse(parts[0]), "@year", int.Parse(parts[1]));
+        }
+
+        // The leave rules of the designations of a type (T, N), one (designationId) or all (0) of them: DesignationId, Designation,
+        // DesignationType, then the days of each leave type but LOP (1000) in a column named "LSName~LName".
+        public DataTable GetLeaveRules(char designationType, int designationId, ref string output)
+        {
+            string _columns = "";
+            foreach (DataRow _type in CAPDatabase.Table("SELECT LId, LSName, LName FROM tblLeaveTypes WHERE LId <> 1000 ORDER BY LId").Rows)
+                _columns += ", IFNULL(MAX(CASE WHEN r.LId = " + _type["LId"] + " THEN r.NoOfDays END), 0) AS \""
+                    + (_type["LSName"].ToString().Trim() + "~" + _type["LName"].ToString().Trim()).Replace("\"", "\"\"") + "\"";
+            return CAPDatabase.Table("SELECT g.DesignationId, g.Designation, g.DesignationType" + _columns
+                + " FROM tblDesignations g JOIN tblLeaveRules r ON r.DesigId = g.DesignationId WHERE g.DesignationType = @type AND (@id = 0 OR g.DesignationId = @id)"
+                + " GROUP BY g.DesignationId, g.Designation, g.DesignationType ORDER BY g.Designation",
+                "@type", designationType.ToString(), "@id", designationId);
+        }
+
+        // Saves the days per leave type of the rows (LId, NoOfDays, DesigId, DesigType) over the rules there were; "1" when done.
+        public string InsertUpdateLeaveRule(short designationId, char designationType, DataTable rules)
+        {
+            using (var connection = CAPDatabase.Open())
+            using (var transaction = connection.BeginTransaction())
+            {
+                foreach (DataRow _rule in rules.Rows)
+                    CAPDatabase.Execute(connection, "INSERT OR REPLACE INTO tblLeaveRules (DesigId, LId, NoOfDays) VALUES (@desig, @lid, @days)",
+                        "@desig", _rule["DesigId"], "@lid", _rule["LId"], "@days", _rule["NoOfDays"]);
+                transaction.Commit();
+            }
+            return "1";
+        }
+
+        // Deletes the leave rules of a designation; "1" when done.
+        public string DeleteLeaveRule(int designationId)
+        {
+            CAPDatabase.Execute("DELETE FROM tblLeaveRules WHERE DesigId = @desig", "@desig", designationId);
+            return "1";
+        }
+
+        // The leave types, the employee's opening (OL) and used (UL) leaves of this year per leave type, and the leaves he took (dd/MM/yyyy).
+        public DataSet GetEmployeeLeaves(int employeeId)
+        {
+            return CAPDatabase.Query("SELECT LId, LName, LSName FROM tblLeaveTypes ORDER BY LId;"
+                + "SELECT LId, OL, UL FROM tblEmployeeLeaves WHERE EmployeeId = @emp AND Year = @year ORDER BY LId;"
+                + "SELECT LeaveId, strftime('%d/%m/%Y', LeaveFrom) AS LFrom, strftime('%d/%m/%Y', LeaveTo) AS LTo, NoOfDays FROM tblStaffLeaves WHERE EmployeeId = @emp ORDER BY LeaveFrom;",
+                "@emp", employeeId, "@year", DateTime.Now.Year);
+        }
+
+        // For the leaves of a year of a department (0 = all), present staff or, with includeRelieved, all staff: employees (DOJ dd/MM/yyyy),
+        // leave rules, leave types, last year's and this year's saved leaves, leaves taken in the year and the departments.
+        public DataSet GetEmployeeLeaves(int year, bool includeRelieved, int departmentId)
+        {
+            const string staff = " FROM tblEmployees e WHERE (@dept = 0 OR e.DepartmentId = @dept) AND (@all = 1 OR e.Status = 'P')";
+            return CAPDatabase.Query(
+                "SELECT e.DepartmentId, e.EmployeeType, e.EmployeeId, e.EmployeeName, strftime('%d/%m/%Y', e.DOJ) AS Doj, IFNULL(e.DesignationId, 0) AS DesignationId" + staff + " ORDER BY e.EmployeeName;"
+                + "SELECT LId, DesigId, NoOfDays FROM tblLeaveRules;"
+                + "SELECT LId, LName, LSName, LType, CheckEligibility FROM tblLeaveTypes ORDER BY LId;"
+                + "SELECT EmployeeId, LId, OL, UL FROM tblEmployeeLeaves WHERE Year = @year - 1 AND EmployeeId IN (SELECT e.EmployeeId" + staff + ");"
+                + "SELECT EmployeeId, LId, OL, UL FROM tblEmployeeLeaves WHERE Year = @year AND EmployeeId IN (SELECT e.EmployeeId" + staff + ");"
+                + "SELECT EmployeeId, LeaveId, SUM(NoOfDays) AS TotLeaves FROM tblStaffLeaves WHERE CAST(strftime('%Y', LeaveFrom) AS INTEGER) = @year GROUP BY EmployeeId, LeaveId;"
+                + "SELECT DepartmentId, DepartmentName FROM tblDepartments WHERE DepartmentId IN (SELECT e.DepartmentId" + staff + ") ORDER BY DepartmentName;",
+                "@year", year, "@all", includeRelieved ? 1 : 0, "@dept", departmentId);
+        }
+
+        // The CL/SL/EL register of a month of all present staff (see below).
+        public DataSet GetEmployeeLeaves(int month, int year)
+        {
+            return GetEmployeeLeaves(month, year, "");
+        }
+
+        // The CL (1), SL (2) and EL (3) register of a month (26th of the month before to the 25th) of present staff of type T, N or both:
+        // the saved figures, or else the closing of the month before as opening, a twelfth of the leave rule as credit (to half days),
+        // the leaves taken in the period as availed and the closing; and the departments.
+        public DataSet GetEmployeeLeaves(int month, int year, string employeeType)
+        {
+            DateTime _to = new DateTime(year, month, 25), _before = _to.AddMonths(-1);
+            string _select = "SELECT e.DepartmentId, e.EmployeeType, e.EmployeeId, e.EmployeeName, strftime('%d/%m/%Y', e.DOJ) AS Doj";
+            string _figures = "";
+            string[] _names = { "CL", "SL", "EL" };
+            for (int i = 0; i < 3; i++)
+            {
+                string _open = "IFNULL(p." + _names[i] + "Closed, 0.0)";
+                string _credit = "CAST(IFNULL((SELECT NoOfDays FROM tblLeaveRules r WHERE r.DesigId = e.DesignationId AND r.LId = " + (i + 1) + "), 0) * 2 / 12 AS INTEGER) / 2.0";
+                string _availed = "IFNULL((SELECT SUM(s.NoOfDays) FROM tblStaffLeaves s WHERE s.EmployeeId = e.EmployeeId AND s.LeaveId = " + (i + 1) + " AND date(s.LeaveFrom) BETWEEN @from AND @to), 0.0)";
+                _select += ", IFNULL(m." + _names[i] + "Open, " + _open + ") AS " + _names[i] + "Open, IFNULL(m." + _names[i] + "Credit, " + _credit + ") AS " + _names[i] + "Credit"
+                    + ", IFNULL(m." + _names[i] + "Availed, " + _availed + ") AS " + _names[i] + "Availed";
+                _figures += ", IFNULL(m." + _names[i] + "Closed, " + _open + " + " + _credit + " - " + _availed + ") AS " + _names[i] + "Closed";
+            }
+            const string staff = " FROM tblEmployees e WHERE e.Status = 'P' AND (@type NOT IN ('T', 'N') OR e.EmployeeType = @type)";
+            return CAPDatabase.Query(_select + _figures + " FROM tblEmployees e"
+                + " LEFT JOIN tblEmployeeMonthlyLeaves m ON m.EmployeeId = e.EmployeeId AND m.Month = @month AND m.Year = @year"
+                + " LEFT JOIN tblEmployeeMonthlyLeaves p ON p.EmployeeId = e.EmployeeId AND p.Month = @pmonth AND p.Year = @pyear"
+                + " WHERE e.Status = 'P' AND (@type NOT IN ('T', 'N') OR e.EmployeeType = @type) ORDER BY e.EmployeeName;"
+                + "SELECT DepartmentId, DepartmentCode FROM tblDepartments WHERE DepartmentId IN (SELECT e.DepartmentId" + staff + ") ORDER BY DepartmentName;",
+                "@month", month, "@year", year, "@pmonth", _before.Month, "@pyear", _before.Year, "@type", employeeType ?? "",
+                "@from", _before.AddDays(1).ToString("yyyy-MM-dd"), "@to", _to.ToString("yyyy-MM-dd"));
+        }
+
+        // Saves leaves in one of two shapes: a year's (key "yyyy") rows EmployeeId, LId, OL, UL, Year into tblEmployeeLeaves,
+        // or a month's (key "M/yyyy") CL/SL/EL register rows EmployeeId, OCL, OEL, OSL, CCL, CEL, CSL, ACL, AEL, ASL, CLCL, CLEL, CLSL; "1" when done.
+        public string saveEmployeeLeaves(string periodKey, DataTable leaves, int departmentId)
+        {
+            string[] _key = periodKey.Split('/');
+            using (var connection = CAPDatabase.Open())
+            using (var transaction = connection.BeginTransaction())
+            {
+                foreach (DataRow _row in leaves.Rows)
+                {
+                    if (leaves.Columns.Contains("LId"))
+                        CAPDatabase.Execute(connection, "INSERT OR REPLACE INTO tblEmployeeLeaves (EmployeeId, LId, Year, OL, UL) VALUES (@emp, @lid, @year, @ol, @ul)",
+                            "@emp", _row["EmployeeId"], "@lid", _row["LId"], "@year", int.Parse(_key[0]), "@ol", _row["OL"], "@ul", _row["UL"]);
+                    else
+                        CAPDatabase.Execute(connection, "INSERT OR REPLACE INTO tblEmployeeMonthlyLeaves VALUES (@emp, @month, @year, @ocl, @osl, @oel, @ccl, @csl, @cel, @acl, @asl, @ael, @clcl, @clsl, @clel)",
+                            "@emp", _row["EmployeeId"], "@month", int.Parse(_key[0]), "@year", int.Parse(_key[1]), "@ocl", _row["OCL"], "@osl", _row["OSL"], "@oel", _row["OEL"],
+                            "@ccl", _row["CCL"], "@csl", _row["CSL"], "@cel", _row["CEL"], "@acl", _row["ACL"], "@asl", _row["ASL"], "@ael", _row["AEL"],
+                            "@clcl", _row["CLCL"], "@clsl", _row["CLSL"], "@clel", _row["CLEL"]);
+                }
+                transaction.Commit();
+            }
+            return "1";
+        }
+
+        // The leaves of a year of the staff of type T (else non-teaching) of a department (0 = all): employees, departments,
+        // leave types but LOP (1000), and each employee's total (OL), used (UL) and balance (AL) per leave type.
+        public DataSet GetEmployeeConsLeaves(int year, int departmentId, string employeeType)
+        {
+            const string staff = " FROM tblEmployees e WHERE e.Status = 'P' AND (@dept = 0 OR e.DepartmentId = @dept) AND e.EmployeeType = @type";
+            return CAPDatabase.Query(
+                "SELECT e.DepartmentId, (SELECT Hierarchy FROM tblDesignations g WHERE g.DesignationId = e.DesignationId) AS hierarchy, e.EmployeeId, e.EmployeeCode, e.EmployeeName"
+                + staff + " ORDER BY e.EmployeeName;"
+                + "SELECT DepartmentId, DepartmentName FROM tblDepartments WHERE DepartmentId IN (SELECT e.DepartmentId" + staff + ") ORDER BY DepartmentName;"
+                + "SELECT LId AS Lid, LSName FROM tblLeaveTypes WHERE LId <> 1000 ORDER BY LId;"
+                + "SELECT EmployeeId, LId, OL, UL, OL - UL AS AL FROM tblEmployeeLeaves WHERE Year = @year AND EmployeeId IN (SELECT e.EmployeeId" + staff + ");",
+                "@year", year, "@dept", departmentId, "@type", employeeType == "T" ? "T" : "N");
         }
     }
 }

@@ -30,3 +30,41 @@ function OnClickRowCheckBox(tableId, cellIndex) {
     var head = rows.length ? $(rows[0].cells[cellIndex]).find(":checkbox")[0] : null;
     if (head) head.checked = all;
 }
+
+// Enables the department list for a user allowed to edit (the shell keeps it disabled otherwise).
+function setDepartmentDropDownStatus(ddl) {
+    if (aduserallowedit) $(ddl).removeAttr("disabled");
+}
+
+// The shell's check of the page's fields before a save; the pages here check their own.
+function validateFields(form, role) {
+    return true;
+}
+
+// Tells the user the outcome of a save.
+function showStatusMessage(message, isError) {
+    alert(message);
+}
+
+// Used as `new (Function.prototype.bind.apply(_arrayConstructor, [Array].concat(items)))()`: an array of the items.
+function _arrayConstructor() {
+    return Array.prototype.slice.call(arguments);
+}
+
+// Reads a cookie (jquery.cookie's read form).
+$.cookie = $.cookie || function (name) {
+    var m = document.cookie.match(new RegExp("(?:^|; )" + name + "=([^;]*)"));
+    return m ? decodeURIComponent(m[1]) : null;
+};
+
+// Number boxes: select the text on focus, let only digits and a point be typed, put 0 in a box left empty.
+function selectContent(ctl) {
+    ctl.select();
+}
+function validate(e) {
+    var c = e.which || e.keyCode;
+    if (c > 31 && c != 46 && (c < 48 || c > 57)) e.preventDefault ? e.preventDefault() : e.returnValue = false;
+}
+function validateEmpty(ctl) {
+    if ($.trim(ctl.value) == "") ctl.value = "0";
+}

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Web;
+using System.Web.SessionState;
 using System.Web.Script.Serialization;
 using Mono.Data.Sqlite;
 using Xunit;
@@ -52,6 +54,20 @@ namespace CAP.Tests
         {
             var json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
+        }
+
+        // A request with a session holding the keys and values given, for code that reads Session. Give it to a page
+        // (Page._context) rather than making it HttpContext.Current: with a current context outside ASP.NET,
+        // System.Web's configuration fails to read appSettings (General.CollegeName).
+        public static HttpContext Session(params string[] keysAndValues)
+        {
+            var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
+            var items = new SessionStateItemCollection();
+            for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+                items[keysAndValues[i]] = keysAndValues[i + 1];
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(
+                "t", items, new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            return context;
         }
 
         public void Dispose()

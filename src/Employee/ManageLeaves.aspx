@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" ResponseEncoding="utf-8" CodeFile="ManageLeaves.aspx.cs" Inherits="Employee_ManageLeaves" Title="Untitled Page" %>
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" ResponseEncoding="utf-8" CodeBehind="ManageLeaves.aspx.cs" Inherits="Employee_ManageLeaves" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" Runat="Server">
 
@@ -12,6 +12,8 @@
 
                 objddlYear = document.getElementById("<%=ddlYear.ClientID%>");
                 objddlMonth = document.getElementById("<%=ddlMonth.ClientID%>");
+                $(objddlYear).change(FillMonths);
+                $("#<%=ddlYear.ClientID%>, #<%=ddldept.ClientID%>").change(ctlChangingEvent);
             }
             catch (err) {
                 alert(err.message);
@@ -22,7 +24,17 @@
             var url = "ManageLeaves.aspx";
             self.location.replace(url);
         }
+        function FillMonths() {
+            objddlMonth.options.length = 1;
+            if (objddlYear.value != -1)
+                Employee_ManageLeaves.FillMonths(parseInt(objddlYear.value), function (response) {
+                    var rows = response.value.Tables[0].Rows;
+                    for (var i = 1; i < rows.length; i++)
+                        objddlMonth.options.add(new Option(rows[i].MonthName, rows[i].MonthValue));
+                });
+        }
         function _onPreview_Click() {
+            if (objddlMonth.value == -1) { alert('Select Month ?'); return; }
             if (validateFields(null, 'ADMIN')) {
                 document.getElementById("divLeaveParticulars").innerHTML = "";
                 document.getElementById("divMap").style.display = 'block';
@@ -70,7 +82,7 @@
                         empObj.EmpIds = new Array;
                         var objleaveTypIds = document.getElementById("hdnLeaves").value.split(',');
                         for (var j = 0; j < objleaveTypIds.length; j++) {
-                            _cellIndex = 3 + parseInt(objleaveTypIds[j]);
+                            _cellIndex = 4 + j;
                             if (_empLeaveReport.rows[_row].cells[_cellIndex] != undefined) {
                                 if (_empLeaveReport.rows[_row].cells[_cellIndex].innerHTML.indexOf('disabled') < 0) {
                                     _cellInnerHTML = _empLeaveReport.rows[_row].cells[_cellIndex].innerHTML;
@@ -137,7 +149,7 @@
             }
         }
         function ctlChangingEvent() {
-            if (window.frameElement.id != null && (window.frameElement.id == 'mainContent' || window.frameElement.id == 'TransactionContent')) {
+            if (window.frameElement == null || (window.frameElement.id == 'mainContent' || window.frameElement.id == 'TransactionContent')) {
                 if (document.getElementById("<%=ddlYear.ClientID%>") != null && document.getElementById("<%=ddlYear.ClientID%>").selectedIndex > 0) {
                     var _year = document.getElementById("<%=ddlYear.ClientID%>").options[document.getElementById("<%=ddlYear.ClientID%>").selectedIndex].value;
 
@@ -174,7 +186,7 @@
                 &nbsp;Year&nbsp;
                 <asp:DropDownList ID="ddlYear" Width="45%" runat="server">
                 </asp:DropDownList>&nbsp;
-                <span style="display:none;"><asp:DropDownList ID="ddlMonth" Width="45%" runat="server">
+                <span><asp:DropDownList ID="ddlMonth" Width="45%" runat="server">
                     <asp:ListItem Text="Month" Value="-1" />
                 </asp:DropDownList></span>
                 Department 
@@ -187,4 +199,5 @@
     </table>
     <div id="divLeaveParticulars" style="overflow-x:scroll">
     </div>
+    <div id="divMap"></div>
 </asp:Content>

@@ -164,7 +164,7 @@ public partial class Employee_ManageLeaves : System.Web.UI.Page
                                 }
 
                                 DataRow[] taken = usedLeaves.Select("EmployeeId = " + employeeId + " AND LeaveId=" + leaveId);
-                                if (savedLeaves.Rows.Count == 0)
+                                if (savedLeaves.Select("EmployeeId=" + employeeId).Length == 0)
                                 {
                                     double entitledDays = 0;
                                     DataRow[] entitlement = entitlements.Select("LId=" + leaveId + " AND DesigId=" + employee["DesignationId"].ToString());
@@ -246,7 +246,7 @@ public partial class Employee_ManageLeaves : System.Web.UI.Page
                     }
                     html.Append("</table>");
                     html.Append("<table><tr><td>");
-                    html.Append("<input type='button' value='Save' class='buttonStyle' onclick=\"_onSaveClick('N')\" />&nbsp;<input type='button' value='Preview' class='buttonStyle' style='display:none' onclick=\"_onPreview_Click()\" />");
+                    html.Append("<input type='button' value='Save' class='buttonStyle' onclick=\"_onSaveClick('N')\" />&nbsp;<input type='button' value='Preview' class='buttonStyle' onclick=\"_onPreview_Click()\" />");
                     html.Append("&nbsp;<input type='button' value='Cancel' class='buttonStyle' onclick='_onCancelClick();'/><input type='hidden' id='hdnLeaves' value='" + leaveIds + "' ></td></tr></table>");
                 }
                 else
