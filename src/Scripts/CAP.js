@@ -36,3 +36,41 @@ function ShowPdf(response) {
     if (response.value == "success") window.open("ViewPdf.aspx");
     else alert(response.error ? response.error.Message : response.value);
 }
+
+// Enables the department list for a user allowed to edit (the shell keeps it disabled otherwise).
+function setDepartmentDropDownStatus(ddl) {
+    if (aduserallowedit) $(ddl).removeAttr("disabled");
+}
+
+// The shell's check of the page's fields before a save; the pages here check their own.
+function validateFields(form, role) {
+    return true;
+}
+
+// Tells the user the outcome of a save.
+function showStatusMessage(message, isError) {
+    alert(message);
+}
+
+// Used as `new (Function.prototype.bind.apply(_arrayConstructor, [Array].concat(items)))()`: an array of the items.
+function _arrayConstructor() {
+    return Array.prototype.slice.call(arguments);
+}
+
+// Reads a cookie (jquery.cookie's read form).
+$.cookie = $.cookie || function (name) {
+    var m = document.cookie.match(new RegExp("(?:^|; )" + name + "=([^;]*)"));
+    return m ? decodeURIComponent(m[1]) : null;
+};
+
+// Number boxes: select the text on focus, let only digits and a point be typed, put 0 in a box left empty.
+function selectContent(ctl) {
+    ctl.select();
+}
+function validate(e) {
+    var c = e.which || e.keyCode;
+    if (c > 31 && c != 46 && (c < 48 || c > 57)) e.preventDefault ? e.preventDefault() : e.returnValue = false;
+}
+function validateEmpty(ctl) {
+    if ($.trim(ctl.value) == "") ctl.value = "0";
+}
