@@ -61,4 +61,44 @@ public class General
         return "<div class='utilityButtons'>" + (allowPrint ? "<input type='button' class='buttonStyle' value='Print' onclick='window.print()' /> " : "")
             + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + onCloseScript + "\" /></div>";
     }
+
+    // The text encrypted with TripleDES (ECB) under the MD5 hash of the key, as Base64; the same text always gives the same result.
+    public static string EncryptFromBase64String(string plainText, string key)
+    {
+        using (var _des = TripleDes(key))
+        {
+            byte[] _bytes = System.Text.Encoding.UTF8.GetBytes(plainText);
+            return Convert.ToBase64String(_des.CreateEncryptor().TransformFinalBlock(_bytes, 0, _bytes.Length));
+        }
+    }
+
+    // The inverse of EncryptFromBase64String.
+    public static string DecryptFromBase64String(string cipherText, string key)
+    {
+        using (var _des = TripleDes(key))
+        {
+            byte[] _bytes = Convert.FromBase64String(cipherText);
+            return System.Text.Encoding.UTF8.GetString(_des.CreateDecryptor().TransformFinalBlock(_bytes, 0, _bytes.Length));
+        }
+    }
+
+    static System.Security.Cryptography.TripleDES TripleDes(string key)
+    {
+        var _des = System.Security.Cryptography.TripleDES.Create();
+        using (var _md5 = System.Security.Cryptography.MD5.Create())
+            _des.Key = _md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(key));
+        _des.Mode = System.Security.Cryptography.CipherMode.ECB;
+        _des.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+        return _des;
+    }
+
+    // The total of experiences given in years (2.5 = 2 years 6 months) as "2 Years 6 Months".
+    public static string CalculateYearsAndMonths(decimal[] experiences)
+    {
+        decimal _years = 0;
+        foreach (decimal _experience in experiences)
+            _years += _experience;
+        int _months = (int)Math.Round(_years * 12);
+        return _months / 12 + " Years " + _months % 12 + " Months";
+    }
 }

@@ -250,3 +250,24 @@ CREATE TABLE tblPaySlipDetails (
     Type TEXT NOT NULL,
     SeqNo INTEGER NOT NULL
 );
+
+-- Employee records (issue 11): the package's screens, whose LinkPage is stored encrypted
+-- (General.EncryptFromBase64String(page, "CHANGEME")), and the promotion history.
+CREATE TABLE tblScreens (
+    ScreenId INTEGER PRIMARY KEY,
+    ScreenName TEXT NOT NULL,
+    LinkPage TEXT NOT NULL
+);
+
+INSERT INTO tblScreens VALUES (56, 'Employee Master', 'aSit+5KOMWGnHiszi2L76fySRIPnFqeBi/HkK0Y1IWg=');   -- EmployeeMaster.aspx?scrid=56
+
+-- An employee's promotion from PrevDesignation to PromoteTo (designation names) with effect from Wef.
+CREATE TABLE tblEmployeePromotion (
+    SerialNo INTEGER PRIMARY KEY,
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    PrevDesignation TEXT,
+    PromoteTo TEXT NOT NULL,
+    Wef DATETIME NOT NULL,
+    InsertedBy INTEGER,
+    InsertedOn DATETIME
+);

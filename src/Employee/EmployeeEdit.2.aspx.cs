@@ -13,7 +13,6 @@ using System.Web.SessionState;
 using System.Web.Profile;
 using System.Web.Configuration;
 using NsCAPDAL;
-using NsCAPBal;
 
 #endregion
 

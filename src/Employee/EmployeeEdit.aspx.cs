@@ -10,11 +10,11 @@ using System.Web.SessionState;
 using Ajax;
 using NsCAPDAL;
 
-public class EmployeeEdit : System.Web.UI.Page,IRequiresSessionState
+public partial class EmployeeEdit : System.Web.UI.Page,IRequiresSessionState
 {
     protected Label lblErr;
 
-    protected void Page_Load(object sender, EventArgs e)
+    protected void Page_Init(object sender, EventArgs e)
     {
         Utility.RegisterTypeForAjax(typeof(EmployeeEdit));
         if (!IsPostBack)

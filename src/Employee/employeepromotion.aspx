@@ -1,4 +1,4 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="employeepromotion.aspx.cs" Inherits="Employee_employeepromotion" EnableSessionState="true" %>
+<%@ Page Title="" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeBehind="employeepromotion.aspx.cs" Inherits="Employee_employeepromotion" EnableSessionState="true" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 
 <script language="javascript" type="text/javascript">
@@ -106,10 +106,11 @@
                             var checkbox=item.cells[1].childNodes[0];
                             if(checkbox.checked==true)
                             {
-                                var ddlpromoteto = item.cells[6].childNodes[0].childNodes[0];
+                                var ddlpromoteto = item.cells[6].childNodes[0];
                                 var txtwef = item.cells[7].childNodes[0];
                                 if(ddlpromoteto.options.selectedIndex==0 || txtwef.value=="")
                                 {
+                                    chkerflag=false;
                                     if(ddlpromoteto.options.selectedIndex==0)
                                     {
                                         ddlpromoteto.style.border="red 1px solid";
@@ -138,7 +139,7 @@
                             }
                         }
                     });
-                    if(arrpromoteto.length>0)
+                    if(arrpromoteto.length>0 && chkerflag)
                     {
                         victory.get_form_data();
                         show_progress("divprocess");

@@ -98,7 +98,7 @@ public partial class Employee_employeepromotion : System.Web.UI.Page
                         strhtml.Append("</tr>");
                         cnt++;
                     }
-                    strhtml.Append("<tr><td colspan='7' nowrap='nowrap' align='center'><input type='button' value='Promote' class='buttonStyle' onclick='onEmployeePromotionClick()'/></td></tr>");
+                    strhtml.Append("<tfoot><tr><td colspan='7' nowrap='nowrap' align='center'><input type='button' value='Promote' class='buttonStyle' onclick='onEmployeePromotionClick()'/></td></tr></tfoot>");
                     strhtml.Append("</table>");
                 
             }
@@ -144,7 +144,7 @@ public partial class Employee_employeepromotion : System.Web.UI.Page
                 dr["insertedby"] = userid;
                 dr["insertedon"] = General.ConvertUTCTimeToIndianTime();
                 dtpromotion.Rows.Add(dr);
-                strupd.Append("update tblemployees set designationid=" + arrpromotedesigid[i] + " where employeeid=" + arrempid[i]);
+                strupd.Append("update tblemployees set designationid=" + arrpromotedesigid[i] + " where employeeid=" + arrempid[i] + ";");
 
             }
 

@@ -25,5 +25,19 @@ namespace NsCAPDAL
             return CAPDatabase.Table("SELECT LId, LName, LSName, LType, CheckEligibility FROM tblLeaveTypes WHERE @id = 0 OR LId = @id ORDER BY LId",
                 "@id", leaveTypeId);
         }
+    
+
+        // Designations of one type (T teaching, N non-teaching; any other letter: all of them).
+        public DataTable GetDesignations(char designationType)
+        {
+            return CAPDatabase.Table("SELECT DesignationId, Designation, DesignationType FROM tblDesignations WHERE @type NOT IN ('T', 'N') OR DesignationType = @type ORDER BY Designation",
+                "@type", designationType.ToString());
+        }
+
+        // The screen whose link page, stored encrypted, is this one.
+        public DataTable GetScreenDetailsByLinkPage(string linkPage)
+        {
+            return CAPDatabase.Table("SELECT ScreenId, ScreenName, LinkPage FROM tblScreens WHERE LinkPage = @link", "@link", linkPage);
+        }
     }
 }

@@ -58,5 +58,100 @@ namespace NsCAPDAL
                 + lines + "'E' ORDER BY d.SeqNo;" + lines + "'D' ORDER BY d.SeqNo;",
                 "@desig", designationId, "@month", int.Parse(parts[0]), "@year", int.Parse(parts[1]));
         }
+    
+
+        // An employee's name, e-mail and phone (digits, 0 when there is none) by id.
+        public DataTable GetAllEmployeesBasicData(string employeeId)
+        {
+            return CAPDatabase.Table("SELECT EmployeeId, EmployeeCode, EmployeeName AS stname, IFNULL(EMailID, '') AS email, IFNULL(NULLIF(REPLACE(REPLACE(MobileNo, ' ', ''), '-', ''), ''), 0) AS StaffContactNo "
+                + "FROM tblEmployees WHERE EmployeeId = @id", "@id", employeeId);
+        }
+
+        // Makes a relieved or retired employee current again from the join date (dd-MMM-yyyy); answers what was done.
+        public string StaffRejoin(string employeeCode, string joinDate)
+        {
+            int _rows = CAPDatabase.Execute("UPDATE tblEmployees SET Status = 'P', DOJ = @doj, ResignedDate = NULL WHERE EmployeeCode = @code AND Status <> 'P'",
+                "@code", employeeCode, "@doj", CAPDatabase.IsoDate(joinDate));
+            return _rows == 1 ? "Employee " + employeeCode + " has rejoined" : "No relieved employee has the code " + employeeCode;
+        }
+
+        // The present staff of a department and/or designation (0 = all) with the date of their last promotion and of joining.
+        public DataTable GetEmployeesListForPromotion(int departmentId, int designationId)
+        {
+            return CAPDatabase.Table("SELECT e.EmployeeId AS employeeid, e.EmployeeCode AS employeecode, e.EmployeeName AS employeename, e.DOJ AS doj, "
+                + "(SELECT MAX(p.Wef) FROM tblEmployeePromotion p WHERE p.EmployeeId = e.EmployeeId) AS lastpromotiondate FROM tblEmployees e "
+                + "WHERE e.Status = 'P' AND (@dept = 0 OR e.DepartmentId = @dept) AND (@desig = 0 OR e.DesignationId = @desig) ORDER BY e.EmployeeCode",
+                "@dept", departmentId, "@desig", designationId);
+        }
+
+        // Runs the designation updates and records each promotion of the table in one transaction; "ok" when done.
+        public string SaveEmployeesPromotion(string updateSql, DataTable promotions)
+        {
+            using (var _connection = CAPDatabase.Open())
+            using (var _transaction = _connection.BeginTransaction())
+            {
+                CAPDatabase.Execute(_connection, updateSql);
+                foreach (DataRow _row in promotions.Rows)
+                    CAPDatabase.Execute(_connection, "INSERT INTO tblEmployeePromotion (EmployeeId, PrevDesignation, PromoteTo, Wef, InsertedBy, InsertedOn) VALUES (@emp, @prev, @to, @wef, @by, @on)",
+                        "@emp", _row["employeeid"], "@prev", _row["prevdesignation"], "@to", _row["promoteto"], "@wef", CAPDatabase.IsoDate(_row["wef"]),
+                        "@by", _row["insertedby"], "@on", CAPDatabase.IsoDate(_row["insertedon"]));
+                _transaction.Commit();
+            }
+            return "ok";
+        }
+
+        // An employee's promotions, the latest first, with who recorded them and when.
+        public DataTable GetEmployeePromotionDetails(int employeeId)
+        {
+            return CAPDatabase.Table("SELECT p.SerialNo AS serialno, strftime('%d/%m/%Y', p.Wef) AS wef, p.PromoteTo AS promoteto, p.PrevDesignation AS prevdesignation, "
+                + "IFNULL(u.EmployeeName, '') AS updatedby, strftime('%d/%m/%Y %H:%M', p.InsertedOn) AS updatedon FROM tblEmployeePromotion p "
+                + "LEFT JOIN tblEmployees u ON u.EmployeeId = p.InsertedBy WHERE p.EmployeeId = @emp ORDER BY p.Wef DESC, p.SerialNo DESC",
+                "@emp", employeeId);
+        }
+
+        // Deletes one promotion record; "ok" when done.
+        public string DeleteEmployeePromotion(int serialNo)
+        {
+            CAPDatabase.Execute("DELETE FROM tblEmployeePromotion WHERE SerialNo = @serial", "@serial", serialNo);
+            return "ok";
+        }
+
+        // Present (P), relieved (R) or retired (T) staff of a department and designation (0 = all) of type T or N (another letter: both),
+        // with the fields of the staff list by the names it asks for; experiencedetails = "institute~designation~period~years|...".
+        public DataTable GetEmployeesList_ForFilter(int departmentId, int designationId, char reportType, char employeeType)
+        {
+            return CAPDatabase.Table("SELECT e.EmployeeId, e.EmployeeCode, e.EmployeeName, e.ShortName, d.DepartmentName AS departmentname, g.Designation AS designation, "
+                + "e.Gender AS gender, e.MobileNo AS cellphone, e.EMailID, strftime('%d/%m/%Y', e.DOJ) AS doj, strftime('%d/%m/%Y', e.DOB) AS dob, e.Religion, "
+                + "c.CasteName AS Category, s.CasteName AS castename, e.AccountNo, e.BankName, e.IFSCCode, e.RTGSNo, e.AdharCardNo, e.Address AS CorrespondenceAddress, "
+                + "strftime('%d/%m/%Y', e.ResignedDate) AS resigneddate, q.SSCBoard AS sscboard, q.SSCYop AS sscyop, q.SSCPercent AS sscpercent, q.InterBoard AS interboard, "
+                + "q.InterYop AS interyop, q.InterPercent AS interpercent, q.UGDegree AS DegreeQualification, q.UGBranch AS branch, NULL AS yop, q.UGPercent AS percentage, "
+                + "(SELECT group_concat(h.Qualification || ';' || IFNULL(h.Specialisation, '') || ';' || IFNULL(h.YOP, '') || ';' || IFNULL(h.Percentage, '') || ';' || IFNULL(h.Grade, '') || ';' || IFNULL(h.Remarks, ''), '<br/>') "
+                + "FROM tblEmployeeHigherQualifications h WHERE h.EmployeeId = e.EmployeeId AND h.QualificationType = 'P') AS pgdetails, "
+                + "e.PAN, e.PFNo, e.Appointment, e.AppointmentType, e.FacultyType, e.PayScale AS Payscale, e.SalaryMode, e.BloodGroup AS bloodgroup, e.EmergencyContactNo AS emergencycontactno, "
+                + "(SELECT group_concat(IFNULL(x.Institute, '') || '~' || IFNULL(x.Designation, '') || '~' || IFNULL(strftime('%d/%m/%Y', x.PeriodFrom) || ' - ' || strftime('%d/%m/%Y', x.PeriodTo), '') "
+                + "|| '~' || IFNULL(x.Experience, IFNULL(x.TeachingExperience, 0) + IFNULL(x.ResearchExperience, 0)), '|') FROM tblEmployeeExperience x WHERE x.EmployeeId = e.EmployeeId) AS experiencedetails, "
+                + "g.Designation AS presentdesignation, strftime('%d/%m/%Y', e.DOJ) || ' - ' || IFNULL(strftime('%d/%m/%Y', e.ResignedDate), 'till date') AS presentexpperiod, "
+                + "round((julianday(IFNULL(e.ResignedDate, date('now', '+330 minutes'))) - julianday(e.DOJ)) / 365.25, 2) AS presentexperience, "
+                + "(SELECT group_concat(IFNULL(f.MemberName, '') || ',' || IFNULL(f.Relation, '') || ';' || IFNULL(f.Age, '') || ';' || IFNULL(f.InsuranceName, '') || ';' || IFNULL(f.InsuranceNo, '') "
+                + "|| ';' || IFNULL(f.Aadhar, '') || ';' || IFNULL(strftime('%d/%m/%Y', f.DOB), ''), '<br/>') FROM tblEmployeeFamily f WHERE f.EmployeeId = e.EmployeeId) AS familydetails "
+                + "FROM tblEmployees e LEFT JOIN tblDepartments d ON d.DepartmentId = e.DepartmentId LEFT JOIN tblDesignations g ON g.DesignationId = e.DesignationId "
+                + "LEFT JOIN tblCastes c ON c.CasteId = e.CategoryId LEFT JOIN tblCastes s ON s.CasteId = e.CasteId LEFT JOIN tblEmployeeQualifications q ON q.EmployeeId = e.EmployeeId "
+                + "WHERE e.Status = @status AND (@dept = 0 OR e.DepartmentId = @dept) AND (@desig = 0 OR e.DesignationId = @desig) AND (@type NOT IN ('T', 'N') OR e.EmployeeType = @type) "
+                + "ORDER BY d.DepartmentName, e.EmployeeCode",
+                "@dept", departmentId, "@desig", designationId, "@status", reportType.ToString(), "@type", employeeType.ToString());
+        }
+
+        // The staff list of every department: EmployeeId, the columns shown, Relieved On, DepartmentId; reportType P, R or T ('-' any),
+        // designationType T or N (another letter: both).
+        public DataTable GetEmployeesListVELTEVIO(int departmentId, char reportType, int designationId, char designationType)
+        {
+            return CAPDatabase.Table("SELECT e.EmployeeId, e.EmployeeCode AS [Emp Code], e.EmployeeName AS Name, g.Designation, e.Gender, strftime('%d/%m/%Y', e.DOB) AS DOB, "
+                + "strftime('%d/%m/%Y', e.DOJ) AS DOJ, q.UGDegree AS Qualification, e.MobileNo AS [Mobile No], e.EMailID AS [E-mail], e.PAN AS [PAN No], e.AccountNo AS [Bank A/c], "
+                + "e.Address, strftime('%d/%m/%Y', e.ResignedDate) AS [Relieved On], e.DepartmentId FROM tblEmployees e "
+                + "LEFT JOIN tblDesignations g ON g.DesignationId = e.DesignationId LEFT JOIN tblEmployeeQualifications q ON q.EmployeeId = e.EmployeeId "
+                + "WHERE (@status = '-' OR e.Status = @status) AND (@dept = 0 OR e.DepartmentId = @dept) AND (@desig = 0 OR e.DesignationId = @desig) "
+                + "AND (@type NOT IN ('T', 'N') OR g.DesignationType = @type) ORDER BY e.EmployeeCode",
+                "@dept", departmentId, "@desig", designationId, "@status", reportType.ToString(), "@type", designationType.ToString());
+        }
     }
 }

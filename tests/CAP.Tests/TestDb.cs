@@ -54,6 +54,20 @@ namespace CAP.Tests
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
         }
 
+        // The request of an Ajax call, whose session holds these keys and values (name, value, ...) as the sign-in leaves them;
+        // no keys: nobody signed in. ASP.NET's configuration needs an application path once there is a request.
+        public static void Session(params object[] keysAndValues)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            System.Web.HttpContext.Current = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://localhost/", ""), new System.Web.HttpResponse(TextWriter.Null));
+            var items = new System.Web.SessionState.SessionStateItemCollection();
+            for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
+                items[(string)keysAndValues[i]] = keysAndValues[i + 1];
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(System.Web.HttpContext.Current, new System.Web.SessionState.HttpSessionStateContainer("t", items,
+                new System.Web.HttpStaticObjectsCollection(), 20, true, System.Web.HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+        }
+
         public void Dispose()
         {
             Directory.Delete(Folder, true);

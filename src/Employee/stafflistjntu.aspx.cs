@@ -14,6 +14,7 @@ using System.Text;
 public partial class Employee_stafflistjntu : System.Web.UI.Page
 {
     CAPAdminDAL objAdmin;
+    protected DropDownList ddlDept;
     protected void Page_Load(object sender, EventArgs e)
     {
         Utility.RegisterTypeForAjax(typeof(Employee_stafflistjntu));
@@ -38,6 +39,7 @@ public partial class Employee_stafflistjntu : System.Web.UI.Page
             if (Session["LevelId"].ToString() != "1")
             {
                 ddlDept.SelectedIndex = ddlDept.Items.IndexOf(ddlDept.Items.FindByValue(Session["DepartmentId"].ToString()));
+                ddlDept.Attributes.Add("disabled", "disabled");
             }
             else
             {
@@ -330,6 +332,7 @@ public partial class Employee_stafflistjntu : System.Web.UI.Page
             
             int i = 0;
             int colCount = dtEmp.Columns.Count-2;
+            if (reportType != "-") colCount++;
             for (; i < colCount;i++ )
             {
                 if(i>0)
@@ -339,7 +342,6 @@ public partial class Employee_stafflistjntu : System.Web.UI.Page
 
             int sno;
             sno = 1;
-            if (reportType != "-") colCount++;
             for (int iDept = 0; iDept < arrDeptId.Length; iDept++)
             {
                 DataRow[] dr = dtEmp.Select("DepartmentId=" + arrDeptId[iDept]);
