@@ -271,3 +271,24 @@ CREATE TABLE tblEmployeeMonthlyLeaves (
     CLClosed FLOAT NOT NULL, SLClosed FLOAT NOT NULL, ELClosed FLOAT NOT NULL,
     PRIMARY KEY (EmployeeId, Month, Year)
 );
+
+-- Employee records (issue 11): the package's screens, whose LinkPage is stored encrypted
+-- (General.EncryptFromBase64String(page, "CHANGEME")), and the promotion history.
+CREATE TABLE tblScreens (
+    ScreenId INTEGER PRIMARY KEY,
+    ScreenName TEXT NOT NULL,
+    LinkPage TEXT NOT NULL
+);
+
+INSERT INTO tblScreens VALUES (56, 'Employee Master', 'aSit+5KOMWGnHiszi2L76fySRIPnFqeBi/HkK0Y1IWg=');   -- EmployeeMaster.aspx?scrid=56
+
+-- An employee's promotion from PrevDesignation to PromoteTo (designation names) with effect from Wef.
+CREATE TABLE tblEmployeePromotion (
+    SerialNo INTEGER PRIMARY KEY,
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    PrevDesignation TEXT,
+    PromoteTo TEXT NOT NULL,
+    Wef DATETIME NOT NULL,
+    InsertedBy INTEGER,
+    InsertedOn DATETIME
+);

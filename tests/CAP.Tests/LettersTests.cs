@@ -30,7 +30,7 @@ namespace CAP.Tests
         [Fact]
         public void JoiningReportShowsTheLettersAndWritesThePdfWithTheDesignation()
         {
-            var context = TestDb.Request();
+            var context = TestDb.Session();
             var both = TestDb.Ajax(typeof(Employee_joiningreport), "GenerateReport", "Computer Science", "Lecturer", "RIT/42", "01/06/2026", "10/06/2026", "Kiran Das", "B", true);
             var answer = TestDb.Ajax(typeof(Employee_joiningreport), "GenerateJoiningReport", "Computer Science", "Lecturer", "01/06/2026", "10/06/2026", "Kiran Das", "Mohan Das", "M", "Lakeside");
             Assert.Null(both["error"]);
@@ -43,7 +43,7 @@ namespace CAP.Tests
         [Fact]
         public void OfferAndAppointmentLettersHoldTheCandidateAndTheOrderIsAPdf()
         {
-            var context = TestDb.Request();
+            var context = TestDb.Session();
             var offer = TestDb.Ajax(typeof(Employee_empofferletter), "ShowOfferLetter", "Kiran Das", "Mechanical", "Lecturer");
             var letter = TestDb.Ajax(typeof(Employee_empofferletter), "ShowAppointmentLetter", "Latha Menon", "Mechanical", "Lecturer", "35000", "RIT/AL/7");
             var order = TestDb.Ajax(typeof(Employee_empofferletter), "GenerateAppoinementOrder", "Mechanical", "Lecturer", "20/05/2026", "Latha Menon", "F", "Lakeside");
@@ -110,7 +110,7 @@ namespace CAP.Tests
         [Fact]
         public void RelievingServiceAndSalaryCertificatePdfsAreWrittenForTheSelectedEmployees()
         {
-            var context = TestDb.Request();
+            var context = TestDb.Session();
             Type page = typeof(Employee_empcertificates);
             string[] names = { "Asha Rao", "Ravi Kumar" }, desigs = { "Assistant Professor", "Lecturer" }, dojs = { "15/06/2020", "22/01/2021" }, genders = { "F", "M" };
             Assert.Equal("success", TestDb.Ajax(page, "GenerateServiceCertificate", "Computer Science", names, desigs, dojs, "bank loan")["value"]);

@@ -57,7 +57,9 @@ namespace CAP.Tests
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
         }
 
-        // A request of a site at Site (~/ maps there; ~/TempPhotos/ exists) with a fresh session, made HttpContext.Current.
+        // A request of the test site (~/ maps to Site, where ~/TempPhotos/ exists), made HttpContext.Current, whose session holds
+        // these keys and values (name, value, ...) as the sign-in leaves them; no keys: nobody signed in. ASP.NET's configuration
+        // needs an application path once there is a request.
         public static readonly string Site = Path.Combine(Path.GetTempPath(), "cap-test-site");
 
         class SiteRequest : SimpleWorkerRequest
@@ -66,28 +68,18 @@ namespace CAP.Tests
             public override string MapPath(string path) { return Path.Combine(Site, path.TrimStart('/')); }
         }
 
-        public static HttpContext Request()
+        public static HttpContext Session(params object[] keysAndValues)
         {
             Directory.CreateDirectory(Path.Combine(Site, "TempPhotos"));
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
             HttpContext.Current = new HttpContext(new SiteRequest());
-            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("t", new SessionStateItemCollection(),
-                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            return HttpContext.Current;
-        }
-
-        // A request with a session holding the keys and values given, for code that reads Session. Give it to a page
-        // (Page._context) rather than making it HttpContext.Current: with a current context outside ASP.NET,
-        // System.Web's configuration fails to read appSettings (General.CollegeName).
-        public static HttpContext Session(params string[] keysAndValues)
-        {
-            var context = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
             var items = new SessionStateItemCollection();
             for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
-                items[keysAndValues[i]] = keysAndValues[i + 1];
-            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(
-                "t", items, new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            return context;
+                items[(string)keysAndValues[i]] = keysAndValues[i + 1];
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("t", items,
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            return HttpContext.Current;
         }
 
         public void Dispose()
