@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeFile="lopentry.aspx.cs"
+<%@ Page Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" CodeBehind="lopentry.aspx.cs"
     Inherits="Employee_lopentry" Title="Untitled Page" %>
 
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
@@ -62,7 +62,7 @@ function onRowCBClick(ctl,rowIndex)
 function onHeadCBClick()
 {
    var _isChecked=document.getElementById('chkHead').checked;
-   for(var i=1;i<=NoOfRows;i++)
+   for(var i=1;i<$("#tblStaff tr").length;i++)
    {
    	var _rowCB="#chk_" + i;
     if($(_rowCB).length > 0)
@@ -83,7 +83,7 @@ function onHeadCBClick()
 }
 function onSaveClick()
 {
-    var _lopdate=$("#txtDate").val();
+    var _lopdate=$("#txtLOPMonth").val();
     if(_lopdate=="")
     {
         $("#sp").attr("innerHTML","Select Date From Month & Year Or Pick LOP Date ?");

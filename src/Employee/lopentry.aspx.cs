@@ -9,7 +9,6 @@ using System.Web.UI.HtmlControls;
 using System.Text;
 using Ajax;
 
-using NsCAP;
 using NsCAPDAL;
 public partial class Employee_lopentry : System.Web.UI.Page
 {
@@ -94,6 +93,7 @@ public partial class Employee_lopentry : System.Web.UI.Page
     [Ajax.AjaxMethod]
     public string SaveLOP(int deptId,string lopDate,int[] arrStaffId,string[] arrNoOfDays)
     {
+        if (lopDate != null && lopDate.Length == 7) lopDate = "01/" + lopDate; // a month's LOP (MM/yyyy) is kept on its first day
         string _safeDate = (lopDate ?? string.Empty).Replace("'", "''");
         string _mode=@"Delete From tblLOPStaff Where EmployeeId In(Select EmployeeId From tblEmployees Where DepartmentId="+deptId+") And Convert(Varchar(10),LOPDate,103)='"+_safeDate+"'";
         lopDate = General.DateConversion(lopDate);

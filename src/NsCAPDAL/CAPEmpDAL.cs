@@ -58,5 +58,74 @@ namespace NsCAPDAL
                 + lines + "'E' ORDER BY d.SeqNo;" + lines + "'D' ORDER BY d.SeqNo;",
                 "@desig", designationId, "@month", int.Parse(parts[0]), "@year", int.Parse(parts[1]));
         }
+
+        // The deduction heads (1 to 3 worked out from slabs).
+        public DataTable GetDeductionHeads()
+        {
+            return CAPDatabase.Table("SELECT DeductionId, DeductionHead FROM tblDeductionHeads ORDER BY DeductionId");
+        }
+
+        // The slabs of a deduction head.
+        public DataTable getDeductionMasterDetails(int deductionId)
+        {
+            return CAPDatabase.Table("SELECT Id, AmtFrom, AmtTo, DedAmt, DedPerc FROM tblDeductionMaster WHERE DeductionId = @ded ORDER BY AmtFrom",
+                "@ded", deductionId);
+        }
+
+        // Adds (mode I) or changes (mode U) the slab id of a deduction head; an empty amount or percent is 0.
+        public string InsertUpdateDeductionMaster(char mode, int id, string amtFrom, string amtTo, string dedAmt, string dedPerc, int deductionId)
+        {
+            object[] _values = { "@id", id, "@ded", deductionId, "@from", Amount(amtFrom), "@to", Amount(amtTo), "@amt", Amount(dedAmt), "@perc", Amount(dedPerc) };
+            if (mode == 'U')
+                return CAPDatabase.Execute("UPDATE tblDeductionMaster SET AmtFrom = @from, AmtTo = @to, DedAmt = @amt, DedPerc = @perc WHERE Id = @id", _values) > 0 ? "Updated" : "Not found";
+            CAPDatabase.Execute("INSERT INTO tblDeductionMaster (DeductionId, AmtFrom, AmtTo, DedAmt, DedPerc) VALUES (@ded, @from, @to, @amt, @perc)", _values);
+            return "Saved";
+        }
+
+        static double Amount(string text)
+        {
+            return string.IsNullOrWhiteSpace(text) ? 0 : double.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        // Deletes the slab id.
+        public string DeleteDeductionCreteria(int id)
+        {
+            return CAPDatabase.Execute("DELETE FROM tblDeductionMaster WHERE Id = @id", "@id", id) > 0 ? "Deleted" : "Not found";
+        }
+
+        // The present staff of a department with their LOP days on a date (dd/MM/yyyy, or MM/yyyy: the first of the month);
+        // LOPDate is empty for those without.
+        public DataTable GetLOPStaffList(int departmentId, string lopDate)
+        {
+            return CAPDatabase.Table("SELECT e.EmployeeId AS EmpId, e.EmployeeCode AS EmpCode, e.EmployeeName AS EmpName, g.Designation AS Desig, strftime('%d/%m/%Y', p.LOPDate) AS LOPDate, p.NoOfDays"
+                + " FROM tblEmployees e LEFT JOIN tblDesignations g ON g.DesignationId = e.DesignationId LEFT JOIN tblLOPStaff p ON p.EmployeeId = e.EmployeeId AND date(p.LOPDate) = @date"
+                + " WHERE e.Status = 'P' AND e.DepartmentId = @dept ORDER BY e.EmployeeCode",
+                "@dept", departmentId, "@date", CAPDatabase.IsoDate(lopDate.Length == 7 ? "01/" + lopDate : lopDate));
+        }
+
+        // Runs the page's delete of a department's LOP on a date, then saves the rows given (LOPDate, EmployeeId, NoOfDays):
+        // Saved~n, Updated~n (rows were there before) or Deleted~n (no rows given); else the error.
+        public string SaveLOPStaff(string deleteSql, DataTable lop)
+        {
+            try
+            {
+                using (var _connection = CAPDatabase.Open())
+                using (var _transaction = _connection.BeginTransaction())
+                {
+                    int _deleted = CAPDatabase.Execute(_connection, deleteSql);
+                    foreach (DataRow _row in lop.Rows)
+                        CAPDatabase.Execute(_connection, "INSERT INTO tblLOPStaff (EmployeeId, LOPDate, NoOfDays) VALUES (@emp, @date, @days)",
+                            "@emp", _row["EmployeeId"], "@date", CAPDatabase.IsoDate(_row["LOPDate"]), "@days", _row["NoOfDays"]);
+                    _transaction.Commit();
+                    if (lop.Rows.Count == 0)
+                        return "Deleted~" + _deleted;
+                    return (_deleted > 0 ? "Updated~" : "Saved~") + lop.Rows.Count;
+                }
+            }
+            catch (System.Exception ex)
+            {
+                return ex.Message;
+            }
+        }
     }
 }

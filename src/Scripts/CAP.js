@@ -30,3 +30,9 @@ function OnClickRowCheckBox(tableId, cellIndex) {
     var head = rows.length ? $(rows[0].cells[cellIndex]).find(":checkbox")[0] : null;
     if (head) head.checked = all;
 }
+
+// A date picker (dd/mm/yyyy) on the page's date boxes (class textbox_date), also opened by the calendar image beside one.
+function setDatePicker() {
+    $(".textbox_date").datepicker({ dateFormat: "dd/mm/yy", changeMonth: true, changeYear: true });
+    $(".textbox_date").next("img").click(function () { $(this).prev(".textbox_date").datepicker("show"); });
+}

@@ -47,6 +47,14 @@ namespace CAP.Tests
             }
         }
 
+        public System.Data.DataTable Query(string sql)
+        {
+            var table = new System.Data.DataTable();
+            using (var adapter = new SqliteDataAdapter(sql, "Data Source=" + Path.Combine(Folder, "cap.db")))
+                adapter.Fill(table);
+            return table;
+        }
+
         // Calls an [AjaxMethod] through the Ajax stand-in's handler, as the page's script does; answers {value, error}.
         public static Dictionary<string, object> Ajax(Type type, string method, params object[] args)
         {
