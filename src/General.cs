@@ -61,4 +61,16 @@ public class General
         return "<div class='utilityButtons'>" + (allowPrint ? "<input type='button' class='buttonStyle' value='Print' onclick='window.print()' /> " : "")
             + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + onCloseScript + "\" /></div>";
     }
+
+    // The names of the months of a year whose salary can be worked out: all of a past year; of this year up to this month,
+    // the one before until the 25th.
+    public string[] GetMonthsForYear(int year)
+    {
+        DateTime _today = ConvertUTCTimeToIndianTime();
+        int _months = year < _today.Year ? 12 : year > _today.Year ? 0 : _today.Day < 25 ? _today.Month - 1 : _today.Month;
+        string[] _names = new string[_months];
+        for (int i = 0; i < _months; i++)
+            _names[i] = GetMonthName(i + 1, true);
+        return _names;
+    }
 }

@@ -240,7 +240,14 @@ CREATE TABLE tblPaySlips (
     PaySlipId INTEGER PRIMARY KEY,
     PayMonth INTEGER NOT NULL,
     PayYear INTEGER NOT NULL,
-    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId)
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    EmpName TEXT,                  -- EmpName to NoOfDaysPaid: the salary statement's muster row of the month
+    EmpType TEXT,                  -- T, N
+    Department TEXT,               -- department code
+    DOJ TEXT,                      -- dd/MM/yyyy
+    Designation TEXT,
+    LOPDays FLOAT NOT NULL DEFAULT 0,
+    NoOfDaysPaid FLOAT NOT NULL DEFAULT 0
 );
 
 CREATE TABLE tblPaySlipDetails (

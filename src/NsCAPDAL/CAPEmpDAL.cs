@@ -127,5 +127,84 @@ namespace NsCAPDAL
                 return ex.Message;
             }
         }
+
+        // The present staff of a department (0 = all) of a type (T, N; else both).
+        public DataTable GetEmployeeList(int departmentId, char employeeType)
+        {
+            return CAPDatabase.Table("SELECT EmployeeId, EmployeeCode, EmployeeName FROM tblEmployees WHERE Status = 'P' AND (@dept = 0 OR DepartmentId = @dept)"
+                + " AND (@type NOT IN ('T', 'N') OR EmployeeType = @type) ORDER BY EmployeeName",
+                "@dept", departmentId, "@type", employeeType.ToString());
+        }
+
+        // What the salary of a month is worked out from: employee earnings, employee deductions, leaves (MonthName M/yy),
+        // earning heads in display order, deduction slabs, deduction heads, holidays and relaxations.
+        public DataSet getPayslipHeadAmountByEmployee()
+        {
+            return CAPDatabase.Query(
+                "SELECT ee.EmployeeId, h.DisplayOrder AS displayorder, h.HeadName AS Earning, ee.Amount, ee.Percent FROM tblEmployeeEarnings ee JOIN tblSalaryHeads h ON h.SalaryHeadId = ee.SalaryHeadId;"
+                + "SELECT ed.EmployeeId, ed.StartMonth, ed.EndMonth, h.DeductionHead AS Deduction, ed.Percent, ed.Amount FROM tblEmployeeDeductions ed JOIN tblDeductionHeads h ON h.DeductionId = ed.DeductionId;"
+                + "SELECT EmployeeId, CAST(strftime('%m', LeaveFrom) AS INTEGER) || '/' || strftime('%y', LeaveFrom) AS MonthName, LeaveId, NoOfDays FROM tblStaffLeaves;"
+                + "SELECT SalaryHeadId, HeadName FROM tblSalaryHeads ORDER BY DisplayOrder, SalaryHeadId;"
+                + "SELECT DeductionId AS DeductionID, AmtFrom, AmtTo, DedAmt, DedPerc FROM tblDeductionMaster ORDER BY DeductionId, AmtFrom;"
+                + "SELECT DeductionId, DeductionHead FROM tblDeductionHeads ORDER BY DeductionId;"
+                + "SELECT HolidayDate, ToDate, Description FROM tblHolidays;"
+                + "SELECT EmployeeId, FromDate, ToDate, RelaxDays FROM tblAttendanceRelaxation;");
+        }
+
+        // Replaces the payslips of the month ("M/yyyy") of the employees of the muster (EmpCode, EmpName, EmpType, Department,
+        // DOJ, Designation, LOPDays, NoOfDaysPaid) with it and its lines (EmpCode, HeadName, Amount, Type, SeqNo); "" when saved, else the error.
+        public string SavePaySlipDetails(DataTable muster, DataTable lines, string monthYear, string remarks)
+        {
+            string[] _parts = monthYear.Split('/');
+            try
+            {
+                using (var _connection = CAPDatabase.Open())
+                using (var _transaction = _connection.BeginTransaction())
+                {
+                    var _slips = new System.Collections.Generic.Dictionary<string, object>();
+                    foreach (DataRow _row in muster.Rows)
+                    {
+                        object _empId = CAPDatabase.Scalar(_connection, "SELECT EmployeeId FROM tblEmployees WHERE EmployeeCode = @code", "@code", _row["EmpCode"]);
+                        if (_empId == null)
+                            continue;
+                        object[] _values = { "@emp", _empId, "@month", int.Parse(_parts[0]), "@year", int.Parse(_parts[1]), "@name", _row["EmpName"], "@type", _row["EmpType"],
+                            "@dept", _row["Department"], "@doj", _row["DOJ"], "@desig", _row["Designation"], "@lop", _row["LOPDays"], "@paid", _row["NoOfDaysPaid"] };
+                        CAPDatabase.Execute(_connection, "DELETE FROM tblPaySlipDetails WHERE PaySlipId IN (SELECT PaySlipId FROM tblPaySlips WHERE EmployeeId = @emp AND PayMonth = @month AND PayYear = @year);"
+                            + "DELETE FROM tblPaySlips WHERE EmployeeId = @emp AND PayMonth = @month AND PayYear = @year;"
+                            + "INSERT INTO tblPaySlips (PayMonth, PayYear, EmployeeId, EmpName, EmpType, Department, DOJ, Designation, LOPDays, NoOfDaysPaid)"
+                            + " VALUES (@month, @year, @emp, @name, @type, @dept, @doj, @desig, @lop, @paid)", _values);
+                        _slips[_row["EmpCode"].ToString()] = CAPDatabase.Scalar(_connection, "SELECT last_insert_rowid()");
+                    }
+                    foreach (DataRow _line in lines.Rows)
+                        if (_slips.ContainsKey(_line["EmpCode"].ToString()))
+                            CAPDatabase.Execute(_connection, "INSERT INTO tblPaySlipDetails (PaySlipId, HeadName, Amount, Type, SeqNo) VALUES (@slip, @head, @amount, @type, @seq)",
+                                "@slip", _slips[_line["EmpCode"].ToString()], "@head", _line["HeadName"], "@amount", double.Parse(_line["Amount"].ToString(), System.Globalization.CultureInfo.InvariantCulture),
+                                "@type", _line["Type"], "@seq", _line["SeqNo"]);
+                    _transaction.Commit();
+                }
+                return "";
+            }
+            catch (System.Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+
+        // The saved payslips of a month ("M/yyyy") of a department (0 = all): payslips, their lines (PayslipId, HeadName, Amount, Type, SeqNo),
+        // the departments and the employees' leaves of the year (UL availed, AL at credit).
+        public DataSet getPaySlipDetails(string monthYear, string departmentId)
+        {
+            string[] _parts = monthYear.Split('/');
+            const string slips = "SELECT p.PaySlipId FROM tblPaySlips p WHERE p.PayMonth = @month AND p.PayYear = @year"
+                + " AND p.Department IN (SELECT DepartmentCode FROM tblDepartments WHERE @dept = 0 OR DepartmentId = @dept)";
+            return CAPDatabase.Query(
+                "SELECT p.Department, p.PaySlipId, p.EmployeeId, p.EmpName, p.Designation, p.LOPDays AS LopDays, p.NoOfDaysPaid, e.AccountNo"
+                + " FROM tblPaySlips p JOIN tblEmployees e ON e.EmployeeId = p.EmployeeId WHERE p.PaySlipId IN (" + slips + ") ORDER BY e.EmployeeCode;"
+                + "SELECT PaySlipId AS PayslipId, HeadName, Amount, Type, SeqNo FROM tblPaySlipDetails WHERE PaySlipId IN (" + slips + ") ORDER BY PaySlipId, SeqNo;"
+                + "SELECT DepartmentName, DepartmentCode FROM tblDepartments WHERE @dept = 0 OR DepartmentId = @dept ORDER BY DepartmentName;"
+                + "SELECT l.LId AS Lid, t.LName, t.LSName, l.EmployeeId, l.UL, l.OL - l.UL AS AL FROM tblEmployeeLeaves l JOIN tblLeaveTypes t ON t.LId = l.LId"
+                + " WHERE l.Year = @year AND l.EmployeeId IN (SELECT p.EmployeeId FROM tblPaySlips p WHERE p.PaySlipId IN (" + slips + ")) ORDER BY l.LId;",
+                "@month", int.Parse(_parts[0]), "@year", int.Parse(_parts[1]), "@dept", int.Parse(departmentId));
+        }
     }
 }

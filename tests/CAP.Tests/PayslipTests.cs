@@ -12,7 +12,7 @@ namespace CAP.Tests
                 db.Exec(@"INSERT INTO tblDepartments VALUES (1, 'Computer Science', 'CSE');
                     INSERT INTO tblDesignations (DesignationId, Designation, DesignationType) VALUES (1, 'Lecturer', 'T'), (2, 'Clerk', 'N');
                     INSERT INTO tblEmployees (EmployeeId, EmployeeCode, EmployeeName, DepartmentId, DesignationId, DOJ) VALUES (1, 'E001', 'Asha Rao', 1, 1, '2020-06-15'), (2, 'E002', 'Ravi Kumar', 1, 2, '2021-01-04');
-                    INSERT INTO tblPaySlips VALUES (1, 1, 2026, 1), (2, 1, 2026, 2), (3, 2, 2026, 1);
+                    INSERT INTO tblPaySlips (PaySlipId, PayMonth, PayYear, EmployeeId) VALUES (1, 1, 2026, 1), (2, 1, 2026, 2), (3, 2, 2026, 1);
                     INSERT INTO tblPaySlipDetails VALUES (1, 'basic', 20000, 'E', 1), (1, 'hra', 5000, 'E', 2), (1, 'p.f', 1800, 'D', 1),
                         (2, 'basic', 9000, 'E', 1), (3, 'basic', 21000, 'E', 1);");
 

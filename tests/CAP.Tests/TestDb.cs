@@ -55,6 +55,18 @@ namespace CAP.Tests
             return table;
         }
 
+        // A session holding LevelId (none when null), as the sign-in leaves it; outside ASP.NET a page can be given it only by
+        // overriding Page.Session (an HttpContext.Current would send System.Web's configuration, and so the JSON serializer, to a missing site).
+        public static System.Web.SessionState.HttpSessionState Session(string levelId)
+        {
+            var context = new System.Web.HttpContext(new System.Web.HttpRequest("", "http://localhost/", ""), new System.Web.HttpResponse(TextWriter.Null));
+            var items = new System.Web.SessionState.SessionStateItemCollection();
+            items["LevelId"] = levelId;
+            System.Web.SessionState.SessionStateUtility.AddHttpSessionStateToContext(context, new System.Web.SessionState.HttpSessionStateContainer("t", items,
+                new System.Web.HttpStaticObjectsCollection(), 20, true, System.Web.HttpCookieMode.UseCookies, System.Web.SessionState.SessionStateMode.InProc, false));
+            return context.Session;
+        }
+
         // Calls an [AjaxMethod] through the Ajax stand-in's handler, as the page's script does; answers {value, error}.
         public static Dictionary<string, object> Ajax(Type type, string method, params object[] args)
         {

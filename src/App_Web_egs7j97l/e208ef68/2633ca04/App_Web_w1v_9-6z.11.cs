@@ -1,7 +1,6 @@
 namespace ASP
 {
     using Ajax;
-    using AmountInWords;
     using Microsoft.CSharp;
     using Microsoft.VisualBasic;
     using System.CodeDom.Compiler;

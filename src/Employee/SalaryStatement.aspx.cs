@@ -1701,7 +1701,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                             }
                             else
                             {
-                                sbRowByDept.Append("<td>0</td><td>0</td>");
+                                sbRowByDept.Append("<td>0</td><td>0</td>"); _totEarningsColumn += 2;
                             }
                             _totEarn += _totBasicAmount;
                             sbRowByDept.Append("<td align='right'>");
