@@ -117,4 +117,16 @@ public class General
         int _months = (int)Math.Round(_years * 12);
         return _months / 12 + " Years " + _months % 12 + " Months";
     }
+
+    // The names of the months of a year whose salary can be worked out: all of a past year; of this year up to this month,
+    // the one before until the 25th.
+    public string[] GetMonthsForYear(int year)
+    {
+        DateTime _today = ConvertUTCTimeToIndianTime();
+        int _months = year < _today.Year ? 12 : year > _today.Year ? 0 : _today.Day < 25 ? _today.Month - 1 : _today.Month;
+        string[] _names = new string[_months];
+        for (int i = 0; i < _months; i++)
+            _names[i] = GetMonthName(i + 1, true);
+        return _names;
+    }
 }

@@ -106,3 +106,9 @@ if (!$.fn.prop) {
 if (!$.camelCase) {
     $.camelCase = function (text) { return text.replace(/-([a-z])/ig, function (all, letter) { return letter.toUpperCase(); }); };
 }
+
+// A date picker (dd/mm/yyyy) on the page's date boxes (class textbox_date), also opened by the calendar image beside one.
+function setDatePicker() {
+    $(".textbox_date").datepicker({ dateFormat: "dd/mm/yy", changeMonth: true, changeYear: true });
+    $(".textbox_date").next("img").click(function () { $(this).prev(".textbox_date").datepicker("show"); });
+}
