@@ -61,4 +61,36 @@ public class General
         return "<div class='utilityButtons'>" + (allowPrint ? "<input type='button' class='buttonStyle' value='Print' onclick='window.print()' /> " : "")
             + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + onCloseScript + "\" /></div>";
     }
+
+    // Text encrypted with a key (AES, key and IV derived from the key text; the same text and key always give the same result), as Base64.
+    public static string EncryptFromBase64String(string plainText, string key)
+    {
+        using (var aes = Aes(key))
+        using (var encryptor = aes.CreateEncryptor())
+        {
+            byte[] bytes = System.Text.Encoding.UTF8.GetBytes(plainText);
+            return Convert.ToBase64String(encryptor.TransformFinalBlock(bytes, 0, bytes.Length));
+        }
+    }
+
+    // The text that EncryptFromBase64String gave as cipherText with the same key.
+    public static string DecryptFromBase64String(string cipherText, string key)
+    {
+        using (var aes = Aes(key))
+        using (var decryptor = aes.CreateDecryptor())
+        {
+            byte[] bytes = Convert.FromBase64String(cipherText);
+            return System.Text.Encoding.UTF8.GetString(decryptor.TransformFinalBlock(bytes, 0, bytes.Length));
+        }
+    }
+
+    static System.Security.Cryptography.Aes Aes(string key)
+    {
+        var aes = System.Security.Cryptography.Aes.Create();
+        using (var sha = System.Security.Cryptography.SHA256.Create())
+            aes.Key = sha.ComputeHash(System.Text.Encoding.UTF8.GetBytes(key));
+        using (var md5 = System.Security.Cryptography.MD5.Create())
+            aes.IV = md5.ComputeHash(System.Text.Encoding.UTF8.GetBytes(key));
+        return aes;
+    }
 }

@@ -250,3 +250,8 @@ CREATE TABLE tblPaySlipDetails (
     Type TEXT NOT NULL,
     SeqNo INTEGER NOT NULL
 );
+
+-- Attendance download (issue 9): the time of the newest punch taken from the attendance device, one row.
+CREATE TABLE tblAttendanceDownload (
+    LastDownloadDate DATETIME NOT NULL
+);

@@ -7,16 +7,12 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using iTextSharp.text.pdf;
-using iTextSharp.text;
 using Ajax;
 using NsCAPDAL;
-using Excel = Microsoft.Office.Interop.Excel;
-using NsBALWFUtility;
 
 #endregion
 
-public class Employee_attendancedownload : System.Web.UI.Page
+public partial class Employee_attendancedownload : System.Web.UI.Page
 {
     protected Label lblError;
 
@@ -24,12 +20,7 @@ public class Employee_attendancedownload : System.Web.UI.Page
 
     protected Button btnDownload;
 
-    protected void Page_Load(object sender, EventArgs e)
-    {
-
-    }
-
-    protected void btnDownload_Click(object sender, EventArgs e)
+    protected void btnDownloadDat_Click(object sender, EventArgs e)
     {
         HttpResponse response = HttpContext.Current.Response;
         response.Clear();

@@ -25,5 +25,39 @@ namespace NsCAPDAL
             return CAPDatabase.Table("SELECT LId, LName, LSName, LType, CheckEligibility FROM tblLeaveTypes WHERE @id = 0 OR LId = @id ORDER BY LId",
                 "@id", leaveTypeId);
         }
+
+        // Creates (mode I, when no designation has that name) or renames (U) a designation of type T or N; "" when done, else the error.
+        public string InsertUpdateDesignation(char mode, int designationId, string designation, char designationType, short hierarchy, char p6)
+        {
+            try
+            {
+                if (designation.Trim() == "")
+                    return "";
+                if (mode == 'I')
+                    CAPDatabase.Execute("INSERT INTO tblDesignations (Designation, DesignationType, Hierarchy) SELECT @name, @type, @hierarchy WHERE NOT EXISTS (SELECT 1 FROM tblDesignations WHERE Designation = @name)",
+                        "@name", designation, "@type", designationType.ToString(), "@hierarchy", hierarchy);
+                else
+                    CAPDatabase.Execute("UPDATE tblDesignations SET Designation = @name, DesignationType = @type WHERE DesignationId = @id",
+                        "@name", designation, "@type", designationType.ToString(), "@id", designationId);
+                return "";
+            }
+            catch (System.Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+
+        // The caste categories (casteid, castename).
+        public DataTable GetCastes()
+        {
+            return GetCastes(0);
+        }
+
+        // The sub-castes of a category (casteid, castename); 0 = the categories.
+        public DataTable GetCastes(short parentCasteId)
+        {
+            return CAPDatabase.Table("SELECT CasteId AS casteid, CasteName AS castename FROM tblCastes WHERE ParentCasteId = @parent ORDER BY CasteName",
+                "@parent", parentCasteId);
+        }
     }
 }

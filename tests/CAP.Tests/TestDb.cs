@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Web;
+using System.Web.Hosting;
 using System.Web.Script.Serialization;
+using System.Web.SessionState;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -52,6 +55,34 @@ namespace CAP.Tests
         {
             var json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
+        }
+
+        // Points ConfigurationManager back at the test's App.config once a page has switched it to System.Web's configuration (no site here).
+        public static void AppConfig()
+        {
+            typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null,
+                Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+        }
+
+        // The folder of the site that AjaxRequest's requests are made to (~/ maps to it).
+        public static readonly string Site = Path.Combine(Path.GetTempPath(), "cap-test-site");
+
+        // Makes HttpContext.Current an Ajax request of the site (/ajax/x.ashx) with a session of id "t", as an [AjaxMethod(ReadWrite)] runs in.
+        public static void AjaxRequest()
+        {
+            AppDomain.CurrentDomain.SetData(".appPath", Site + "/");
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            HttpContext.Current = new HttpContext(new AjaxWorkerRequest());
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("t", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+        }
+
+        class AjaxWorkerRequest : SimpleWorkerRequest
+        {
+            public AjaxWorkerRequest() : base("", "", TextWriter.Null) { }
+            public override string GetFilePath() { return "/ajax/x.ashx"; }
+            public override string GetUriPath() { return "/ajax/x.ashx"; }
+            public override string GetPathInfo() { return ""; }
         }
 
         public void Dispose()

@@ -7,10 +7,9 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using NsCAPBO;
 using NsCAPDAL;
-using System.Data.SqlClient;
-using System.Data.OleDb;
+using Stores.SqlClient;
+using Stores.OleDb;
 using System.IO;
 
 public partial class Employee_attendancedownload : System.Web.UI.Page

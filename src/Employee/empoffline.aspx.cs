@@ -33,20 +33,20 @@ public partial class Employee_empoffline : System.Web.UI.Page
         string rtnMsg="";
         string eCode = "";
         bool success = true;
-        string filepath = Server.MapPath("..\\TempPhotos") + "\\ED_" + Session.SessionID + fileExt;
+        string filepath = Server.MapPath("../TempPhotos") + "/ED_" + Session.SessionID + fileExt;
         DataTable dtSource = new DataTable();
         StringBuilder empIds = new StringBuilder();
         CAPEmpDAL cDAL = new CAPEmpDAL();
         int rowNo = 1;
         try
         {
-            using (System.Data.OleDb.OleDbConnection objConn = new System.Data.OleDb.OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;data source=" + filepath + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=text;imex=1'"))
+            using (Stores.OleDb.OleDbConnection objConn = new Stores.OleDb.OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;data source=" + filepath + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=text;imex=1'"))
             {
                 objConn.Open();
-                System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand();
+                Stores.OleDb.OleDbCommand cmd = new Stores.OleDb.OleDbCommand();
                 cmd.Connection = objConn;
                 cmd.CommandText = "Select * From [" + sheetName.Trim().Replace("[", "").Replace("]", "") + "$]";
-                System.Data.OleDb.OleDbDataAdapter oleda = new System.Data.OleDb.OleDbDataAdapter(cmd);
+                Stores.OleDb.OleDbDataAdapter oleda = new Stores.OleDb.OleDbDataAdapter(cmd);
                 oleda.Fill(dtSource);
             }
             CAPAdminDAL adminDAL = new CAPAdminDAL();
@@ -123,9 +123,9 @@ public partial class Employee_empoffline : System.Web.UI.Page
                         }
                         string dob = dr["DateOfBirth"].ToString();
                         DateTime dt;
-                        if (dob != "") { if (DateTime.TryParse(dob, out dt)) { dob = dt.ToString("dd-MMM-yyyy"); } else { dob = General.DateConversion(dob); } }
+                        if (dob != "") { if (DateTime.TryParse(dob, new System.Globalization.CultureInfo("en-IN"), 0, out dt)) { dob = dt.ToString("dd-MMM-yyyy"); } else { dob = General.DateConversion(dob); } }
                         string doj = dr["DateOfJoining"].ToString();
-                        if (doj != "") { if (DateTime.TryParse(doj, out dt)) { doj = dt.ToString("dd-MMM-yyyy"); } else { doj = General.DateConversion(doj); } }
+                        if (doj != "") { if (DateTime.TryParse(doj, new System.Globalization.CultureInfo("en-IN"), 0, out dt)) { doj = dt.ToString("dd-MMM-yyyy"); } else { doj = General.DateConversion(doj); } }
 
                         StringBuilder sbAddress = new StringBuilder();
                         sbAddress.Append(dr["DoorNo"].ToString().Trim());
