@@ -17,7 +17,7 @@ namespace Stores
         // The file named by "Data Source" (|DataDirectory| as ASP.NET resolves it).
         internal static SqliteConnection Connection(string connectionString)
         {
-            return new SqliteConnection("Data Source=" + DataSource(connectionString));
+            return new SqliteConnection("Data Source=" + DataSource(connectionString) + ";FailIfMissing=True");
         }
 
         internal static string DataSource(string connectionString)
