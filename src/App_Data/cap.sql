@@ -299,3 +299,8 @@ CREATE TABLE tblEmployeePromotion (
     InsertedBy INTEGER,
     InsertedOn DATETIME
 );
+
+-- Attendance download (issue 9): the time of the newest punch taken from the attendance device, one row.
+CREATE TABLE tblAttendanceDownload (
+    LastDownloadDate DATETIME NOT NULL
+);

@@ -65,7 +65,14 @@ namespace CAP.Tests
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
         }
 
-        // A request of the test site (~/ maps to Site, where ~/TempPhotos/ exists), made HttpContext.Current, whose session holds
+        // Points ConfigurationManager back at the test's App.config once a page has switched it to System.Web's configuration (no site here).
+        public static void AppConfig()
+        {
+            typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null,
+                Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
+        }
+
+        // An Ajax request (/ajax/x.ashx) of the test site (~/ maps to Site, where ~/TempPhotos/ exists), made HttpContext.Current, whose session holds
         // these keys and values (name, value, ...) as the sign-in leaves them; no keys: nobody signed in. ASP.NET's configuration
         // needs an application path once there is a request.
         public static readonly string Site = Path.Combine(Path.GetTempPath(), "cap-test-site");
@@ -74,13 +81,16 @@ namespace CAP.Tests
         {
             public SiteRequest() : base("/", Site, "default.aspx", "", TextWriter.Null) { }
             public override string MapPath(string path) { return Path.Combine(Site, path.TrimStart('/')); }
+            public override string GetFilePath() { return "/ajax/x.ashx"; }
+            public override string GetUriPath() { return "/ajax/x.ashx"; }
+            public override string GetPathInfo() { return ""; }
         }
 
         public static HttpContext Session(params object[] keysAndValues)
         {
             Directory.CreateDirectory(Path.Combine(Site, "TempPhotos"));
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
-            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            AppDomain.CurrentDomain.SetData(".appPath", Site + "/");
             HttpContext.Current = new HttpContext(new SiteRequest());
             var items = new SessionStateItemCollection();
             for (int i = 0; i + 1 < keysAndValues.Length; i += 2)
