@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 namespace ASP
 {
-	[global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
 	public partial class employee_manassignments_aspx : Employee_ManAssignments
 	{
 		private static bool @__initialized;

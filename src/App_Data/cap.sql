@@ -250,3 +250,39 @@ CREATE TABLE tblPaySlipDetails (
     Type TEXT NOT NULL,
     SeqNo INTEGER NOT NULL
 );
+
+-- Assignments: work an assignor (AssignedBy, a signed-in employee) gives to staff; the screen that creates them is in
+-- another module. Attachments: the file name of the assignment's attachment under ~/Employee/Assignments/, '' for none.
+CREATE TABLE tblAssignments (
+    AID INTEGER PRIMARY KEY,
+    AssignedBy INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    ADate DATETIME NOT NULL,
+    Assignment TEXT NOT NULL,
+    Attachments TEXT NOT NULL DEFAULT ''
+);
+
+-- The staff an assignment is given to, each with its status: o open, c closed.
+CREATE TABLE tblAssignmentStaff (
+    AID INTEGER NOT NULL REFERENCES tblAssignments(AID),
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    AStatus TEXT NOT NULL DEFAULT 'o',
+    PRIMARY KEY (AID, EmployeeId)
+);
+
+-- An assignee's responses; RID is given by the page. Attachments: file names under ~/Employee/Responses/, comma-separated.
+CREATE TABLE tblAssignmentResponses (
+    RID INTEGER PRIMARY KEY,
+    AID INTEGER NOT NULL REFERENCES tblAssignments(AID),
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    RDate DATETIME NOT NULL,
+    Response TEXT NOT NULL,
+    Attachments TEXT NOT NULL DEFAULT ''
+);
+
+-- The assignor's remarks on an assignee's work.
+CREATE TABLE tblAssignmentRemarks (
+    AID INTEGER NOT NULL REFERENCES tblAssignments(AID),
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    RDate DATETIME NOT NULL,
+    Remarks TEXT NOT NULL
+);

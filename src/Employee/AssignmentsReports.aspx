@@ -1,5 +1,5 @@
 <%@ Page Title="Untitled Page" Language="C#" MasterPageFile="~/CAPMaster.master" AutoEventWireup="true" EnableSessionState ="True"
- CodeFile="AssignmentsReports.aspx.cs" Inherits="Employee_AssignmentsReports" %>
+ CodeBehind="AssignmentsReports.aspx.cs" Inherits="Employee_AssignmentsReports" %>
 
 
 
@@ -7,6 +7,12 @@
 
 <script src = "../Scripts/jquery.js" type = "text/javascript"></script>
 <script type = "text/javascript">
+ function OnBodyLoad()
+ {
+   $("#divReport").empty();
+   ResizeIFrame();
+ }
+
  function showDepartment()
  {
    $("#divReport").empty();
@@ -28,7 +34,7 @@ function fillStaff()
     try
     {
         if ($("#<%=ddlDepartments.ClientID%>").val() > 0) {
-            $("#<%=ddlEmployees.ClientID%>").find("option").remove();
+            $("#<%=ddlEmployees.ClientID%>").find("option:gt(0)").remove();
             var result = Employee_AssignmentsReports.fillStaff($("#<%=ddlDepartments.ClientID%>").val());
             var dtemployees = result.value;
             if (dtemployees.Rows.length > 0) {

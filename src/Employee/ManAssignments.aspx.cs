@@ -16,12 +16,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using Ajax;
-using iTextSharp.text;
-using iTextSharp.text.pdf;
-using NsBALWFUtility;
 using NsCAPDAL;
-using NsException;
-using Excel = Microsoft.Office.Interop.Excel;
 
 #endregion
 
@@ -101,13 +96,12 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
             HttpResponse resp = HttpContext.Current.Response;
             foreach (DataRow dt in dtbl.Rows)
             {
-                string[] files = Directory.GetFiles(Server.MapPath("~/Employee/Assignments/"));
-                string filePath = files[0];
+                string filePath = Server.MapPath("~/Employee/Assignments/" + dt["Attachments"]);
                 resp.Clear();
                 resp.ClearContent();
                 resp.ClearHeaders();
-                resp.ContentType = "application/octect-stream";
-                resp.AddHeader("Content-Disposition", "filename=" + filePath);
+                resp.ContentType = "application/octet-stream";
+                resp.AddHeader("Content-Disposition", "attachment; filename=" + Path.GetFileName(filePath));
                 resp.TransmitFile(filePath);
                 resp.End();
             }
@@ -130,7 +124,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         string msg;
         for (int i = 0; i < n; i++)
         {
-            arr += assignments[i];
+            arr += assignments[i] + ",";
         }
         arr = arr.Remove(arr.Length - 1);
         msg = objAdmin.deleteAssignments(arr, null);
@@ -162,7 +156,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
                 }
                 ecode = dr["ECode"].ToString();
                 strbuil.Append("<tr>");
-                strbuil.Append("<td align = 'center' class = 'cellBorder'><input type = 'checkbox' id = 'chb_" + i + "' title = ' " + dr["ECode"].ToString() + " ' /></td><td align = 'center' class = 'cellBorder'>" + i + "</td><td align = 'center' class = 'cellBorder'>" + dr["ECode"].ToString() + "</td><td align = 'center' class = 'cellBorder'><span class = 'spanLink' onclick = 'showStaffResponses(" + aid + "," + ecode + ")'>" + dr["EName"].ToString() + "</span></td><td align = 'center' class = 'cellBorder'>" + dr["Department"].ToString() + "</td><td align = 'center' class = 'cellBorder'> " + dr["Designation"].ToString() + "</td><td align = 'center' class = 'cellBorder'> " + str + "</td><td class = 'cellBorder'><input type = 'checkbox' id = 'chk3_" + i + "' name = '" + dr["ECode"].ToString() + "'  /></td>");
+                strbuil.Append("<td align = 'center' class = 'cellBorder'><input type = 'checkbox' id = 'chb_" + i + "' title = ' " + dr["ECode"].ToString() + " ' /></td><td align = 'center' class = 'cellBorder'>" + i + "</td><td align = 'center' class = 'cellBorder'>" + dr["ECode"].ToString() + "</td><td align = 'center' class = 'cellBorder'><span class = 'spanLink' onclick = 'showStaffResponses(" + aid + ",\"" + ecode + "\")'>" + dr["EName"].ToString() + "</span></td><td align = 'center' class = 'cellBorder'>" + dr["Department"].ToString() + "</td><td align = 'center' class = 'cellBorder'> " + dr["Designation"].ToString() + "</td><td align = 'center' class = 'cellBorder'> " + str + "</td><td class = 'cellBorder'><input type = 'checkbox' id = 'chk3_" + i + "' name = '" + dr["ECode"].ToString() + "'  /></td>");
                 strbuil.Append("</tr>");
                 i++;
             }

@@ -40,7 +40,16 @@ public partial class Employee_ResAssignments : System.Web.UI.Page,IRequiresSessi
         get { return this.Context.ApplicationInstance; }
     }
 
-    protected void Page_Load(object sender, EventArgs e)
+    // The folders the responses' files pass through; the plainest upload puts a file into ~/tmpAttachments, from where saveResponse moves it.
+    protected void Page_Init(object sender, EventArgs e)
     {
+        System.IO.Directory.CreateDirectory(Server.MapPath("~/tmpAttachments"));
+        System.IO.Directory.CreateDirectory(Server.MapPath("~/Employee/Responses"));
+    }
+
+    protected void btnUpload_Click(object sender, EventArgs e)
+    {
+        if (fuAttachment.HasFile)
+            fuAttachment.SaveAs(Server.MapPath("~/tmpAttachments/") + System.IO.Path.GetFileName(fuAttachment.FileName));
     }
 }

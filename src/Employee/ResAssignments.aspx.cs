@@ -196,7 +196,7 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
             if(dt != null && dt.Rows.Count >= 1)
             {
                 ResposeID = Convert.ToInt32(dt.Rows[0]["MaxNo"].ToString());
-                if(ResposeID != 1)
+                if(ResposeID >= 0)
                 {
                     ResposeID = ResposeID + 1;
                 }

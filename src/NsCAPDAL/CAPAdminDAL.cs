@@ -25,5 +25,135 @@ namespace NsCAPDAL
             return CAPDatabase.Table("SELECT LId, LName, LSName, LType, CheckEligibility FROM tblLeaveTypes WHERE @id = 0 OR LId = @id ORDER BY LId",
                 "@id", leaveTypeId);
         }
+
+        // The assignments an employee gave, newest first (the pages pass null for p1).
+        public DataTable showAssignments(object p1, int employeeId)
+        {
+            return CAPDatabase.Table("SELECT AID, ADate, Assignment, Attachments FROM tblAssignments WHERE AssignedBy = @emp ORDER BY ADate DESC, AID DESC",
+                "@emp", employeeId);
+        }
+
+        // The attachment of an assignment, a file under ~/Employee/Assignments/; no row when it has none.
+        public DataTable getAttachments(int aid)
+        {
+            return CAPDatabase.Table("SELECT Attachments FROM tblAssignments WHERE AID = @aid AND Attachments <> ''", "@aid", aid);
+        }
+
+        // Deletes the assignments of a comma list ("4,7") with their staff, responses and remarks (the pages pass null for p2).
+        public string deleteAssignments(string aidList, object p2)
+        {
+            const string assignments = " WHERE instr(',' || @ids || ',', ',' || AID || ',') > 0;";
+            return Write("DELETE FROM tblAssignmentRemarks" + assignments + "DELETE FROM tblAssignmentResponses" + assignments
+                + "DELETE FROM tblAssignmentStaff" + assignments + "DELETE FROM tblAssignments" + assignments, "Deleted.", "@ids", aidList);
+        }
+
+        // The staff an assignment is given to with their status (o open, c closed).
+        public DataTable showAssignedStaff(int aid)
+        {
+            return CAPDatabase.Table("SELECT s.AStatus, e.EmployeeCode AS ECode, e.EmployeeName AS EName, d.DepartmentName AS Department, g.Designation"
+                + " FROM tblAssignmentStaff s JOIN tblEmployees e ON e.EmployeeId = s.EmployeeId LEFT JOIN tblDepartments d ON d.DepartmentId = e.DepartmentId"
+                + " LEFT JOIN tblDesignations g ON g.DesignationId = e.DesignationId WHERE s.AID = @aid ORDER BY e.EmployeeCode", "@aid", aid);
+        }
+
+        const string AssignedStaff = " WHERE AID = @aid AND EmployeeId IN (SELECT EmployeeId FROM tblEmployees WHERE instr(',' || @codes || ',', ',' || EmployeeCode || ',') > 0);";
+
+        // Takes the staff of a comma list of employee codes off an assignment, with their responses and remarks.
+        public string deleteAssignedStaff(string employeeCodes, int aid)
+        {
+            return Write("DELETE FROM tblAssignmentRemarks" + AssignedStaff + "DELETE FROM tblAssignmentResponses" + AssignedStaff + "DELETE FROM tblAssignmentStaff" + AssignedStaff,
+                "Deleted.", "@codes", employeeCodes, "@aid", aid);
+        }
+
+        // Opens the assignment again for those of the staff (comma list of codes) whose status is closed and closes it for the others.
+        public string ModifyStatus(string employeeCodes, int aid)
+        {
+            return Write("UPDATE tblAssignmentStaff SET AStatus = CASE AStatus WHEN 'o' THEN 'c' ELSE 'o' END" + AssignedStaff, "Status changed.", "@codes", employeeCodes, "@aid", aid);
+        }
+
+        // An assignee's responses to an assignment, the assignor's remarks on them and the assignee's name.
+        public DataSet getResponses(int aid, string employeeCode)
+        {
+            const string assignee = " WHERE AID = @aid AND EmployeeId = (SELECT EmployeeId FROM tblEmployees WHERE EmployeeCode = @code) ORDER BY RDate, ";
+            return CAPDatabase.Query("SELECT RID, RDate, Response, Attachments FROM tblAssignmentResponses" + assignee + "RID;"
+                + "SELECT RDate, Remarks FROM tblAssignmentRemarks" + assignee + "rowid;"
+                + "SELECT EmployeeName AS EName FROM tblEmployees WHERE EmployeeCode = @code;", "@aid", aid, "@code", employeeCode);
+        }
+
+        // Adds the assignor's remarks on an assignee's work.
+        public string saveAssignerRemarks(int aid, string employeeCode, string remarks)
+        {
+            return Write("INSERT INTO tblAssignmentRemarks (AID, EmployeeId, RDate, Remarks) SELECT @aid, EmployeeId, @date, @remarks FROM tblEmployees WHERE EmployeeCode = @code",
+                "Remarks saved.", "@aid", aid, "@code", employeeCode, "@date", CAPDatabase.IsoDate(General.ConvertUTCTimeToIndianTime()), "@remarks", remarks);
+        }
+
+        const string SelfAssignments = "SELECT a.AID, a.ADate, a.Assignment, a.Attachments, s.AStatus, b.EmployeeName AS AssignedBy, g.Designation"
+            + " FROM tblAssignmentStaff s JOIN tblAssignments a ON a.AID = s.AID JOIN tblEmployees b ON b.EmployeeId = a.AssignedBy"
+            + " LEFT JOIN tblDesignations g ON g.DesignationId = b.DesignationId WHERE s.EmployeeId = @emp";
+
+        // The assignments given to an employee, newest first, with the assignor's name and designation.
+        public DataTable showSelfAssignments(int employeeId)
+        {
+            return CAPDatabase.Table(SelfAssignments + " ORDER BY a.ADate DESC, a.AID DESC", "@emp", employeeId);
+        }
+
+        // An assignment given to an employee, the employee's responses to it and the assignor's remarks.
+        public DataSet showResponses(int aid, int employeeId)
+        {
+            return CAPDatabase.Query(SelfAssignments + " AND s.AID = @aid;"
+                + "SELECT RID, RDate, Response, Attachments FROM tblAssignmentResponses WHERE AID = @aid AND EmployeeId = @emp ORDER BY RDate, RID;"
+                + "SELECT RDate, Remarks FROM tblAssignmentRemarks WHERE AID = @aid AND EmployeeId = @emp ORDER BY RDate, rowid;", "@aid", aid, "@emp", employeeId);
+        }
+
+        // The highest response id in MaxNo, 0 when there is none.
+        public DataTable getMaxResponseID()
+        {
+            return CAPDatabase.Table("SELECT IFNULL(MAX(RID), 0) AS MaxNo FROM tblAssignmentResponses");
+        }
+
+        // Saves an assignee's response with the comma list of its files under ~/Employee/Responses/.
+        public string saveResponse(int responseId, int employeeId, int aid, string response, string attachments)
+        {
+            return Write("INSERT INTO tblAssignmentResponses (RID, AID, EmployeeId, RDate, Response, Attachments) VALUES (@rid, @aid, @emp, @date, @response, @files)",
+                "Response saved.", "@rid", responseId, "@aid", aid, "@emp", employeeId, "@date", CAPDatabase.IsoDate(General.ConvertUTCTimeToIndianTime()),
+                "@response", response, "@files", (attachments ?? "").Trim(','));
+        }
+
+        // The present staff of a department: EmployeeId, EName.
+        public DataTable GetStaff(int departmentId)
+        {
+            return CAPDatabase.Table("SELECT EmployeeId, EmployeeName AS EName FROM tblEmployees WHERE DepartmentId = @dept AND Status = 'P' ORDER BY EmployeeName",
+                "@dept", departmentId);
+        }
+
+        const string PendingAssignments = "SELECT e.EmployeeName AS EName, g.Designation, d.DepartmentName AS Department, a.Assignment, a.Attachments, a.ADate,"
+            + " CAST(julianday(@today) - julianday(date(a.ADate)) AS INTEGER) AS PDays FROM tblAssignments a JOIN tblAssignmentStaff s ON s.AID = a.AID"
+            + " JOIN tblEmployees e ON e.EmployeeId = s.EmployeeId LEFT JOIN tblDepartments d ON d.DepartmentId = e.DepartmentId"
+            + " LEFT JOIN tblDesignations g ON g.DesignationId = e.DesignationId WHERE a.AssignedBy = @admin AND s.AStatus = 'o'";
+
+        // The assignments an assignor gave between two dates that are still open, with the days they have been pending.
+        public DataTable getAssignments(int employeeId, string fromDate, string toDate)
+        {
+            return CAPDatabase.Table(PendingAssignments + " AND date(a.ADate) BETWEEN @from AND @to ORDER BY a.ADate, e.EmployeeName", "@admin", employeeId,
+                "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate), "@today", CAPDatabase.IsoDate(General.ConvertUTCTimeToIndianTime().Date));
+        }
+
+        // The assignments an assignor gave that are still open for one employee, or for the staff of a department when employeeId is 0.
+        public DataTable getAssignmentsReport(int adminId, int employeeId, int departmentId)
+        {
+            return CAPDatabase.Table(PendingAssignments + " AND (@emp = 0 OR s.EmployeeId = @emp) AND (@dept = 0 OR e.DepartmentId = @dept) ORDER BY e.EmployeeName, a.ADate",
+                "@admin", adminId, "@emp", employeeId, "@dept", departmentId, "@today", CAPDatabase.IsoDate(General.ConvertUTCTimeToIndianTime().Date));
+        }
+
+        // Runs the statements of a write in one transaction and answers done.
+        static string Write(string sql, string done, params object[] parameters)
+        {
+            using (var connection = CAPDatabase.Open())
+            using (var transaction = connection.BeginTransaction())
+            {
+                CAPDatabase.Execute(connection, sql, parameters);
+                transaction.Commit();
+            }
+            return done;
+        }
     }
 }

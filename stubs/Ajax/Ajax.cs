@@ -95,7 +95,8 @@ namespace Ajax
             }
             else
             {
-                string body = new StreamReader(context.Request.InputStream, context.Request.ContentEncoding).ReadToEnd();
+                // A method that writes a file to the response is reached as a browser downloads: a GET with the arguments in ?args=.
+                string body = context.Request.QueryString["args"] ?? new StreamReader(context.Request.InputStream, context.Request.ContentEncoding).ReadToEnd();
                 string json = Invoke(_type, method, body);
                 context.Response.ContentType = "application/json";
                 context.Response.Write(json);

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Web;
+using System.Web.Hosting;
 using System.Web.Script.Serialization;
+using System.Web.SessionState;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -54,8 +57,34 @@ namespace CAP.Tests
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
         }
 
+        // Signs an employee in for a page's [AjaxMethod]: HttpContext.Current becomes a request of a site whose root is Folder, with UserId in its session.
+        public SiteRequest SignIn(int userId)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            var request = new SiteRequest(Folder);
+            HttpContext.Current = new HttpContext(request);
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer("t", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current.Session["UserId"] = userId.ToString();
+            return request;
+        }
+
+        // A request of the site at root: maps virtual paths into it and keeps the headers and files of the response.
+        public class SiteRequest : SimpleWorkerRequest
+        {
+            readonly string _root;
+            public readonly Dictionary<string, string> Headers = new Dictionary<string, string>();
+            public readonly List<string> Files = new List<string>();
+
+            public SiteRequest(string root) : base("/", root, "page.aspx", "", TextWriter.Null) { _root = root; }
+            public override string MapPath(string path) { return Path.Combine(_root, path.TrimStart('/')); }
+            public override void SendUnknownResponseHeader(string name, string value) { Headers[name] = value; }
+            public override void SendResponseFromFile(string filename, long offset, long length) { Files.Add(filename); }
+        }
+
         public void Dispose()
         {
+            HttpContext.Current = null;
             Directory.Delete(Folder, true);
         }
     }
