@@ -1,6 +1,8 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Globalization;
+using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
 
@@ -60,5 +62,45 @@ public class General
     {
         return "<div class='utilityButtons'>" + (allowPrint ? "<input type='button' class='buttonStyle' value='Print' onclick='window.print()' /> " : "")
             + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + onCloseScript + "\" /></div>";
+    }
+
+    // Binds the departments to a drop-down list under a first item of value 0 and runs onChangeScript when another is chosen.
+    public void FillDepartmentDropDown(DropDownList ddl, string firstItemText, string onChangeScript)
+    {
+        ddl.DataValueField = "DepartmentId";
+        ddl.DataTextField = "DepartmentName";
+        ddl.DataSource = new NsCAPDAL.CAPAdminDAL().GetDepartments(0);
+        ddl.DataBind();
+        ddl.Items.Insert(0, new ListItem(firstItemText, "0"));
+        ddl.Attributes.Add("onchange", onChangeScript);
+    }
+
+    // A list box (id lstEmployees, width in %) of the present staff of a department (0 = all) that runs onClickScript when clicked;
+    // an option's value is the EmployeeId, its title the DepartmentId.
+    public string EmployeesListBox(int departmentId, int width, string onClickScript)
+    {
+        StringBuilder sb = new StringBuilder("<select id='lstEmployees' size='10' style='width:" + width + "%' onclick='" + onClickScript + "'>");
+        foreach (DataRow dr in new NsCAPDAL.CAPEmpDAL().GetEmployeesList(departmentId).Tables[0].Rows)
+            sb.Append("<option value='" + dr["EmployeeId"] + "' title='" + dr["DepartmentId"] + "'>" + HttpUtility.HtmlEncode(dr["EmployeeCode"] + " - " + dr["EmployeeName"]) + "</option>");
+        return sb.Append("</select>").ToString();
+    }
+
+    // A table of one employee's additional work: name, related to (department, college or society), period or year, description.
+    public string FillEmployeeAdditionalWork(int employeeId)
+    {
+        DataTable dt = new NsCAPDAL.CAPAdminDAL().GetFacultyAdditionalWork(employeeId);
+        if (dt.Rows.Count == 0)
+            return "<span class='style24'>No additional work.</span>";
+        StringBuilder sb = new StringBuilder("<table width='100%' cellspacing='0' cellpadding='2' border='1'><tr class='reportHeading2' align='left'>"
+            + "<td>Sl.No</td><td>Name Of Work</td><td>Related To</td><td>Period</td><td>Description</td></tr>");
+        int sno = 1;
+        foreach (DataRow row in dt.Rows)
+        {
+            string workType = row["WorkType"].ToString();
+            sb.Append("<tr class='reportData1' align='left'><td>" + sno++ + "</td><td>" + row["NameOfWork"] + "</td><td>"
+                + (workType == "D" ? "Department" : workType == "C" ? "College" : workType == "S" ? "Society" : "") + "</td><td>"
+                + (row["WorkPeriodType"].ToString() == "P" ? row["FDate"] + " To " + row["TDate"] : "For the year " + row["WorkYear"]) + "</td><td>" + row["WorkDescription"] + "</td></tr>");
+        }
+        return sb.Append("</table>").ToString();
     }
 }

@@ -286,3 +286,51 @@ CREATE TABLE tblAssignmentRemarks (
     RDate DATETIME NOT NULL,
     Remarks TEXT NOT NULL
 );
+
+-- Courses taught: the courses, their branches and semesters, the departments that offer a course, and the course,
+-- branch (0: the course has none) and semester each member of staff teaches.
+CREATE TABLE tblCourses (
+    CourseId INTEGER PRIMARY KEY,
+    CourseName TEXT NOT NULL,
+    CourseCode TEXT
+);
+
+CREATE TABLE tblBranches (
+    BranchId INTEGER PRIMARY KEY,
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    Branch TEXT NOT NULL
+);
+
+CREATE TABLE tblSemesters (
+    SemesterId INTEGER PRIMARY KEY,
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    SemesterName TEXT NOT NULL
+);
+
+CREATE TABLE tblDepartmentCourses (
+    DepartmentId INTEGER NOT NULL REFERENCES tblDepartments(DepartmentId),
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    PRIMARY KEY (DepartmentId, CourseId)
+);
+
+CREATE TABLE tblStaffCourses (
+    SerialNo INTEGER PRIMARY KEY,
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    BranchId INTEGER NOT NULL DEFAULT 0,
+    SemesterId INTEGER NOT NULL REFERENCES tblSemesters(SemesterId)
+);
+
+-- Additional work of faculty. WorkType: D department, C college, S society work; WorkPeriodType: P for the period
+-- FDate to TDate, A for the year WorkYear.
+CREATE TABLE tblFacultyAdditionalWork (
+    SerialNo INTEGER PRIMARY KEY,
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    WorkType TEXT NOT NULL,
+    WorkPeriodType TEXT NOT NULL,
+    FDate DATETIME,
+    TDate DATETIME,
+    WorkYear INT,
+    NameOfWork TEXT NOT NULL,
+    WorkDescription TEXT
+);

@@ -18,17 +18,7 @@ using Ajax;
 
 public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessionState
 {
-    protected DefaultProfile Profile
-    {
-        get { return (DefaultProfile)this.Context.Profile; }
-    }
-
-    protected new HttpApplication ApplicationInstance
-    {
-        get { return this.Context.ApplicationInstance; }
-    }
-   
-    protected void Page_Load(object sender, EventArgs e)
+    protected void Page_Init(object sender, EventArgs e)
     {
    
         Utility.RegisterTypeForAjax(typeof(Employee_staffvscourse ));

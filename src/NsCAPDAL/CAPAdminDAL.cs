@@ -144,6 +144,54 @@ namespace NsCAPDAL
                 "@admin", adminId, "@emp", employeeId, "@dept", departmentId, "@today", CAPDatabase.IsoDate(General.ConvertUTCTimeToIndianTime().Date));
         }
 
+        // The courses in [0]: CourseId, CourseName, CourseCode (the pages pass false for p).
+        public DataTable[] GetCourses(bool p)
+        {
+            return new[] { CAPDatabase.Table("SELECT CourseId, CourseName, CourseCode FROM tblCourses ORDER BY CourseName") };
+        }
+
+        // A course's branches (BranchId, Branch) and semesters (SemesterId, SemesterName).
+        public DataSet GetBranchesAndSemestersByCourseId(int courseId)
+        {
+            return CAPDatabase.Query("SELECT BranchId, Branch FROM tblBranches WHERE CourseId = @course ORDER BY Branch;"
+                + "SELECT SemesterId, SemesterName FROM tblSemesters WHERE CourseId = @course ORDER BY SemesterId;", "@course", courseId);
+        }
+
+        // The additional work of all faculty with their department, code and name; periods as dd/MM/yyyy.
+        public DataTable GetFacultyAdditionalWork()
+        {
+            return GetFacultyAdditionalWork(0);
+        }
+
+        // The additional work of one employee (0 = all).
+        public DataTable GetFacultyAdditionalWork(int employeeId)
+        {
+            return CAPDatabase.Table("SELECT w.SerialNo, w.EmployeeId, e.DepartmentId, e.EmployeeCode, e.EmployeeName, w.WorkType, w.WorkPeriodType,"
+                + " strftime('%d/%m/%Y', w.FDate) AS FDate, strftime('%d/%m/%Y', w.TDate) AS TDate, w.WorkYear, w.NameOfWork, w.WorkDescription"
+                + " FROM tblFacultyAdditionalWork w JOIN tblEmployees e ON e.EmployeeId = w.EmployeeId WHERE @emp = 0 OR w.EmployeeId = @emp"
+                + " ORDER BY e.EmployeeName, IFNULL(w.FDate, w.WorkYear || '-01-01'), w.SerialNo", "@emp", employeeId);
+        }
+
+        // Adds (serialNo 0) or updates an additional work: from and to dates (dd-MMM-yyyy) for a period (P), the year for an annual work (A).
+        public string SaveFacultyAdditionalWork(int serialNo, int employeeId, char workType, char workPeriodType, string fromDate, string toDate, int workYear, string workName, string workDescription)
+        {
+            bool period = workPeriodType == 'P';
+            object[] parameters = { "@serial", serialNo, "@emp", employeeId, "@type", workType.ToString(), "@period", workPeriodType.ToString(),
+                "@from", period ? CAPDatabase.IsoDate(fromDate) : null, "@to", period ? CAPDatabase.IsoDate(toDate) : null, "@year", period ? (object)null : workYear,
+                "@name", workName, "@description", workDescription };
+            if (serialNo == 0)
+                return Write("INSERT INTO tblFacultyAdditionalWork (EmployeeId, WorkType, WorkPeriodType, FDate, TDate, WorkYear, NameOfWork, WorkDescription)"
+                    + " VALUES (@emp, @type, @period, @from, @to, @year, @name, @description)", "Saved.", parameters);
+            return Write("UPDATE tblFacultyAdditionalWork SET EmployeeId = @emp, WorkType = @type, WorkPeriodType = @period, FDate = @from, TDate = @to, WorkYear = @year,"
+                + " NameOfWork = @name, WorkDescription = @description WHERE SerialNo = @serial", "Updated.", parameters);
+        }
+
+        // Deletes an additional work.
+        public string DeleteFacultyAdditionalWork(int serialNo)
+        {
+            return Write("DELETE FROM tblFacultyAdditionalWork WHERE SerialNo = @serial", "Deleted.", "@serial", serialNo);
+        }
+
         // Runs the statements of a write in one transaction and answers done.
         static string Write(string sql, string done, params object[] parameters)
         {

@@ -58,5 +58,70 @@ namespace NsCAPDAL
                 + lines + "'E' ORDER BY d.SeqNo;" + lines + "'D' ORDER BY d.SeqNo;",
                 "@desig", designationId, "@month", int.Parse(parts[0]), "@year", int.Parse(parts[1]));
         }
+
+        // The report of staff by department and course keys a department by its UnitCode, the department's id as text.
+        // [0] departments (dptname, UnitCode) and [1] courses (coursename, CourseId).
+        public DataSet getDepts_Courses_data()
+        {
+            return CAPDatabase.Query("SELECT DepartmentName AS dptname, CAST(DepartmentId AS TEXT) AS UnitCode FROM tblDepartments ORDER BY DepartmentName;"
+                + "SELECT CourseId, CourseName AS coursename FROM tblCourses ORDER BY CourseName;");
+        }
+
+        // The present staff of a department ("0" = all): csid (code), empname.
+        public DataTable GetStaffByDept(string deptCode)
+        {
+            return CAPDatabase.Table("SELECT EmployeeCode AS csid, EmployeeName AS empname FROM tblEmployees WHERE Status = 'P' AND (@dept = '0' OR DepartmentId = @dept) ORDER BY EmployeeName",
+                "@dept", deptCode);
+        }
+
+        // The staff who teach a course: csid (code), empname, coursecode, stname (the staff name).
+        public DataTable GetStaffByCourse(int courseId)
+        {
+            return CAPDatabase.Table("SELECT DISTINCT e.EmployeeCode AS csid, e.EmployeeName AS empname, c.CourseCode AS coursecode, e.EmployeeName AS stname FROM tblStaffCourses s"
+                + " JOIN tblEmployees e ON e.EmployeeId = s.EmployeeId JOIN tblCourses c ON c.CourseId = s.CourseId WHERE s.CourseId = @course ORDER BY e.EmployeeName", "@course", courseId);
+        }
+
+        // The courses each department offers: UnitCode, courseid.
+        public DataTable getDeptCourse()
+        {
+            return CAPDatabase.Table("SELECT CAST(DepartmentId AS TEXT) AS UnitCode, CourseId AS courseid FROM tblDepartmentCourses");
+        }
+
+        // The courses a department offers: courseid, coursename.
+        public DataTable GetCourse(string deptCode)
+        {
+            return CAPDatabase.Table("SELECT c.CourseId AS courseid, c.CourseName AS coursename FROM tblCourses c JOIN tblDepartmentCourses d ON d.CourseId = c.CourseId"
+                + " WHERE d.DepartmentId = @dept ORDER BY c.CourseName", "@dept", deptCode);
+        }
+
+        // The courses, branches and semesters assigned to an employee (0 = all staff).
+        public DataTable GetEmployeeAssignedCourses(int employeeId)
+        {
+            return CAPDatabase.Table("SELECT s.SerialNo, s.EmployeeId, s.CourseId, s.BranchId, s.SemesterId, c.CourseName, b.Branch, m.SemesterName FROM tblStaffCourses s"
+                + " LEFT JOIN tblCourses c ON c.CourseId = s.CourseId LEFT JOIN tblBranches b ON b.BranchId = s.BranchId LEFT JOIN tblSemesters m ON m.SemesterId = s.SemesterId"
+                + " WHERE @emp = 0 OR s.EmployeeId = @emp ORDER BY c.CourseName, b.Branch, s.SemesterId", "@emp", employeeId);
+        }
+
+        // Saves the rows added to the table of GetEmployeeAssignedCourses.
+        public string SaveEmployeeAssignedCourse(DataTable assignments)
+        {
+            using (var connection = CAPDatabase.Open())
+            using (var transaction = connection.BeginTransaction())
+            {
+                foreach (DataRow row in assignments.Rows)
+                    if (row.RowState == DataRowState.Added)
+                        CAPDatabase.Execute(connection, "INSERT INTO tblStaffCourses (EmployeeId, CourseId, BranchId, SemesterId) VALUES (@emp, @course, @branch, @semester)",
+                            "@emp", row["EmployeeId"], "@course", row["CourseId"], "@branch", row["BranchId"], "@semester", row["SemesterId"]);
+                transaction.Commit();
+            }
+            return "Saved.";
+        }
+
+        // Deletes the assigned courses of a comma list of serial numbers ("3,7,0").
+        public string DeleteAssignedCourse(string serialNos)
+        {
+            CAPDatabase.Execute("DELETE FROM tblStaffCourses WHERE instr(',' || @serials || ',', ',' || SerialNo || ',') > 0", "@serials", serialNos);
+            return "Deleted.";
+        }
     }
 }

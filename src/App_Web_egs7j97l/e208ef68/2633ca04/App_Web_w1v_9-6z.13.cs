@@ -1,9 +1,7 @@
 namespace ASP
 {
     using Ajax;
-    using AmountInWords;
     using Microsoft.CSharp;
-    using Microsoft.VisualBasic;
     using System.CodeDom.Compiler;
     using System.Diagnostics;
     using System.Drawing.Design;

@@ -1,6 +1,5 @@
 using Ajax;
 using ASP;
-using Microsoft.VisualBasic;
 using System;
 using System.Data;
 using System.Runtime.CompilerServices;
@@ -14,7 +13,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-public class Employee_staffvscourse : Page, IRequiresSessionState
+public partial class Employee_staffvscourse : Page, IRequiresSessionState
 {
     protected DropDownList ddlDept;
     protected DropDownList ddlCourse;
