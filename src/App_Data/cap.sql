@@ -304,3 +304,87 @@ CREATE TABLE tblEmployeePromotion (
 CREATE TABLE tblAttendanceDownload (
     LastDownloadDate DATETIME NOT NULL
 );
+
+-- Assignments: work an assignor (AssignedBy, a signed-in employee) gives to staff; the screen that creates them is in
+-- another module. Attachments: the file name of the assignment's attachment under ~/Employee/Assignments/, '' for none.
+CREATE TABLE tblAssignments (
+    AID INTEGER PRIMARY KEY,
+    AssignedBy INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    ADate DATETIME NOT NULL,
+    Assignment TEXT NOT NULL,
+    Attachments TEXT NOT NULL DEFAULT ''
+);
+
+-- The staff an assignment is given to, each with its status: o open, c closed.
+CREATE TABLE tblAssignmentStaff (
+    AID INTEGER NOT NULL REFERENCES tblAssignments(AID),
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    AStatus TEXT NOT NULL DEFAULT 'o',
+    PRIMARY KEY (AID, EmployeeId)
+);
+
+-- An assignee's responses; RID is given by the page. Attachments: file names under ~/Employee/Responses/, comma-separated.
+CREATE TABLE tblAssignmentResponses (
+    RID INTEGER PRIMARY KEY,
+    AID INTEGER NOT NULL REFERENCES tblAssignments(AID),
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    RDate DATETIME NOT NULL,
+    Response TEXT NOT NULL,
+    Attachments TEXT NOT NULL DEFAULT ''
+);
+
+-- The assignor's remarks on an assignee's work.
+CREATE TABLE tblAssignmentRemarks (
+    AID INTEGER NOT NULL REFERENCES tblAssignments(AID),
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    RDate DATETIME NOT NULL,
+    Remarks TEXT NOT NULL
+);
+
+-- Courses taught: the courses, their branches and semesters, the departments that offer a course, and the course,
+-- branch (0: the course has none) and semester each member of staff teaches.
+CREATE TABLE tblCourses (
+    CourseId INTEGER PRIMARY KEY,
+    CourseName TEXT NOT NULL,
+    CourseCode TEXT
+);
+
+CREATE TABLE tblBranches (
+    BranchId INTEGER PRIMARY KEY,
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    Branch TEXT NOT NULL
+);
+
+CREATE TABLE tblSemesters (
+    SemesterId INTEGER PRIMARY KEY,
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    SemesterName TEXT NOT NULL
+);
+
+CREATE TABLE tblDepartmentCourses (
+    DepartmentId INTEGER NOT NULL REFERENCES tblDepartments(DepartmentId),
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    PRIMARY KEY (DepartmentId, CourseId)
+);
+
+CREATE TABLE tblStaffCourses (
+    SerialNo INTEGER PRIMARY KEY,
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    CourseId INTEGER NOT NULL REFERENCES tblCourses(CourseId),
+    BranchId INTEGER NOT NULL DEFAULT 0,
+    SemesterId INTEGER NOT NULL REFERENCES tblSemesters(SemesterId)
+);
+
+-- Additional work of faculty. WorkType: D department, C college, S society work; WorkPeriodType: P for the period
+-- FDate to TDate, A for the year WorkYear.
+CREATE TABLE tblFacultyAdditionalWork (
+    SerialNo INTEGER PRIMARY KEY,
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    WorkType TEXT NOT NULL,
+    WorkPeriodType TEXT NOT NULL,
+    FDate DATETIME,
+    TDate DATETIME,
+    WorkYear INT,
+    NameOfWork TEXT NOT NULL,
+    WorkDescription TEXT
+);

@@ -72,19 +72,10 @@ namespace CAP.Tests
                 Activator.CreateInstance(typeof(System.Configuration.ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true));
         }
 
-        // An Ajax request (/ajax/x.ashx) of the test site (~/ maps to Site, where ~/TempPhotos/ exists), made HttpContext.Current, whose session holds
-        // these keys and values (name, value, ...) as the sign-in leaves them; no keys: nobody signed in. ASP.NET's configuration
-        // needs an application path once there is a request.
-        public static readonly string Site = Path.Combine(Path.GetTempPath(), "cap-test-site");
-
-        class SiteRequest : SimpleWorkerRequest
-        {
-            public SiteRequest() : base("/", Site, "default.aspx", "", TextWriter.Null) { }
-            public override string MapPath(string path) { return Path.Combine(Site, path.TrimStart('/')); }
-            public override string GetFilePath() { return "/ajax/x.ashx"; }
-            public override string GetUriPath() { return "/ajax/x.ashx"; }
-            public override string GetPathInfo() { return ""; }
-        }
+        // An Ajax request (/ajax/x.ashx) of the test site (~/ maps to the test's Folder, where ~/TempPhotos/ exists), made HttpContext.Current,
+        // whose session holds these keys and values (name, value, ...) as the sign-in leaves them; no keys: nobody signed in.
+        // ASP.NET's configuration needs an application path once there is a request.
+        public static string Site { get { return (string)AppDomain.CurrentDomain.GetData("DataDirectory"); } }
 
         public static HttpContext Session(params object[] keysAndValues)
         {
@@ -100,8 +91,26 @@ namespace CAP.Tests
             return HttpContext.Current;
         }
 
+        // The request of the current context, with the headers and files of its response.
+        public static SiteRequest Request { get { return (SiteRequest)((IServiceProvider)HttpContext.Current).GetService(typeof(HttpWorkerRequest)); } }
+
+        public class SiteRequest : SimpleWorkerRequest
+        {
+            public readonly Dictionary<string, string> Headers = new Dictionary<string, string>();
+            public readonly List<string> Files = new List<string>();
+
+            public SiteRequest() : base("/", Site, "default.aspx", "", TextWriter.Null) { }
+            public override string MapPath(string path) { return Path.Combine(Site, path.TrimStart('/')); }
+            public override string GetFilePath() { return "/ajax/x.ashx"; }
+            public override string GetUriPath() { return "/ajax/x.ashx"; }
+            public override string GetPathInfo() { return ""; }
+            public override void SendUnknownResponseHeader(string name, string value) { Headers[name] = value; }
+            public override void SendResponseFromFile(string filename, long offset, long length) { Files.Add(filename); }
+        }
+
         public void Dispose()
         {
+            HttpContext.Current = null;
             Directory.Delete(Folder, true);
         }
     }
