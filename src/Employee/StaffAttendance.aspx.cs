@@ -11,17 +11,9 @@ using System.Web.SessionState;
 using System.Web.Profile;
 using System.Web.Configuration;
 using NsCAPDAL;
-using NsCAPBal;
 public partial class StaffAttendance : System.Web.UI.Page,IRequiresSessionState
 {
     CAPEmpDAL dalObj = new NsCAPDAL.CAPEmpDAL();
-    protected DefaultProfile Profile
-    {
-        get
-        {
-            return (DefaultProfile)this.Context.Profile;
-        }
-    }
     protected override void OnInit(EventArgs e)
     {
         try
@@ -34,25 +26,8 @@ public partial class StaffAttendance : System.Web.UI.Page,IRequiresSessionState
             Response.Redirect("../Login.aspx");
         }
     } 
-    protected void Page_Load(object sender, EventArgs e)
+    protected void Page_PreRender(object sender, EventArgs e)
     {
-        if (!IsPostBack)
-        {
-
-            DataSet ds = dalObj.getDepts_Courses_data();
-            ddlDept.DataSource = ds.Tables[0];
-            ddlDept.DataTextField = "dptname";
-            ddlDept.DataValueField = "UnitCode";
-            ddlDept.DataBind();
-            ddlDept.Items.Insert(0, "-Select-");
-
-            TimeSpan tsActIn = dalObj.ActinTime();
-            spnActIn.InnerText = tsActIn.ToString();
-
-            TimeSpan tsActOut = dalObj.ActOutTime();
-            spnActOut.InnerText = tsActOut.ToString();
-        }
-
         try
         {
             if (!this.ClientScript.IsClientScriptIncludeRegistered("App_StaffAttGraph"))

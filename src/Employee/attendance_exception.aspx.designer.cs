@@ -7,7 +7,6 @@ namespace ASP {
     /// <remarks>
     /// Auto-generated class.
     /// </remarks>
-    [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public partial class employee_attendance_exception_aspx : global::Employee_attendance_exception {
         
         /// <summary>

@@ -15,6 +15,7 @@ public partial class staffattendancereport : System.Web.UI.Page
 {
     CAPAdminDAL objAdmin;
     CAPEmpDAL objEmp;
+    protected DropDownList ddlDepartment;
     protected void Page_Load(object sender, EventArgs e)
     {
         Utility.RegisterTypeForAjax(typeof(staffattendancereport));

@@ -7,7 +7,6 @@ namespace ASP {
     /// <remarks>
     /// Auto-generated class.
     /// </remarks>
-    [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     public partial class employee_staffattendancereport_aspx : global::staffattendancereport {
         
         /// <summary>

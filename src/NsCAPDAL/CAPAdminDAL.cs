@@ -25,5 +25,11 @@ namespace NsCAPDAL
             return CAPDatabase.Table("SELECT LId, LName, LSName, LType, CheckEligibility FROM tblLeaveTypes WHERE @id = 0 OR LId = @id ORDER BY LId",
                 "@id", leaveTypeId);
         }
+
+        // The on and off duty times (HH:mm) of the first shift's first day.
+        public DataTable GetStaffWorkingHours()
+        {
+            return CAPDatabase.Table("SELECT OnDutyTime, OffDutyTime FROM tblShifts ORDER BY ShiftId, DayId LIMIT 1");
+        }
     }
 }

@@ -47,6 +47,49 @@ namespace NsCAPDAL
                 "@emp", employeeId, "@dept", departmentId, "@type", employeeType ?? "", "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate));
         }
 
+        // The present staff of a department of type T or N with their punches of the date (dd/MM/yyyy): first in, last out.
+        public DataTable GetStaffDayPunches(int departmentId, string date, char employeeType)
+        {
+            return CAPDatabase.Table("SELECT p.*, IFNULL(strftime('%H:%M', p.InTime), '') AS inpunch, IFNULL(strftime('%H:%M', p.OutTime), '') AS outpunch FROM (SELECT e.EmployeeCode, e.EmployeeName, IFNULL(e.DeviceId, '') AS DeviceId,"
+                + " (SELECT MIN(c.CheckTime) FROM checkinout c WHERE c.Userid = e.DeviceId AND date(c.CheckTime) = @date AND c.CheckType = 'I') AS InTime,"
+                + " (SELECT MAX(c.CheckTime) FROM checkinout c WHERE c.Userid = e.DeviceId AND date(c.CheckTime) = @date AND c.CheckType = 'O') AS OutTime"
+                + " FROM tblEmployees e WHERE e.Status = 'P' AND e.DepartmentId = @dept AND e.EmployeeType = @type ORDER BY e.EmployeeCode) p",
+                "@dept", departmentId, "@date", CAPDatabase.IsoDate(date), "@type", employeeType.ToString());
+        }
+
+        // Runs deleteSql (the day's punches of the staff saved) and stores the punches (Userid, CheckTime, CheckType, Sensorid) in one transaction.
+        public string InsertStaffAttendance(DataTable punches, string deleteSql)
+        {
+            using (var connection = CAPDatabase.Open())
+            using (var transaction = connection.BeginTransaction())
+            {
+                CAPDatabase.Execute(connection, deleteSql);
+                foreach (DataRow _row in punches.Rows)
+                    CAPDatabase.Execute(connection, "INSERT INTO checkinout (Userid, CheckTime, CheckType, Sensorid) VALUES (@id, @time, @type, @sensor)",
+                        "@id", _row["Userid"], "@time", CAPDatabase.IsoDate(_row["CheckTime"]), "@type", _row["CheckType"].ToString(), "@sensor", _row["Sensorid"]);
+                transaction.Commit();
+            }
+            return "Saved";
+        }
+
+        // Records a missed punch (dd-MMM-yyyy hh:mm AM, I or O) of an employee under his device id.
+        public string StaffAttendanceException(short employeeId, string dateTime, char checkType)
+        {
+            int _count = CAPDatabase.Execute("INSERT INTO checkinout (Userid, CheckTime, CheckType) SELECT DeviceId, @time, @type FROM tblEmployees WHERE EmployeeId = @id AND IFNULL(DeviceId, '') NOT IN ('', '-')",
+                "@id", employeeId, "@time", CAPDatabase.IsoDate(dateTime), "@type", checkType.ToString());
+            return _count == 1 ? "Saved" : "The employee has no device id.";
+        }
+
+        // One employee's days with punches from fromDate to toDate (dd-MMM-yyyy): the punches, the first and the last.
+        public DataTable GetStaffAttendanceReport(int employeeId, string fromDate, string toDate)
+        {
+            return CAPDatabase.Table("SELECT strftime('%d/%m/%Y', c.CheckTime) AS AssignedDate, group_concat(CASE c.CheckType WHEN 'O' THEN 'Out ' ELSE 'In ' END || strftime('%H:%M', c.CheckTime), ', ') AS AssignmentDescription,"
+                + " strftime('%H:%M', MIN(c.CheckTime)) AS FromTime, CASE WHEN COUNT(*) > 1 THEN strftime('%H:%M', MAX(c.CheckTime)) ELSE '' END AS ToTime"
+                + " FROM (SELECT * FROM checkinout WHERE Userid = (SELECT DeviceId FROM tblEmployees WHERE EmployeeId = @emp) AND date(CheckTime) BETWEEN @from AND @to ORDER BY CheckTime) c"
+                + " GROUP BY date(c.CheckTime) ORDER BY date(c.CheckTime)",
+                "@emp", employeeId, "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate));
+        }
+
         // The saved payslips of one designation for "MM/yyyy": staff, earnings and deductions.
         public DataSet GeneratePaySlip(int designationId, string monthYear)
         {

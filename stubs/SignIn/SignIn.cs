@@ -1,8 +1,13 @@
 // Stand-in for the package's log-in, which lives in another module. Login.aspx (registered in web.config)
 // takes an employee code and a level (1 = administrator), reads that employee's row and sets the session
-// keys the Employee pages read, then returns to ReturnUrl.
+// keys the Employee pages read and the profile properties (UserName, Theme), then returns to ReturnUrl.
+// SessionProfileProvider stands in for the package's profile store (SqlProfileProvider on SQL Server):
+// it keeps a signed-in visitor's profile properties in his session; a visitor who has not signed in has none.
+using System.Configuration;
+using System.Configuration.Provider;
 using System.Data;
 using System.Web;
+using System.Web.Profile;
 using System.Web.SessionState;
 using NsCAPDAL;
 
@@ -29,6 +34,9 @@ namespace SignIn
                     context.Session["DepartmentId"] = dr["DepartmentId"].ToString();
                     context.Session["LevelId"] = level;
                     context.Session["DefaultTheme"] = "";
+                    context.Profile.SetPropertyValue("UserName", dr["EmployeeName"].ToString());
+                    context.Profile.SetPropertyValue("Theme", "");
+                    context.Profile.Save();
                     if (returnUrl != "")
                     {
                         context.Response.Redirect(returnUrl);
@@ -44,5 +52,36 @@ namespace SignIn
                 + "Employee code <input name='code' /> Level <select name='level'><option value='1'>1 (administrator)</option><option value='2'>2</option></select>"
                 + "<input type='hidden' name='ReturnUrl' value='" + HttpUtility.HtmlAttributeEncode(returnUrl) + "' /> <input type='submit' value='Sign in' /></form></body></html>");
         }
+    }
+
+    public class SessionProfileProvider : ProfileProvider
+    {
+        public override string ApplicationName { get; set; }
+
+        public override SettingsPropertyValueCollection GetPropertyValues(SettingsContext context, SettingsPropertyCollection properties)
+        {
+            var session = HttpContext.Current.Session;
+            if (session == null || session["UserId"] == null)
+                throw new ProviderException("The visitor has not signed in.");
+            var values = new SettingsPropertyValueCollection();
+            foreach (SettingsProperty property in properties)
+                values.Add(new SettingsPropertyValue(property) { PropertyValue = session["Profile." + property.Name], IsDirty = false });
+            return values;
+        }
+
+        public override void SetPropertyValues(SettingsContext context, SettingsPropertyValueCollection values)
+        {
+            foreach (SettingsPropertyValue value in values)
+                HttpContext.Current.Session["Profile." + value.Name] = value.PropertyValue;
+        }
+
+        public override int DeleteProfiles(ProfileInfoCollection profiles) { throw new System.NotSupportedException(); }
+        public override int DeleteProfiles(string[] usernames) { throw new System.NotSupportedException(); }
+        public override int DeleteInactiveProfiles(ProfileAuthenticationOption authenticationOption, System.DateTime userInactiveSinceDate) { throw new System.NotSupportedException(); }
+        public override int GetNumberOfInactiveProfiles(ProfileAuthenticationOption authenticationOption, System.DateTime userInactiveSinceDate) { throw new System.NotSupportedException(); }
+        public override ProfileInfoCollection GetAllProfiles(ProfileAuthenticationOption authenticationOption, int pageIndex, int pageSize, out int totalRecords) { throw new System.NotSupportedException(); }
+        public override ProfileInfoCollection GetAllInactiveProfiles(ProfileAuthenticationOption authenticationOption, System.DateTime userInactiveSinceDate, int pageIndex, int pageSize, out int totalRecords) { throw new System.NotSupportedException(); }
+        public override ProfileInfoCollection FindProfilesByUserName(ProfileAuthenticationOption authenticationOption, string usernameToMatch, int pageIndex, int pageSize, out int totalRecords) { throw new System.NotSupportedException(); }
+        public override ProfileInfoCollection FindInactiveProfilesByUserName(ProfileAuthenticationOption authenticationOption, string usernameToMatch, System.DateTime userInactiveSinceDate, int pageIndex, int pageSize, out int totalRecords) { throw new System.NotSupportedException(); }
     }
 }

@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Web;
 using System.Web.Script.Serialization;
+using System.Web.SessionState;
 using Mono.Data.Sqlite;
 using Xunit;
 
@@ -54,8 +56,22 @@ namespace CAP.Tests
             return (Dictionary<string, object>)json.DeserializeObject(global::Ajax.AjaxHandler.Invoke(type, method, json.Serialize(args)));
         }
 
+        // Makes HttpContext.Current a request whose session holds the keys given as name, value pairs (as the sign-in leaves them).
+        public static void SignIn(params object[] keys)
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");   // the site root, which System.Web's configuration asks for
+            AppDomain.CurrentDomain.SetData(".appPath", AppDomain.CurrentDomain.BaseDirectory);
+            HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
+            var items = new SessionStateItemCollection();
+            for (int i = 0; i + 1 < keys.Length; i += 2)
+                items[(string)keys[i]] = keys[i + 1];
+            SessionStateUtility.AddHttpSessionStateToContext(HttpContext.Current, new HttpSessionStateContainer(
+                "t", items, new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+        }
+
         public void Dispose()
         {
+            HttpContext.Current = null;
             Directory.Delete(Folder, true);
         }
     }

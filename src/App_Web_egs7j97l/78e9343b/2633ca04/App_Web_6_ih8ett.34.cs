@@ -15,7 +15,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-public class StaffAttendance : Page, IRequiresSessionState
+public partial class StaffAttendance : Page, IRequiresSessionState
 {
     private NsCAPDAL.CAPEmpDAL objEmp;
     protected HtmlGenericControl spnActIn;
