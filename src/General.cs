@@ -1,6 +1,8 @@
 using System;
 using System.Configuration;
+using System.Data;
 using System.Globalization;
+using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
 
@@ -60,5 +62,39 @@ public class General
     {
         return "<div class='utilityButtons'>" + (allowPrint ? "<input type='button' class='buttonStyle' value='Print' onclick='window.print()' /> " : "")
             + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + onCloseScript + "\" /></div>";
+    }
+
+    // The attendance register of one employee, a department or all (0) from fromDate to toDate (dd/MM/yyyy): each employee's
+    // days with the first and the last punch, and the leave, Sunday, holiday or absence.
+    public string GenerateStaffAttendanceRegistr(int employeeId, int departmentId, string employeeName, string fromDate, string toDate)
+    {
+        DataSet _ds = new NsCAPDAL.CAPEmpDAL().GetStaffAttendanceMaster(employeeId, departmentId, DateConversion(fromDate), DateConversion(toDate));
+        DateTime _from = DateTime.Parse(DateConversion(fromDate), CultureInfo.InvariantCulture), _to = DateTime.Parse(DateConversion(toDate), CultureInfo.InvariantCulture);
+        StringBuilder _sb = new StringBuilder("<div id='tblReport' style='background-color:White'>");
+        _sb.Append(ReportHead("STAFF ATTENDANCE REGISTER ( " + fromDate + " to " + toDate + " )"));
+        if (employeeId > 0)
+            _sb.Append("<div align='center' class='reportHeading2'>" + employeeName + "</div>");
+        foreach (DataRow _emp in _ds.Tables[1].Rows)
+        {
+            _sb.Append("<br/><table width='95%' cellspacing='0' cellpadding='2' class='reportTable'><tr class='reportHeading2WithBackground'><td colspan='5' align='left'>"
+                + _emp["EmployeeCode"] + "&nbsp;" + _emp["EmployeeName"] + "</td></tr><tr class='reportHeading2WithBackground'><td class='cellBorder'>Date</td>"
+                + "<td class='cellBorder'>Day</td><td class='cellBorder'>In-Time</td><td class='cellBorder'>Out-Time</td><td class='cellBorder'>Remarks</td></tr>");
+            for (DateTime _day = _from; _day <= _to; _day = _day.AddDays(1))
+            {
+                string _date = IndianDateFormat(_day), _literal = "#" + _day.ToString("dd-MMM-yyyy", CultureInfo.InvariantCulture) + "#";
+                DataRow[] _punches = _ds.Tables[3].Select("Userid='" + _emp["DeviceId"] + "' And CheckDate='" + _date + "'", "CheckTime");
+                DataRow[] _leaves = _ds.Tables[2].Select("EmployeeId=" + _emp["EmployeeId"] + " And " + _literal + ">=LeaveFrom And " + _literal + "<=LeaveTo");
+                string _remarks = _leaves.Length > 0 ? _leaves[0]["LeaveType"].ToString()
+                    : _day.DayOfWeek == DayOfWeek.Sunday ? "Sunday"
+                    : _ds.Tables[0].Select(_literal + ">=HolidayDate And " + _literal + "<=ToDate").Length > 0 ? "Holiday"
+                    : _punches.Length == 0 ? "Absent" : "";
+                _sb.Append("<tr><td class='cellBorder'>" + _date + "</td><td class='cellBorder'>" + _day.DayOfWeek + "</td><td class='cellBorder'>"
+                    + (_punches.Length > 0 ? Convert.ToDateTime(_punches[0]["CheckTime"]).ToString("hh:mm tt", CultureInfo.InvariantCulture) : "") + "</td><td class='cellBorder'>"
+                    + (_punches.Length > 1 ? Convert.ToDateTime(_punches[_punches.Length - 1]["CheckTime"]).ToString("hh:mm tt", CultureInfo.InvariantCulture) : "")
+                    + "</td><td class='cellBorder'>" + _remarks + "</td></tr>");
+            }
+            _sb.Append("</table>");
+        }
+        return _sb.Append("</div>" + AppendUtilityButtons(true, "$('#divReport').html('')")).ToString();
     }
 }

@@ -250,3 +250,10 @@ CREATE TABLE tblPaySlipDetails (
     Type TEXT NOT NULL,
     SeqNo INTEGER NOT NULL
 );
+
+-- Attendance reports: permissions (time off within a working day) granted to staff, in minutes.
+CREATE TABLE tblStaffPermissions (
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    PDate DATETIME NOT NULL,
+    PermissionTime INT NOT NULL
+);

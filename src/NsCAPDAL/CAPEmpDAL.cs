@@ -90,6 +90,46 @@ namespace NsCAPDAL
                 "@emp", employeeId, "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate));
         }
 
+        // The staff (one employee, a department or all: 0) and their punches from fromDate to toDate (dd-MMM-yyyy):
+        // shifts, employees, punches and departments; null with sqlError set when the query fails.
+        public DataSet GetStaffReport(int employeeId, int departmentId, string fromDate, string toDate, ref string sqlError)
+        {
+            const string staff = " FROM tblEmployees e WHERE e.Status = 'P' AND (@emp = 0 OR e.EmployeeId = @emp) AND (@dept = 0 OR e.DepartmentId = @dept)";
+            try
+            {
+                return CAPDatabase.Query("SELECT ShiftId AS shiftid, DayId AS dayid, LateInAllowance, OnDutyTime, OffDutyTime FROM tblShifts;"
+                    + "SELECT e.EmployeeId, e.DepartmentId, IFNULL(e.ShiftId, IFNULL((SELECT MIN(ShiftId) FROM tblShifts), 0)) AS shiftid, IFNULL(e.DeviceId, '') AS DeviceId, e.EmployeeCode, e.EmployeeName" + staff + " ORDER BY e.EmployeeCode;"
+                    + "SELECT c.Userid AS UserId, strftime('%d/%m/%Y', c.CheckTime) AS CheckDate, c.CheckTime FROM checkinout c"
+                    + " WHERE date(c.CheckTime) BETWEEN @from AND @to AND c.Userid IN (SELECT e.DeviceId" + staff + ") ORDER BY c.CheckTime;"
+                    + "SELECT DepartmentId, DepartmentName FROM tblDepartments WHERE @dept = 0 OR DepartmentId = @dept ORDER BY DepartmentName;",
+                    "@emp", employeeId, "@dept", departmentId, "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate));
+            }
+            catch (System.Exception ex)
+            {
+                sqlError = ex.Message;
+                return null;
+            }
+        }
+
+        // The leaves (of a type, 0 = all) of one employee, a department or all (0) that fall from fromDate to toDate (dd-MMM-yyyy).
+        public DataTable GetStaffLeaveRegister(int employeeId, int departmentId, string fromDate, string toDate, int leaveId)
+        {
+            return CAPDatabase.Table("SELECT e.DepartmentId, e.EmployeeCode, e.EmployeeName, t.LName AS LeaveType, strftime('%d/%m/%Y', l.LeaveFrom) AS FromDate, strftime('%d/%m/%Y', l.LeaveTo) AS ToDate, l.NoOfDays"
+                + " FROM tblStaffLeaves l JOIN tblEmployees e ON e.EmployeeId = l.EmployeeId JOIN tblLeaveTypes t ON t.LId = l.LeaveId"
+                + " WHERE date(l.LeaveTo) >= @from AND date(l.LeaveFrom) <= @to AND (@emp = 0 OR l.EmployeeId = @emp) AND (@dept = 0 OR e.DepartmentId = @dept) AND (@leave = 0 OR l.LeaveId = @leave)"
+                + " ORDER BY e.EmployeeCode, l.LeaveFrom",
+                "@emp", employeeId, "@dept", departmentId, "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate), "@leave", leaveId);
+        }
+
+        // The permissions (minutes) of one employee, a department or all (0) from fromDate to toDate (dd-MMM-yyyy).
+        public DataTable GetStaffPermissionsRegister(int employeeId, int departmentId, string fromDate, string toDate)
+        {
+            return CAPDatabase.Table("SELECT e.DepartmentId, e.EmployeeCode, e.EmployeeName, strftime('%d/%m/%Y', p.PDate) AS PDate, p.PermissionTime"
+                + " FROM tblStaffPermissions p JOIN tblEmployees e ON e.EmployeeId = p.EmployeeId"
+                + " WHERE date(p.PDate) BETWEEN @from AND @to AND (@emp = 0 OR p.EmployeeId = @emp) AND (@dept = 0 OR e.DepartmentId = @dept) ORDER BY e.EmployeeCode, p.PDate",
+                "@emp", employeeId, "@dept", departmentId, "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate));
+        }
+
         // The saved payslips of one designation for "MM/yyyy": staff, earnings and deductions.
         public DataSet GeneratePaySlip(int designationId, string monthYear)
         {

@@ -182,7 +182,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                         if (drowShifts.Length > 0)
                         {
                             Int16 InAllowance = Convert.ToInt16(drowShifts[0]["LateInAllowance"]);
-                            DateTime ODTime = Convert.ToDateTime(drowShifts[0]["OnDutyTime"]).AddMinutes(InAllowance);
+                            DateTime ODTime = FDate.Add(Convert.ToDateTime(drowShifts[0]["OnDutyTime"]).TimeOfDay).AddMinutes(InAllowance);
                             DateTime OFDTime = Convert.ToDateTime(drowShifts[0]["OffDutyTime"]);
                             DataRow[] drowLogs = dtLogs.Select("UserId='" + drowEmp["DeviceId"].ToString() + "' And CheckDate='" + General.IndianDateFormat(FDate) + "'", "CheckTime");
                             int prescnt = drowLogs.Length;
@@ -313,7 +313,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                             DataRow[] drowShifts = dtShift.Select("shiftid=" + drowEmp["shiftid"].ToString() + " and dayid=" + ((int)FDate.DayOfWeek).ToString());
                             if (drowShifts.Length > 0)
                             {                                
-                                DateTime OFDTime = Convert.ToDateTime(drowShifts[0]["OffDutyTime"]);
+                                DateTime OFDTime = FDate.Add(Convert.ToDateTime(drowShifts[0]["OffDutyTime"]).TimeOfDay);
                                 if (prescnt >= 2)
                                 {
                                     time1 = Convert.ToDateTime(drowLogs[prescnt - 1]["CheckTime"]);
@@ -473,9 +473,9 @@ public class Employee_attendancereports : System.Web.UI.Page
                 {
                     if (employeeid == 0)
                     {
-                        sbReport.Append("<tr><td coslapn='7'></td><span class='reportHeading1'>Department :&nbsp;</span><span class='reportData1'>" + arrdeptname[deptindex] + "</span></td></tr>");
+                        sbReport.Append("<tr><td colspan='7'><span class='reportHeading1'>Department :&nbsp;</span><span class='reportData1'>" + arrdeptname[deptindex] + "</span></td></tr>");
                     }
-                    sbReport.Append("<tr class='reportHeading1'><td>Sl.No</td><td align='left'>E.Code</td><td align='left'>E.Name</td>");
+                    sbReport.Append("<tr class='reportHeading1'><td>Sl.No</td>" + (employeeid == 0 ? "<td align='left'>E.Code</td><td align='left'>E.Name</td>" : ""));
                     sbReport.Append("<td align='left'>Date</td><td>Time (Min)</td></tr>");
                     foreach (DataRow drow in drows)
                     {
@@ -729,7 +729,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                                 pabsent = pabsent + Convert.ToDouble(drowpendingLevCount[0]["noofdays"].ToString());
                             }
                         }
-                        if (dtLogs.Select("Userid='" + drow["Employeecode"].ToString() + "'").Length == 0) 
+                        if (dtLogs.Select("Userid='" + drow["DeviceId"].ToString() + "'").Length == 0) 
                         {
                             pabsent=(Convert.ToDateTime(ToDate)-Convert.ToDateTime(FromDate)).TotalDays + 1;
                             psent=0;
@@ -779,14 +779,16 @@ public class Employee_attendancereports : System.Web.UI.Page
                 dtEmps.Columns.Add("employeecode", typeof(string));
                 dtEmps.Columns.Add("employeename", typeof(string));
                 dtEmps.Columns.Add("departmentid", typeof(int));
+                dtEmps.Columns.Add("deviceid", typeof(string));
                 dtLogs = ds.Tables[0];
                 DataRow drow = dtEmps.NewRow();
                 drow["employeeid"] = employeeid;
                 drow["employeecode"] = string.Empty;
                 drow["employeename"] = employeename;
                 drow["departmentid"] = deptid;
+                drow["deviceid"] = ds.Tables[1].Rows[0]["DeviceId"];
                 dtEmps.Rows.Add(drow);
-                dtLogs = ds.Tables[1];
+                dtLogs = ds.Tables[2];
             }
             else
             {
