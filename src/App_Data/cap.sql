@@ -388,3 +388,10 @@ CREATE TABLE tblFacultyAdditionalWork (
     NameOfWork TEXT NOT NULL,
     WorkDescription TEXT
 );
+
+-- Attendance reports: permissions (time off within a working day) granted to staff, in minutes.
+CREATE TABLE tblStaffPermissions (
+    EmployeeId INTEGER NOT NULL REFERENCES tblEmployees(EmployeeId),
+    PDate DATETIME NOT NULL,
+    PermissionTime INT NOT NULL
+);

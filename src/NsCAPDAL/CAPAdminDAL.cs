@@ -250,5 +250,11 @@ namespace NsCAPDAL
             }
             return done;
         }
+
+        // The on and off duty times (HH:mm) of the first shift's first day.
+        public DataTable GetStaffWorkingHours()
+        {
+            return CAPDatabase.Table("SELECT OnDutyTime, OffDutyTime FROM tblShifts ORDER BY ShiftId, DayId LIMIT 1");
+        }
     }
 }

@@ -30,28 +30,34 @@ namespace CAP.Tests
         [Fact]
         public void JoiningReportShowsTheLettersAndWritesThePdfWithTheDesignation()
         {
-            var context = TestDb.Session();
-            var both = TestDb.Ajax(typeof(Employee_joiningreport), "GenerateReport", "Computer Science", "Lecturer", "RIT/42", "01/06/2026", "10/06/2026", "Kiran Das", "B", true);
-            var answer = TestDb.Ajax(typeof(Employee_joiningreport), "GenerateJoiningReport", "Computer Science", "Lecturer", "01/06/2026", "10/06/2026", "Kiran Das", "Mohan Das", "M", "Lakeside");
-            Assert.Null(both["error"]);
-            Assert.Contains("( KIRAN DAS )", (string)both["value"]);
-            Assert.Contains("The Secretary", (string)both["value"]);
-            Assert.Equal("success", answer["value"]);
-            Assert.Contains("Lecturer", Pdf(context, "jt.pdf"));
+            using (new TestDb())
+            {
+                var context = TestDb.Session();
+                var both = TestDb.Ajax(typeof(Employee_joiningreport), "GenerateReport", "Computer Science", "Lecturer", "RIT/42", "01/06/2026", "10/06/2026", "Kiran Das", "B", true);
+                var answer = TestDb.Ajax(typeof(Employee_joiningreport), "GenerateJoiningReport", "Computer Science", "Lecturer", "01/06/2026", "10/06/2026", "Kiran Das", "Mohan Das", "M", "Lakeside");
+                Assert.Null(both["error"]);
+                Assert.Contains("( KIRAN DAS )", (string)both["value"]);
+                Assert.Contains("The Secretary", (string)both["value"]);
+                Assert.Equal("success", answer["value"]);
+                Assert.Contains("Lecturer", Pdf(context, "jt.pdf"));
+            }
         }
 
         [Fact]
         public void OfferAndAppointmentLettersHoldTheCandidateAndTheOrderIsAPdf()
         {
-            var context = TestDb.Session();
-            var offer = TestDb.Ajax(typeof(Employee_empofferletter), "ShowOfferLetter", "Kiran Das", "Mechanical", "Lecturer");
-            var letter = TestDb.Ajax(typeof(Employee_empofferletter), "ShowAppointmentLetter", "Latha Menon", "Mechanical", "Lecturer", "35000", "RIT/AL/7");
-            var order = TestDb.Ajax(typeof(Employee_empofferletter), "GenerateAppoinementOrder", "Mechanical", "Lecturer", "20/05/2026", "Latha Menon", "F", "Lakeside");
-            Assert.Contains("the post of Lecturer to <b>Kiran Das</b> in the department of Mechanical", (string)offer["value"]);
-            Assert.Contains("Ref.No:&nbsp;RIT/AL/7", (string)letter["value"]);
-            Assert.Contains("Rupees 35000 /- per month", (string)letter["value"]);
-            Assert.Equal("success", order["value"]);
-            Assert.Contains("Latha Menon", Pdf(context, "ao.pdf"));
+            using (new TestDb())
+            {
+                var context = TestDb.Session();
+                var offer = TestDb.Ajax(typeof(Employee_empofferletter), "ShowOfferLetter", "Kiran Das", "Mechanical", "Lecturer");
+                var letter = TestDb.Ajax(typeof(Employee_empofferletter), "ShowAppointmentLetter", "Latha Menon", "Mechanical", "Lecturer", "35000", "RIT/AL/7");
+                var order = TestDb.Ajax(typeof(Employee_empofferletter), "GenerateAppoinementOrder", "Mechanical", "Lecturer", "20/05/2026", "Latha Menon", "F", "Lakeside");
+                Assert.Contains("the post of Lecturer to <b>Kiran Das</b> in the department of Mechanical", (string)offer["value"]);
+                Assert.Contains("Ref.No:&nbsp;RIT/AL/7", (string)letter["value"]);
+                Assert.Contains("Rupees 35000 /- per month", (string)letter["value"]);
+                Assert.Equal("success", order["value"]);
+                Assert.Contains("Latha Menon", Pdf(context, "ao.pdf"));
+            }
         }
 
         const string Staff = @"INSERT INTO tblDepartments VALUES (1, 'Computer Science', 'CSE'), (2, 'Mechanical', 'MECH');
