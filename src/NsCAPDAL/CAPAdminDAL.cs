@@ -239,16 +239,14 @@ namespace NsCAPDAL
             return Write("DELETE FROM tblFacultyAdditionalWork WHERE SerialNo = @serial", "Deleted.", "@serial", serialNo);
         }
 
-        // Runs the statements of a write in one transaction and answers done.
+        // Runs the statements of a write in one transaction and answers done, else the error.
         static string Write(string sql, string done, params object[] parameters)
         {
-            using (var connection = CAPDatabase.Open())
-            using (var transaction = connection.BeginTransaction())
+            return CAPDatabase.InTransaction(connection =>
             {
                 CAPDatabase.Execute(connection, sql, parameters);
-                transaction.Commit();
-            }
-            return done;
+                return done;
+            });
         }
 
         // The on and off duty times (HH:mm) of the first shift's first day.

@@ -54,6 +54,25 @@ namespace NsCAPDAL
                 return Execute(connection, sql, parameters);
         }
 
+        // Runs work on one connection in one transaction, which commits when work returns: its answer, else the error's message.
+        internal static string InTransaction(Func<SqliteConnection, string> work)
+        {
+            try
+            {
+                using (var connection = Open())
+                using (var transaction = connection.BeginTransaction())
+                {
+                    string answer = work(connection);
+                    transaction.Commit();
+                    return answer;
+                }
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+
         internal static object Scalar(SqliteConnection connection, string sql, params object[] parameters)
         {
             using (var command = Command(connection, sql, parameters))

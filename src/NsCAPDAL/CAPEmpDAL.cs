@@ -61,16 +61,14 @@ namespace NsCAPDAL
         // Runs deleteSql (the day's punches of the staff saved) and stores the punches (Userid, CheckTime, CheckType, Sensorid) in one transaction.
         public string InsertStaffAttendance(DataTable punches, string deleteSql)
         {
-            using (var connection = CAPDatabase.Open())
-            using (var transaction = connection.BeginTransaction())
+            return CAPDatabase.InTransaction(connection =>
             {
                 CAPDatabase.Execute(connection, deleteSql);
                 foreach (DataRow _row in punches.Rows)
                     CAPDatabase.Execute(connection, "INSERT INTO checkinout (Userid, CheckTime, CheckType, Sensorid) VALUES (@id, @time, @type, @sensor)",
                         "@id", _row["Userid"], "@time", CAPDatabase.IsoDate(_row["CheckTime"]), "@type", _row["CheckType"].ToString(), "@sensor", _row["Sensorid"]);
-                transaction.Commit();
-            }
-            return "Saved";
+                return "Saved";
+            });
         }
 
         // Records a missed punch (dd-MMM-yyyy hh:mm AM, I or O) of an employee under his device id.
@@ -172,15 +170,13 @@ namespace NsCAPDAL
         // Saves the days per leave type of the rows (LId, NoOfDays, DesigId, DesigType) over the rules there were; "1" when done.
         public string InsertUpdateLeaveRule(short designationId, char designationType, DataTable rules)
         {
-            using (var connection = CAPDatabase.Open())
-            using (var transaction = connection.BeginTransaction())
+            return CAPDatabase.InTransaction(connection =>
             {
                 foreach (DataRow _rule in rules.Rows)
                     CAPDatabase.Execute(connection, "INSERT OR REPLACE INTO tblLeaveRules (DesigId, LId, NoOfDays) VALUES (@desig, @lid, @days)",
                         "@desig", _rule["DesigId"], "@lid", _rule["LId"], "@days", _rule["NoOfDays"]);
-                transaction.Commit();
-            }
-            return "1";
+                return "1";
+            });
         }
 
         // Deletes the leave rules of a designation; "1" when done.
@@ -254,8 +250,7 @@ namespace NsCAPDAL
         public string saveEmployeeLeaves(string periodKey, DataTable leaves, int departmentId)
         {
             string[] _key = periodKey.Split('/');
-            using (var connection = CAPDatabase.Open())
-            using (var transaction = connection.BeginTransaction())
+            return CAPDatabase.InTransaction(connection =>
             {
                 foreach (DataRow _row in leaves.Rows)
                 {
@@ -268,9 +263,8 @@ namespace NsCAPDAL
                             "@ccl", _row["CCL"], "@csl", _row["CSL"], "@cel", _row["CEL"], "@acl", _row["ACL"], "@asl", _row["ASL"], "@ael", _row["AEL"],
                             "@clcl", _row["CLCL"], "@clsl", _row["CLSL"], "@clel", _row["CLEL"]);
                 }
-                transaction.Commit();
-            }
-            return "1";
+                return "1";
+            });
         }
 
         // The leaves of a year of the staff of type T (else non-teaching) of a department (0 = all): employees, departments,
@@ -316,17 +310,15 @@ namespace NsCAPDAL
         // Runs the designation updates and records each promotion of the table in one transaction; "ok" when done.
         public string SaveEmployeesPromotion(string updateSql, DataTable promotions)
         {
-            using (var _connection = CAPDatabase.Open())
-            using (var _transaction = _connection.BeginTransaction())
+            return CAPDatabase.InTransaction(_connection =>
             {
                 CAPDatabase.Execute(_connection, updateSql);
                 foreach (DataRow _row in promotions.Rows)
                     CAPDatabase.Execute(_connection, "INSERT INTO tblEmployeePromotion (EmployeeId, PrevDesignation, PromoteTo, Wef, InsertedBy, InsertedOn) VALUES (@emp, @prev, @to, @wef, @by, @on)",
                         "@emp", _row["employeeid"], "@prev", _row["prevdesignation"], "@to", _row["promoteto"], "@wef", CAPDatabase.IsoDate(_row["wef"]),
                         "@by", _row["insertedby"], "@on", CAPDatabase.IsoDate(_row["insertedon"]));
-                _transaction.Commit();
-            }
-            return "ok";
+                return "ok";
+            });
         }
 
         // An employee's promotions, the latest first, with who recorded them and when.
@@ -431,25 +423,16 @@ namespace NsCAPDAL
         // Saved~n, Updated~n (rows were there before) or Deleted~n (no rows given); else the error.
         public string SaveLOPStaff(string deleteSql, DataTable lop)
         {
-            try
+            return CAPDatabase.InTransaction(_connection =>
             {
-                using (var _connection = CAPDatabase.Open())
-                using (var _transaction = _connection.BeginTransaction())
-                {
-                    int _deleted = CAPDatabase.Execute(_connection, deleteSql);
-                    foreach (DataRow _row in lop.Rows)
-                        CAPDatabase.Execute(_connection, "INSERT INTO tblLOPStaff (EmployeeId, LOPDate, NoOfDays) VALUES (@emp, @date, @days)",
-                            "@emp", _row["EmployeeId"], "@date", CAPDatabase.IsoDate(_row["LOPDate"]), "@days", _row["NoOfDays"]);
-                    _transaction.Commit();
-                    if (lop.Rows.Count == 0)
-                        return "Deleted~" + _deleted;
-                    return (_deleted > 0 ? "Updated~" : "Saved~") + lop.Rows.Count;
-                }
-            }
-            catch (System.Exception ex)
-            {
-                return ex.Message;
-            }
+                int _deleted = CAPDatabase.Execute(_connection, deleteSql);
+                foreach (DataRow _row in lop.Rows)
+                    CAPDatabase.Execute(_connection, "INSERT INTO tblLOPStaff (EmployeeId, LOPDate, NoOfDays) VALUES (@emp, @date, @days)",
+                        "@emp", _row["EmployeeId"], "@date", CAPDatabase.IsoDate(_row["LOPDate"]), "@days", _row["NoOfDays"]);
+                if (lop.Rows.Count == 0)
+                    return "Deleted~" + _deleted;
+                return (_deleted > 0 ? "Updated~" : "Saved~") + lop.Rows.Count;
+            });
         }
 
         // The present staff of a department (0 = all) of a type (T, N; else both).
@@ -480,38 +463,29 @@ namespace NsCAPDAL
         public string SavePaySlipDetails(DataTable muster, DataTable lines, string monthYear, string remarks)
         {
             string[] _parts = monthYear.Split('/');
-            try
+            return CAPDatabase.InTransaction(_connection =>
             {
-                using (var _connection = CAPDatabase.Open())
-                using (var _transaction = _connection.BeginTransaction())
+                var _slips = new System.Collections.Generic.Dictionary<string, object>();
+                foreach (DataRow _row in muster.Rows)
                 {
-                    var _slips = new System.Collections.Generic.Dictionary<string, object>();
-                    foreach (DataRow _row in muster.Rows)
-                    {
-                        object _empId = CAPDatabase.Scalar(_connection, "SELECT EmployeeId FROM tblEmployees WHERE EmployeeCode = @code", "@code", _row["EmpCode"]);
-                        if (_empId == null)
-                            continue;
-                        object[] _values = { "@emp", _empId, "@month", int.Parse(_parts[0]), "@year", int.Parse(_parts[1]), "@name", _row["EmpName"], "@type", _row["EmpType"],
-                            "@dept", _row["Department"], "@doj", _row["DOJ"], "@desig", _row["Designation"], "@lop", _row["LOPDays"], "@paid", _row["NoOfDaysPaid"] };
-                        CAPDatabase.Execute(_connection, "DELETE FROM tblPaySlipDetails WHERE PaySlipId IN (SELECT PaySlipId FROM tblPaySlips WHERE EmployeeId = @emp AND PayMonth = @month AND PayYear = @year);"
-                            + "DELETE FROM tblPaySlips WHERE EmployeeId = @emp AND PayMonth = @month AND PayYear = @year;"
-                            + "INSERT INTO tblPaySlips (PayMonth, PayYear, EmployeeId, EmpName, EmpType, Department, DOJ, Designation, LOPDays, NoOfDaysPaid)"
-                            + " VALUES (@month, @year, @emp, @name, @type, @dept, @doj, @desig, @lop, @paid)", _values);
-                        _slips[_row["EmpCode"].ToString()] = CAPDatabase.Scalar(_connection, "SELECT last_insert_rowid()");
-                    }
-                    foreach (DataRow _line in lines.Rows)
-                        if (_slips.ContainsKey(_line["EmpCode"].ToString()))
-                            CAPDatabase.Execute(_connection, "INSERT INTO tblPaySlipDetails (PaySlipId, HeadName, Amount, Type, SeqNo) VALUES (@slip, @head, @amount, @type, @seq)",
-                                "@slip", _slips[_line["EmpCode"].ToString()], "@head", _line["HeadName"], "@amount", double.Parse(_line["Amount"].ToString(), System.Globalization.CultureInfo.InvariantCulture),
-                                "@type", _line["Type"], "@seq", _line["SeqNo"]);
-                    _transaction.Commit();
+                    object _empId = CAPDatabase.Scalar(_connection, "SELECT EmployeeId FROM tblEmployees WHERE EmployeeCode = @code", "@code", _row["EmpCode"]);
+                    if (_empId == null)
+                        continue;
+                    object[] _values = { "@emp", _empId, "@month", int.Parse(_parts[0]), "@year", int.Parse(_parts[1]), "@name", _row["EmpName"], "@type", _row["EmpType"],
+                        "@dept", _row["Department"], "@doj", _row["DOJ"], "@desig", _row["Designation"], "@lop", _row["LOPDays"], "@paid", _row["NoOfDaysPaid"] };
+                    CAPDatabase.Execute(_connection, "DELETE FROM tblPaySlipDetails WHERE PaySlipId IN (SELECT PaySlipId FROM tblPaySlips WHERE EmployeeId = @emp AND PayMonth = @month AND PayYear = @year);"
+                        + "DELETE FROM tblPaySlips WHERE EmployeeId = @emp AND PayMonth = @month AND PayYear = @year;"
+                        + "INSERT INTO tblPaySlips (PayMonth, PayYear, EmployeeId, EmpName, EmpType, Department, DOJ, Designation, LOPDays, NoOfDaysPaid)"
+                        + " VALUES (@month, @year, @emp, @name, @type, @dept, @doj, @desig, @lop, @paid)", _values);
+                    _slips[_row["EmpCode"].ToString()] = CAPDatabase.Scalar(_connection, "SELECT last_insert_rowid()");
                 }
-                return "";
-            }
-            catch (System.Exception ex)
-            {
-                return ex.Message;
-            }
+                foreach (DataRow _line in lines.Rows)
+                    if (_slips.ContainsKey(_line["EmpCode"].ToString()))
+                        CAPDatabase.Execute(_connection, "INSERT INTO tblPaySlipDetails (PaySlipId, HeadName, Amount, Type, SeqNo) VALUES (@slip, @head, @amount, @type, @seq)",
+                            "@slip", _slips[_line["EmpCode"].ToString()], "@head", _line["HeadName"], "@amount", double.Parse(_line["Amount"].ToString(), System.Globalization.CultureInfo.InvariantCulture),
+                            "@type", _line["Type"], "@seq", _line["SeqNo"]);
+            return "";
+            });
         }
 
         // The saved payslips of a month ("M/yyyy") of a department (0 = all): payslips, their lines (PayslipId, HeadName, Amount, Type, SeqNo),
@@ -569,53 +543,35 @@ namespace NsCAPDAL
         public string UpdateEmployeeQualifications(int employeeId, string ugDegree, string ugBranch, int ugSubjectId, double ugPercent, string ugGrade, DataTable pgQualifications,
             string sscBoard, int sscYop, double sscPercent, string interBoard, int interYop, double interPercent, DataTable otherQualifications)
         {
-            try
+            return CAPDatabase.InTransaction(connection =>
             {
-                using (var connection = CAPDatabase.Open())
-                using (var transaction = connection.BeginTransaction())
-                {
-                    CAPDatabase.Execute(connection, "INSERT OR REPLACE INTO tblEmployeeQualifications VALUES (@id, @ug, @branch, @subject, @ugPercent, @grade, @ssc, @sscYop, @sscPercent, @inter, @interYop, @interPercent);"
-                        + "DELETE FROM tblEmployeeHigherQualifications WHERE EmployeeId = @id",
-                        "@id", employeeId, "@ug", ugDegree, "@branch", ugBranch, "@subject", ugSubjectId, "@ugPercent", ugPercent, "@grade", ugGrade, "@ssc", sscBoard, "@sscYop", sscYop, "@sscPercent", sscPercent,
-                        "@inter", interBoard, "@interYop", interYop, "@interPercent", interPercent);
-                    foreach (var q in new[] { new { Type = "P", Rows = pgQualifications }, new { Type = "O", Rows = otherQualifications } })
-                        foreach (DataRow row in q.Rows.Rows)
-                            CAPDatabase.Execute(connection, "INSERT INTO tblEmployeeHigherQualifications VALUES (@id, @slNo, @type, @qualification, @specialisation, @yop, @percentage, @grade, @remarks)",
-                                "@id", employeeId, "@slNo", row["SlNo"], "@type", q.Type, "@qualification", row["Qualification"], "@specialisation", row["Specialisation"], "@yop", row["YOP"],
-                                "@percentage", row["Percentage"], "@grade", row["Grade"], "@remarks", row["Remarks"]);
-                    transaction.Commit();
-                }
+                CAPDatabase.Execute(connection, "INSERT OR REPLACE INTO tblEmployeeQualifications VALUES (@id, @ug, @branch, @subject, @ugPercent, @grade, @ssc, @sscYop, @sscPercent, @inter, @interYop, @interPercent);"
+                    + "DELETE FROM tblEmployeeHigherQualifications WHERE EmployeeId = @id",
+                    "@id", employeeId, "@ug", ugDegree, "@branch", ugBranch, "@subject", ugSubjectId, "@ugPercent", ugPercent, "@grade", ugGrade, "@ssc", sscBoard, "@sscYop", sscYop, "@sscPercent", sscPercent,
+                    "@inter", interBoard, "@interYop", interYop, "@interPercent", interPercent);
+                foreach (var q in new[] { new { Type = "P", Rows = pgQualifications }, new { Type = "O", Rows = otherQualifications } })
+                    foreach (DataRow row in q.Rows.Rows)
+                        CAPDatabase.Execute(connection, "INSERT INTO tblEmployeeHigherQualifications VALUES (@id, @slNo, @type, @qualification, @specialisation, @yop, @percentage, @grade, @remarks)",
+                            "@id", employeeId, "@slNo", row["SlNo"], "@type", q.Type, "@qualification", row["Qualification"], "@specialisation", row["Specialisation"], "@yop", row["YOP"],
+                            "@percentage", row["Percentage"], "@grade", row["Grade"], "@remarks", row["Remarks"]);
                 return "";
-            }
-            catch (System.Exception ex)
-            {
-                return ex.Message;
-            }
+            });
         }
 
         // Adds an employee's experience rows (serialno, Experience, TeachingExperience, ResearchExperience, SubjectsHandled, Remarks, salary, payscale, periodfrom, periodto)
         // in place of the row serialNo (0: only adds); "" when done, else the error.
         public string UpdateEmployeeExperience(int employeeId, DataTable experience, int serialNo)
         {
-            try
+            return CAPDatabase.InTransaction(connection =>
             {
-                using (var connection = CAPDatabase.Open())
-                using (var transaction = connection.BeginTransaction())
-                {
-                    CAPDatabase.Execute(connection, "DELETE FROM tblEmployeeExperience WHERE EmployeeId = @id AND SerialNo = @serial", "@id", employeeId, "@serial", serialNo);
-                    foreach (DataRow row in experience.Rows)
-                        CAPDatabase.Execute(connection, "INSERT INTO tblEmployeeExperience (EmployeeId, SerialNo, Experience, SubjectsHandled, Remarks, TeachingExperience, ResearchExperience, Salary, PayScale, PeriodFrom, PeriodTo)"
-                            + " VALUES (@id, @serial, @experience, @subjects, @remarks, @teaching, @research, @salary, @payscale, @from, @to)",
-                            "@id", employeeId, "@serial", row["serialno"], "@experience", row["Experience"], "@subjects", row["SubjectsHandled"], "@remarks", row["Remarks"], "@teaching", row["TeachingExperience"],
-                            "@research", row["ResearchExperience"], "@salary", row["salary"], "@payscale", row["payscale"], "@from", ImportDate(row["periodfrom"]), "@to", ImportDate(row["periodto"]));
-                    transaction.Commit();
-                }
-                return "";
-            }
-            catch (System.Exception ex)
-            {
-                return ex.Message;
-            }
+                CAPDatabase.Execute(connection, "DELETE FROM tblEmployeeExperience WHERE EmployeeId = @id AND SerialNo = @serial", "@id", employeeId, "@serial", serialNo);
+                foreach (DataRow row in experience.Rows)
+                    CAPDatabase.Execute(connection, "INSERT INTO tblEmployeeExperience (EmployeeId, SerialNo, Experience, SubjectsHandled, Remarks, TeachingExperience, ResearchExperience, Salary, PayScale, PeriodFrom, PeriodTo)"
+                        + " VALUES (@id, @serial, @experience, @subjects, @remarks, @teaching, @research, @salary, @payscale, @from, @to)",
+                        "@id", employeeId, "@serial", row["serialno"], "@experience", row["Experience"], "@subjects", row["SubjectsHandled"], "@remarks", row["Remarks"], "@teaching", row["TeachingExperience"],
+                        "@research", row["ResearchExperience"], "@salary", row["salary"], "@payscale", row["payscale"], "@from", ImportDate(row["periodfrom"]), "@to", ImportDate(row["periodto"]));
+            return "";
+            });
         }
 
         // Sets an employee's religion, category and caste (ids, 0 = none), appointment, pay and emergency details; "" when done, else the error.
@@ -640,48 +596,29 @@ namespace NsCAPDAL
         // in place of the member serialNo (0: only adds); "" when done, else the error.
         public string UpdateEmployeeFamilyDetails(int employeeId, DataTable family, int serialNo)
         {
-            try
+            return CAPDatabase.InTransaction(connection =>
             {
-                using (var connection = CAPDatabase.Open())
-                using (var transaction = connection.BeginTransaction())
-                {
-                    CAPDatabase.Execute(connection, "DELETE FROM tblEmployeeFamily WHERE EmployeeId = @id AND SerialNo = @serial", "@id", employeeId, "@serial", serialNo);
-                    foreach (DataRow row in family.Rows)
-                        CAPDatabase.Execute(connection, "INSERT INTO tblEmployeeFamily SELECT @id, CASE WHEN @serial > 0 THEN @serial ELSE IFNULL(MAX(SerialNo), 0) + 1 END, @name, @relation, @age, @insurance, @insuranceNo, @aadhar, @dob"
-                            + " FROM tblEmployeeFamily WHERE EmployeeId = @id",
-                            "@id", employeeId, "@serial", row["serialno"] == System.DBNull.Value ? 0 : System.Convert.ToInt32(row["serialno"]), "@name", row["membername"], "@relation", System.Convert.ToString(row["relation"]),
-                            "@age", row["age"], "@insurance", row["insurancename"], "@insuranceNo", row["insuranceno"], "@aadhar", row["aadhar"], "@dob", ImportDate(row["dob"]));
-                    transaction.Commit();
-                }
-                return "";
-            }
-            catch (System.Exception ex)
-            {
-                return ex.Message;
-            }
+                CAPDatabase.Execute(connection, "DELETE FROM tblEmployeeFamily WHERE EmployeeId = @id AND SerialNo = @serial", "@id", employeeId, "@serial", serialNo);
+                foreach (DataRow row in family.Rows)
+                    CAPDatabase.Execute(connection, "INSERT INTO tblEmployeeFamily SELECT @id, CASE WHEN @serial > 0 THEN @serial ELSE IFNULL(MAX(SerialNo), 0) + 1 END, @name, @relation, @age, @insurance, @insuranceNo, @aadhar, @dob"
+                        + " FROM tblEmployeeFamily WHERE EmployeeId = @id",
+                        "@id", employeeId, "@serial", row["serialno"] == System.DBNull.Value ? 0 : System.Convert.ToInt32(row["serialno"]), "@name", row["membername"], "@relation", System.Convert.ToString(row["relation"]),
+                        "@age", row["age"], "@insurance", row["insurancename"], "@insuranceNo", row["insuranceno"], "@aadhar", row["aadhar"], "@dob", ImportDate(row["dob"]));
+            return "";
+            });
         }
 
         // Deletes the employees "id,id,...," (an import undone) with their qualifications, experience and family; "" when done, else the error.
         public string DeleteEmployees(string employeeIds)
         {
-            try
+            return CAPDatabase.InTransaction(connection =>
             {
                 string ids = string.Join(",", System.Array.ConvertAll(employeeIds.Split(new[] { ',' }, System.StringSplitOptions.RemoveEmptyEntries), id => int.Parse(id).ToString()));
-                if (ids == "")
-                    return "";
-                using (var connection = CAPDatabase.Open())
-                using (var transaction = connection.BeginTransaction())
-                {
+                if (ids != "")
                     foreach (string table in new[] { "tblEmployeeFamily", "tblEmployeeExperience", "tblEmployeeHigherQualifications", "tblEmployeeQualifications", "tblEmployees" })
                         CAPDatabase.Execute(connection, "DELETE FROM " + table + " WHERE EmployeeId IN (" + ids + ")");
-                    transaction.Commit();
-                }
                 return "";
-            }
-            catch (System.Exception ex)
-            {
-                return ex.Message;
-            }
+            });
         }
 
         // A date of the import (dd-MMM-yyyy, dd/MM/yyyy, a DateTime or the server's text of one) in the stored form; null when empty.
@@ -718,24 +655,15 @@ namespace NsCAPDAL
         // and remembers lastDownloadDate (dd-MMM-yyyy[ hh:mm:ss tt]); "" when done, else the error.
         public string DownloadAttendanceRecords(string lastDownloadDate, DataTable logs)
         {
-            try
+            return CAPDatabase.InTransaction(connection =>
             {
-                using (var connection = CAPDatabase.Open())
-                using (var transaction = connection.BeginTransaction())
-                {
-                    foreach (DataRow row in logs.Rows)
-                        CAPDatabase.Execute(connection, "INSERT INTO checkinout (Userid, CheckTime, CheckType, Sensorid, Checked) SELECT @user, @time, @type, @sensor, @checked"
-                            + " WHERE NOT EXISTS (SELECT 1 FROM checkinout WHERE Userid = @user AND CheckType = @type AND strftime('%Y-%m-%d %H:%M', CheckTime) = strftime('%Y-%m-%d %H:%M', @time))",
-                            "@user", row["Userid"], "@time", CAPDatabase.IsoDate(row["CheckTime"]), "@type", System.Convert.ToString(row["CheckType"]), "@sensor", row["Sensorid"], "@checked", row["Checked"]);
-                    CAPDatabase.Execute(connection, "DELETE FROM tblAttendanceDownload; INSERT INTO tblAttendanceDownload VALUES (@last)", "@last", CAPDatabase.IsoDate(lastDownloadDate));
-                    transaction.Commit();
-                }
-                return "";
-            }
-            catch (System.Exception ex)
-            {
-                return ex.Message;
-            }
+                foreach (DataRow row in logs.Rows)
+                    CAPDatabase.Execute(connection, "INSERT INTO checkinout (Userid, CheckTime, CheckType, Sensorid, Checked) SELECT @user, @time, @type, @sensor, @checked"
+                        + " WHERE NOT EXISTS (SELECT 1 FROM checkinout WHERE Userid = @user AND CheckType = @type AND strftime('%Y-%m-%d %H:%M', CheckTime) = strftime('%Y-%m-%d %H:%M', @time))",
+                        "@user", row["Userid"], "@time", CAPDatabase.IsoDate(row["CheckTime"]), "@type", System.Convert.ToString(row["CheckType"]), "@sensor", row["Sensorid"], "@checked", row["Checked"]);
+                CAPDatabase.Execute(connection, "DELETE FROM tblAttendanceDownload; INSERT INTO tblAttendanceDownload VALUES (@last)", "@last", CAPDatabase.IsoDate(lastDownloadDate));
+            return "";
+            });
         }
 
         // The same, for a download that asked the device for the punches after previousLastDownloadDate.
@@ -790,16 +718,14 @@ namespace NsCAPDAL
         // Saves the rows added to the table of GetEmployeeAssignedCourses.
         public string SaveEmployeeAssignedCourse(DataTable assignments)
         {
-            using (var connection = CAPDatabase.Open())
-            using (var transaction = connection.BeginTransaction())
+            return CAPDatabase.InTransaction(connection =>
             {
                 foreach (DataRow row in assignments.Rows)
                     if (row.RowState == DataRowState.Added)
                         CAPDatabase.Execute(connection, "INSERT INTO tblStaffCourses (EmployeeId, CourseId, BranchId, SemesterId) VALUES (@emp, @course, @branch, @semester)",
                             "@emp", row["EmployeeId"], "@course", row["CourseId"], "@branch", row["BranchId"], "@semester", row["SemesterId"]);
-                transaction.Commit();
-            }
-            return "Saved.";
+                return "Saved.";
+            });
         }
 
         // Deletes the assigned courses of a comma list of serial numbers ("3,7,0").
