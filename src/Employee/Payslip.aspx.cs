@@ -92,7 +92,7 @@ public partial class Payslip : System.Web.UI.Page
                     drSearch = drEarnings[x];
                     sb.Append("<td style='width:" + dblWidth + "%'>" + drSearch["HeadName"].ToString() + "</td>");
                     dblValue = Convert.ToDouble(drSearch["Amount"]);
-                    sbData.Append("<td>" + dblValue.ToString("#.00") + "</td>");
+                    sbData.Append("<td>" + dblValue.ToString("0.00") + "</td>");
                     _grossPay += dblValue;
                     x++;
                 }
@@ -105,7 +105,7 @@ public partial class Payslip : System.Web.UI.Page
                 }
 
                 sb.Append("<td>GROSS PAY</td></tr>");
-                sbData.Append("<td>" + _grossPay.ToString("#.00") + "</td></tr>");
+                sbData.Append("<td>" + _grossPay.ToString("0.00") + "</td></tr>");
                 sb.Append(sbData.ToString());
                 sbData = new StringBuilder();
                 x = 0;
@@ -117,7 +117,7 @@ public partial class Payslip : System.Web.UI.Page
                     drSearch = drDeductions[x];
                     sb.Append("<td>" + drSearch["HeadName"].ToString() + "</td>");
                     dblValue = Convert.ToDouble(drSearch["Amount"]);
-                    sbData.Append("<td>" + dblValue.ToString("#.00") + "</td>");
+                    sbData.Append("<td>" + dblValue.ToString("0.00") + "</td>");
                     _totalDeduction += dblValue;
                     x++;
                 }
@@ -129,7 +129,7 @@ public partial class Payslip : System.Web.UI.Page
                     x++;
                 }
                 sb.Append("<td>TOTAL DEDUCTION</td></tr>");
-                sbData.Append("<td>" + _totalDeduction.ToString("#.00") + "</td></tr>");
+                sbData.Append("<td>" + _totalDeduction.ToString("0.00") + "</td></tr>");
                 sb.Append(sbData.ToString());
                 dynCellCount++;
                 sb.Append("<tr class='reportHeading1'><td colspan='" + dynCellCount + "' align='right'>NET PAY :</td><td>" + string.Format("{0:0.00}",(_grossPay-_totalDeduction)) + "</td></tr>");
