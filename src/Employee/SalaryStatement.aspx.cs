@@ -2032,7 +2032,8 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                 _dLopDailydays = dtLOPDates.Select("EmployeeId=" + _strEmp);
                 if (_dLopDailydays.Length > 0)
                 {
-                    _daysAbsent += System.Convert.ToDouble(_dLopDailydays[0]["Noofdays"].ToString());
+                    foreach (DataRow _dLop in _dLopDailydays)
+                        _daysAbsent += System.Convert.ToDouble(_dLop["Noofdays"].ToString());
                 }
                 if (dtPunchDates.Select("Userid='" + _devCode + "'").Length == 0)
                 {
@@ -2056,7 +2057,8 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                     _daysPres = (_toDt - _fromDt).TotalDays + 1;
                     if (_dLopDailydays.Length > 0)
                     {
-                        _daysAbsent += System.Convert.ToDouble(_dLopDailydays[0]["Noofdays"].ToString());
+                        foreach (DataRow _dLop in _dLopDailydays)
+                            _daysAbsent += System.Convert.ToDouble(_dLop["Noofdays"].ToString());
                     }
                 }
             }

@@ -129,15 +129,18 @@ namespace NsCAPDAL
                 "@emp", employeeId, "@dept", departmentId, "@from", CAPDatabase.IsoDate(fromDate), "@to", CAPDatabase.IsoDate(toDate));
         }
 
-        // The saved payslips of one designation for "MM/yyyy": staff, earnings and deductions.
+        // The saved payslips of one designation for "MM/yyyy": staff, earnings and deductions; a slip with LOP days ends its deductions
+        // with the salary statement's LOP: its earnings / 30 * the LOP days, or all of them when no day is paid.
         public DataSet GeneratePaySlip(int designationId, string monthYear)
         {
             string[] parts = monthYear.Split('/');
             const string slips = " FROM tblPaySlips p JOIN tblEmployees e ON e.EmployeeId = p.EmployeeId WHERE e.DesignationId = @desig AND p.PayMonth = @month AND p.PayYear = @year";
-            const string lines = "SELECT s.EmployeeId, d.HeadName, d.Amount FROM tblPaySlipDetails d JOIN (SELECT p.PaySlipId, p.EmployeeId" + slips + ") s ON s.PaySlipId = d.PaySlipId WHERE d.Type = ";
+            const string lines = "SELECT s.EmployeeId, d.HeadName, d.Amount, d.SeqNo FROM tblPaySlipDetails d JOIN (SELECT p.PaySlipId, p.EmployeeId" + slips + ") s ON s.PaySlipId = d.PaySlipId WHERE d.Type = ";
+            const string lop = "SELECT p.EmployeeId, 'LOP', (SELECT CASE WHEN p.NoOfDaysPaid > 0 THEN round(TOTAL(Amount) / 30 * p.LOPDays) ELSE TOTAL(Amount) END"
+                + " FROM tblPaySlipDetails WHERE PaySlipId = p.PaySlipId AND Type = 'E'), 1000000" + slips + " AND p.LOPDays > 0";
             return CAPDatabase.Query(
                 "SELECT e.EmployeeId, e.EmployeeCode, e.EmployeeName, strftime('%d/%m/%Y', e.DOJ) AS DOJ" + slips + " ORDER BY e.EmployeeCode;"
-                + lines + "'E' ORDER BY d.SeqNo;" + lines + "'D' ORDER BY d.SeqNo;",
+                + lines + "'E' ORDER BY d.SeqNo;" + lines + "'D' UNION ALL " + lop + " ORDER BY SeqNo;",
                 "@desig", designationId, "@month", int.Parse(parts[0]), "@year", int.Parse(parts[1]));
         }
 

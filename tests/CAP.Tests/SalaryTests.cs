@@ -50,6 +50,11 @@ namespace CAP.Tests
                 Assert.Equal("28000.00|7000.00|35000.00|17500.00|52500.00|6300.00|200.00|236.00|450.00|7186.00|45314.00", Row(html, "Grand Total", 1, 11));
                 Assert.Equal("1|30 2|29", string.Join(" ", db.Query("SELECT EmployeeId, NoOfDaysPaid FROM tblPaySlips WHERE PayMonth = 11 AND PayYear = 2026").Rows.Cast<System.Data.DataRow>().Select(r => r[0] + "|" + r[1])));
 
+                // the month's payslip deducts the statement's LOP, so that its net is the statement's
+                string slip = (string)TestDb.Ajax(typeof(Payslip), "GeneratePayslip", 2, "11/2026", "November 2026", "Clerk")["value"];
+                Assert.Contains("<td>LOP</td>", slip);
+                Assert.Contains(">11194.00<", slip);
+
                 db.Exec("UPDATE tblEmployeeEarnings SET Amount = 30000 WHERE EmployeeId = 1 AND SalaryHeadId = 1");
                 Assert.StartsWith("0|30|20000.00|", Row(Generate("GenerateSalary", false), "Asha Rao"));
                 Assert.StartsWith("0|30|30000.00|", Row(Generate("GenerateSalary", true), "Asha Rao"));
@@ -64,12 +69,13 @@ namespace CAP.Tests
         {
             using (var db = new TestDb())
             {
-                db.Exec(Month + "DELETE FROM checkinout WHERE Userid = '101' AND CheckTime = '2026-11-02 17:00:00'; DELETE FROM tblEmployeeEarnings WHERE EmployeeId = 2 AND SalaryHeadId = 3;");
+                db.Exec(Month + "DELETE FROM checkinout WHERE Userid = '101' AND CheckTime = '2026-11-02 17:00:00'; DELETE FROM tblEmployeeEarnings WHERE EmployeeId = 2 AND SalaryHeadId = 3;"
+                    + "INSERT INTO tblLOPStaff VALUES (2, '2026-11-13', 1);");
                 TestDb.Session("LevelId", "1");
                 string html = Generate("GenerateSalary", true);
                 Assert.Equal("0.5|29.5|20000.00|6000.00|26000.00|13000.00|39000.00|4680|200|0|650|5530|33470.00", Row(html, "Asha Rao"));
-                Assert.Equal("1|29|0|0|0.00|4000.00|4000.00|1440|0|210|133|1783|2217.00", Row(html, "Ravi Kumar"));
-                Assert.Equal("20000.00|6000.00|26000.00|17000.00|43000.00|6120.00|200.00|210.00|783.00|7313.00|35687.00", Row(html, "Grand Total", 1, 11));
+                Assert.Equal("2|28|0|0|0.00|4000.00|4000.00|1440|0|210|267|1917|2083.00", Row(html, "Ravi Kumar"));
+                Assert.Equal("20000.00|6000.00|26000.00|17000.00|43000.00|6120.00|200.00|210.00|917.00|7447.00|35553.00", Row(html, "Grand Total", 1, 11));
 
                 // the older variants: percentage heads of basic alone, slab deductions only for heads an employee has, the month's own days
                 foreach (string variant in new[] { "GenerateSalary_Old", "GenerateSalary_WithoutAGP" })
