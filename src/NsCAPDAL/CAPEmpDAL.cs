@@ -220,7 +220,7 @@ namespace NsCAPDAL
             return GetEmployeeLeaves(month, year, "");
         }
 
-        // The CL (1), SL (2) and EL (3) register of a month (26th of the month before to the 25th) of present staff of type T, N or both:
+        // The CL (1), SL (2) and EL (3) register of a month (26th of the month before to the 25th) of present staff of type T, N or both who had joined by its end:
         // the saved figures, or else the closing of the month before as opening, a twelfth of the leave rule as credit (to half days),
         // the leaves taken in the period as availed and the closing; and the departments.
         public DataSet GetEmployeeLeaves(int month, int year, string employeeType)
@@ -238,11 +238,11 @@ namespace NsCAPDAL
                     + ", IFNULL(m." + _names[i] + "Availed, " + _availed + ") AS " + _names[i] + "Availed";
                 _figures += ", IFNULL(m." + _names[i] + "Closed, " + _open + " + " + _credit + " - " + _availed + ") AS " + _names[i] + "Closed";
             }
-            const string staff = " FROM tblEmployees e WHERE e.Status = 'P' AND (@type NOT IN ('T', 'N') OR e.EmployeeType = @type)";
+            const string staff = " FROM tblEmployees e WHERE e.Status = 'P' AND (@type NOT IN ('T', 'N') OR e.EmployeeType = @type) AND (e.DOJ IS NULL OR date(e.DOJ) <= @to)";
             return CAPDatabase.Query(_select + _figures + " FROM tblEmployees e"
                 + " LEFT JOIN tblEmployeeMonthlyLeaves m ON m.EmployeeId = e.EmployeeId AND m.Month = @month AND m.Year = @year"
                 + " LEFT JOIN tblEmployeeMonthlyLeaves p ON p.EmployeeId = e.EmployeeId AND p.Month = @pmonth AND p.Year = @pyear"
-                + " WHERE e.Status = 'P' AND (@type NOT IN ('T', 'N') OR e.EmployeeType = @type) ORDER BY e.EmployeeName;"
+                + " WHERE e.Status = 'P' AND (@type NOT IN ('T', 'N') OR e.EmployeeType = @type) AND (e.DOJ IS NULL OR date(e.DOJ) <= @to) ORDER BY e.EmployeeName;"
                 + "SELECT DepartmentId, DepartmentCode FROM tblDepartments WHERE DepartmentId IN (SELECT e.DepartmentId" + staff + ") ORDER BY DepartmentName;",
                 "@month", month, "@year", year, "@pmonth", _before.Month, "@pyear", _before.Year, "@type", employeeType ?? "",
                 "@from", _before.AddDays(1).ToString("yyyy-MM-dd"), "@to", _to.ToString("yyyy-MM-dd"));

@@ -31,7 +31,8 @@ namespace CAP.Tests
             using (var db = new TestDb())
             {
                 db.Exec(LeaveTests.Staff + LeaveTests.Rules + @"INSERT INTO tblStaffLeaves (EmployeeId, LeaveId, LeaveFrom, LeaveTo, NoOfDays) VALUES
-                    (1, 3, '2025-10-27', '2025-10-28', 2), (1, 1, '2025-11-26', '2025-11-26', 1), (3, 1, '2025-09-26', '2025-09-26', 1);");
+                    (1, 3, '2025-10-27', '2025-10-28', 2), (1, 1, '2025-11-26', '2025-11-26', 1), (3, 1, '2025-09-26', '2025-09-26', 1);
+                    INSERT INTO tblEmployees (EmployeeId, EmployeeCode, EmployeeName, DepartmentId, DesignationId, EmployeeType, DOJ) VALUES (4, 'E004', 'Kiran Das', 1, 2, 'T', '2025-10-26');");
 
                 // a month not saved: a twelfth of the rule, down to half days, and the leaves of 26 September to 25 October
                 string html = (string)Value(typeof(Employee_EmployeeLeavesReport), "ShowEmployeeLeaves", 10, 2025);
@@ -40,6 +41,7 @@ namespace CAP.Tests
                 Assert.Equal("1.0", LeaveTests.Box(html, "txtclAvailed_3"));
                 Assert.Equal("0.0", LeaveTests.Box(html, "txtelAvailed_1"));
                 Assert.Contains("onclick=\"_onSaveClick('N')\"", html);
+                Assert.DoesNotContain("txtclCredit_4", html);   // joined after the 25th
 
                 // saved as the page's script sends it: per employee open, credited, availed, closing, each CL, SL, EL
                 Assert.Equal("1", Value(typeof(Employee_EmployeeLeavesReport), "SaveEmployeeLeaves", 10, 2025, "1,3,",
@@ -60,6 +62,7 @@ namespace CAP.Tests
                 Assert.Equal("2.0", LeaveTests.Box(html, "txtelAvailed_1"));
                 Assert.Equal("0.0", LeaveTests.Box(html, "txtclAvailed_1"));
                 Assert.Equal("(2.0)", LeaveTests.Box(html, "txtelClosed_1"));  // -1 + 1 - 2
+                Assert.Equal("1.0", LeaveTests.Box(html, "txtclCredit_4"));
             }
         }
 
