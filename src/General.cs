@@ -73,9 +73,11 @@ public class General
         return "<table width='100%' class='reportHead'><tr><td align='center'><b>" + CollegeName + "</b><br/>" + CollegePlace + "</td></tr></table>";
     }
 
-    // The buttons under a report: Print and Close, which runs onCloseScript.
+    // The buttons under a report: Print and Close, which runs onCloseScript or, given none, clears the report they stand under.
     public static string AppendUtilityButtons(bool allowPrint, string onCloseScript)
     {
+        if (onCloseScript == "")
+            onCloseScript = "$(this).parent().parent().html('');ResizeIFrame();";
         return "<div class='utilityButtons'>" + (allowPrint ? "<input type='button' class='buttonStyle' value='Print' onclick='window.print()' /> " : "")
             + "<input type='button' class='buttonStyle' value='Close' onclick=\"" + onCloseScript + "\" /></div>";
     }
