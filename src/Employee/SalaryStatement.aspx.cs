@@ -82,9 +82,10 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
         }
         return _dsEmployees;
     }
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string GenerateSalary_Old(int Year, int Month, string DeptId, string DeptName, string EmpId, string EmpName, string _strTorN, string deptIds, string deptNames, bool AllowPrint, bool isDeleteExisting)
     {
+        if (Session["LevelId"] == null) return "Not an authorized user";
         TextInfo txtinfo = new CultureInfo("en-US", false).TextInfo;
 
         DateTime prefDt = Convert.ToDateTime(General.ConvertUTCTimeToIndianTime().ToString("MM/yyyy"));
@@ -645,9 +646,10 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
         return sb.ToString();
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string GenerateSalary_WithoutAGP(int Year, int Month, string DeptId, string DeptName, string EmpId, string EmpName, string _strTorN, string deptIds, string deptNames, bool AllowPrint, bool isDeleteExisting)
     {
+        if (Session["LevelId"] == null) return "Not an authorized user";
         TextInfo txtinfo = new CultureInfo("en-US", false).TextInfo;
 
         DateTime prefDt = Convert.ToDateTime(General.ConvertUTCTimeToIndianTime().ToString("MM/yyyy"));

@@ -80,6 +80,10 @@ namespace CAP.Tests
                 // the older variants: percentage heads of basic alone, slab deductions only for heads an employee has, the month's own days
                 foreach (string variant in new[] { "GenerateSalary_Old", "GenerateSalary_WithoutAGP" })
                     Assert.Equal("0.5|29.5|20000.00|6000.00|10000.00|36000.00|0|0|0|600|600|35400.00", Row(Generate(variant, true), "Asha Rao", 5, 12));
+
+                TestDb.Session();
+                foreach (string variant in new[] { "GenerateSalary_Old", "GenerateSalary_WithoutAGP" })
+                    Assert.Equal("Not an authorized user", Generate(variant, true));
             }
         }
 
