@@ -213,9 +213,11 @@ public partial class Employee_employeepromotion : System.Web.UI.Page
     }
 
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string DeletePromotionDetails(int serialno)
     {
+        if (Session["UserId"] == null) return "SE";
+        if (Convert.ToString(Session["LevelId"]) != "1") return "You are not authorised to delete";
         CAPEmpDAL objemp = new CAPEmpDAL();
         return objemp.DeleteEmployeePromotion(serialno);
     }

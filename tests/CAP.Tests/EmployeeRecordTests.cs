@@ -138,6 +138,11 @@ namespace CAP.Tests
                 Assert.Contains("onPromotionDeleteClick(1)", history);
                 Assert.DoesNotContain("deleteimage", (string)TestDb.Ajax(page, "FillPromotionDetails", 1, false)["value"]);
 
+                TestDb.Session();
+                Assert.Equal("SE", TestDb.Ajax(page, "DeletePromotionDetails", 1)["value"]);
+                TestDb.Session("UserId", "3", "LevelId", "2");
+                Assert.Equal("You are not authorised to delete", TestDb.Ajax(page, "DeletePromotionDetails", 1)["value"]);
+                TestDb.Session("UserId", "3", "LevelId", "1");
                 Assert.Equal("ok", TestDb.Ajax(page, "DeletePromotionDetails", 1)["value"]);
                 Assert.Equal("No previous details", TestDb.Ajax(page, "FillPromotionDetails", 1, true)["value"]);
             }
