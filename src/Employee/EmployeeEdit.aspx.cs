@@ -34,7 +34,7 @@ public partial class EmployeeEdit : System.Web.UI.Page,IRequiresSessionState
         if (Session["UserId"] != null && Session["LevelId"] != null)
         {
             int curUserLevelId = Convert.ToInt16(Session["LevelId"]);
-            if (curUserLevelId == 1 || Session["EmpCode"].ToString() == empcode || allowedit)
+            if (curUserLevelId == 1 || Session["EmpCode"].ToString() == empcode)
             {
                 CAPEmpDAL objemp = new CAPEmpDAL();
                 DataSet ds = new DataSet();

@@ -41,7 +41,7 @@ namespace CAP.Tests
         }
 
         [Fact]
-        public void IsEmployeeAnswersTheEmployeeMasterScreenToAnAdministratorTheEmployeeOrWhereEditIsAllowed()
+        public void IsEmployeeAnswersTheEmployeeMasterScreenToAnAdministratorOrTheEmployeeHimself()
         {
             using (var db = new TestDb())
             {
@@ -53,7 +53,7 @@ namespace CAP.Tests
                 TestDb.Session("UserId", "2", "EmpCode", "E002", "LevelId", "2");
                 Assert.Equal(56, IsEmployee("E002", false));
                 Assert.Equal(0, IsEmployee("E001", false));
-                Assert.Equal(56, IsEmployee("E001", true));
+                Assert.Equal(0, IsEmployee("E001", true));   // the client's edit flag grants nothing
 
                 TestDb.Session();
                 Assert.Equal(0, IsEmployee("E001", true));
