@@ -497,7 +497,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
         iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
         string strpath = HttpContext.Current.Server.MapPath("~/TempPhotos/");
-        string filename = strpath + @"/" + "rl.pdf";
+        string filename = strpath + @"/" + "rl_" + Session.SessionID + ".pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Create))
         {
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, fs);
@@ -584,7 +584,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
                 if (strResult == string.Empty)
                 {
                     strResult = "success";
-                    HttpContext.Current.Session["receiptno"] = "rl.pdf";
+                    HttpContext.Current.Session["receiptno"] = "rl_" + Session.SessionID + ".pdf";
                 }
             
             }
@@ -608,7 +608,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
         iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
         string strpath = HttpContext.Current.Server.MapPath("~/TempPhotos/");
-        string filename = strpath + @"/" + "sc.pdf";
+        string filename = strpath + @"/" + "sc_" + Session.SessionID + ".pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Create))
         {
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, fs);
@@ -681,7 +681,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
                 if (strResult == string.Empty)
                 {
                     strResult = "success";
-                    HttpContext.Current.Session["receiptno"] = "sc.pdf";
+                    HttpContext.Current.Session["receiptno"] = "sc_" + Session.SessionID + ".pdf";
                 }
             }
         }
@@ -704,7 +704,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
         iTextSharp.text.Font fntDataBold = iTextSharp.text.FontFactory.GetFont("Times-Roman", 9, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
 
         string strpath = HttpContext.Current.Server.MapPath("~/TempPhotos/");
-        string filename = strpath + @"/" + "rl.pdf";
+        string filename = strpath + @"/" + "rl_" + Session.SessionID + ".pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(filename, System.IO.FileMode.Create))
         {
             iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(doc, fs);
@@ -795,7 +795,7 @@ public partial class Employee_empcertificates : System.Web.UI.Page
                 if (strResult == string.Empty)
                 {
                     strResult = "success";
-                    HttpContext.Current.Session["receiptno"] = "rl.pdf";
+                    HttpContext.Current.Session["receiptno"] = "rl_" + Session.SessionID + ".pdf";
                 }
             }
         }

@@ -271,7 +271,7 @@ public partial class Employee_empofferletter : System.Web.UI.Page
         Font Chunkk_Italic = FontFactory.GetFont("Times-Roman", 10, Font.NORMAL, BaseColor.Black);
         Font Address_Foot = FontFactory.GetFont("Times-Roman", 9, Font.BOLD, BaseColor.Black);
         string s = HttpContext.Current.Server.MapPath("~/TempPhotos/");
-        string file1 = s + "/ao.pdf";
+        string file1 = s + "/ao_" + Session.SessionID + ".pdf";
         using (FileStream fs = new FileStream(file1, FileMode.Create))
         {
             PdfWriter writer = PdfWriter.GetInstance(doc, fs);
@@ -493,7 +493,7 @@ public partial class Employee_empofferletter : System.Web.UI.Page
                 if (msg == string.Empty)
                 {
                     msg = "success";
-                    HttpContext.Current.Session["receiptno"] = "ao.pdf";                   
+                    HttpContext.Current.Session["receiptno"] = "ao_" + Session.SessionID + ".pdf";                   
                 }
 
             }

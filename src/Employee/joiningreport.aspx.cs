@@ -180,7 +180,7 @@ public partial class Employee_joiningreport : System.Web.UI.Page
 
         string path = System.Web.HttpContext.Current.Server.MapPath("~/TempPhotos/");
 
-        string newFilepath = path + "/" + "jt.pdf";
+        string newFilepath = path + "/" + "jt_" + Session.SessionID + ".pdf";
         using (System.IO.FileStream fs = new System.IO.FileStream(newFilepath, FileMode.Create))
         {
 
@@ -295,7 +295,7 @@ public partial class Employee_joiningreport : System.Web.UI.Page
                 if (mode == string.Empty)
                 {
                     mode = "success";
-                    HttpContext.Current.Session["receiptno"] = "jt.pdf";
+                    HttpContext.Current.Session["receiptno"] = "jt_" + Session.SessionID + ".pdf";
                 }
             }
        }

@@ -5,6 +5,7 @@ using System.IO.Compression;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Web;
+using System.Web.SessionState;
 using Xunit;
 
 namespace CAP.Tests
@@ -39,7 +40,16 @@ namespace CAP.Tests
                 Assert.Contains("( KIRAN DAS )", (string)both["value"]);
                 Assert.Contains("The Secretary", (string)both["value"]);
                 Assert.Equal("success", answer["value"]);
-                Assert.Contains("Lecturer", Pdf(context, "jt.pdf"));
+                Assert.Contains("Lecturer", Pdf(context, "jt_t.pdf"));
+
+                // another user's report at the same time is a file of his own; the first user's stays his
+                var other = TestDb.Session();
+                SessionStateUtility.RemoveHttpSessionStateFromContext(other);
+                SessionStateUtility.AddHttpSessionStateToContext(other, new HttpSessionStateContainer("u", new SessionStateItemCollection(),
+                    new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+                Assert.Equal("success", TestDb.Ajax(typeof(Employee_joiningreport), "GenerateJoiningReport", "Mechanical", "Clerk", "01/06/2026", "10/06/2026", "Latha Menon", "Raman", "F", "Lakeside")["value"]);
+                Assert.Contains("Latha Menon", Pdf(other, "jt_u.pdf"));
+                Assert.Contains("Kiran Das", Pdf(context, "jt_t.pdf"));
             }
         }
 
@@ -56,7 +66,7 @@ namespace CAP.Tests
                 Assert.Contains("Ref.No:&nbsp;RIT/AL/7", (string)letter["value"]);
                 Assert.Contains("Rupees 35000 /- per month", (string)letter["value"]);
                 Assert.Equal("success", order["value"]);
-                Assert.Contains("Latha Menon", Pdf(context, "ao.pdf"));
+                Assert.Contains("Latha Menon", Pdf(context, "ao_t.pdf"));
             }
         }
 
@@ -120,13 +130,13 @@ namespace CAP.Tests
             Type page = typeof(Employee_empcertificates);
             string[] names = { "Asha Rao", "Ravi Kumar" }, desigs = { "Assistant Professor", "Lecturer" }, dojs = { "15/06/2020", "22/01/2021" }, genders = { "F", "M" };
             Assert.Equal("success", TestDb.Ajax(page, "GenerateServiceCertificate", "Computer Science", names, desigs, dojs, "bank loan")["value"]);
-            Assert.Contains("Ravi Kumar", Pdf(context, "sc.pdf"));
+            Assert.Contains("Ravi Kumar", Pdf(context, "sc_t.pdf"));
             Assert.Equal("success", TestDb.Ajax(page, "GenerateRelievingLetter", "Computer Science", new[] { "Ravi Kumar" }, new[] { "Lecturer" }, dojs, new[] { "M" }, new[] { "Raman Kumar" }, "good", "30/11/2026")["value"]);
-            string relieving = Pdf(context, "rl.pdf");
+            string relieving = Pdf(context, "rl_t.pdf");
             Assert.Contains("Raman Kumar", relieving);
             Assert.DoesNotContain("Asha Rao", relieving);
             Assert.Equal("success", TestDb.Ajax(page, "GenerateSalaryCertificate", "Computer Science", names, desigs, dojs, genders, new[] { "Venkat Rao", "Raman Kumar" }, "32000", "State Bank")["value"]);
-            string salary = Pdf(context, "rl.pdf");
+            string salary = Pdf(context, "rl_t.pdf");
             Assert.Contains("Thirty Two Thousand", salary);
             Assert.Equal(2, Regex.Matches(salary, "salary is 32000").Count);   // once per employee
         }
