@@ -232,7 +232,7 @@ public partial class Employee_stafflistjntu : System.Web.UI.Page
                     {
                         if (arrcolumnname[j] != "experiencedetails")
                         {
-                            strHTML.Append("<td class='cellBorder'>" + Server.HtmlDecode(drw[arrcolumnname[j]].ToString().TrimStart(',').TrimEnd(',')) + "</td>");
+                            strHTML.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(Server.HtmlDecode(drw[arrcolumnname[j]].ToString().TrimStart(',').TrimEnd(','))).Replace("&lt;br/&gt;", "<br/>") + "</td>");
                         }
                         else
                         {
@@ -253,11 +253,11 @@ public partial class Employee_stafflistjntu : System.Web.UI.Page
                                 string[] str = arrInstitute[iexp].Split('~');
                                 if (str.Length > 0)
                                 {
-                                    sinstname.Append(str[0] + "</br>");
+                                    sinstname.Append(HttpUtility.HtmlEncode(str[0]) + "</br>");
                                 }
                                 if (str.Length > 1)
                                 {
-                                    sdesigname.Append(str[1] + "</br>");
+                                    sdesigname.Append(HttpUtility.HtmlEncode(str[1]) + "</br>");
                                 }
                                 if (str.Length > 2)
                                 {

@@ -157,7 +157,9 @@ namespace CAP.Tests
                     INSERT INTO tblEmployeeHigherQualifications (EmployeeId, SlNo, QualificationType, Qualification, Specialisation, YOP) VALUES (1, 1, 'P', 'M.Tech', 'Software Engineering', 2009);
                     INSERT INTO tblEmployeeExperience (EmployeeId, SerialNo, Institute, Designation, Experience, PeriodFrom, PeriodTo) VALUES (1, 1, 'RVR College', 'Lecturer', 3.5, '2009-06-01', '2012-12-01');
                     INSERT INTO tblEmployeeExperience (EmployeeId, SerialNo, TeachingExperience) VALUES (4, 1, 2.25);
-                    INSERT INTO tblEmployeeFamily (EmployeeId, SerialNo, MemberName, Relation, Age) VALUES (1, 0, 'Rama Rao', 'F', 65);
+                    INSERT INTO tblEmployeeFamily (EmployeeId, SerialNo, MemberName, Relation, Age) VALUES (1, 0, 'Rama Rao', 'F', 65), (1, 1, 'Sita Rao', 'M', 60);
+                    INSERT INTO tblEmployees (EmployeeId, EmployeeCode, EmployeeName, DepartmentId, DesignationId, EmployeeType, DOJ) VALUES (5, 'E005', 'Rao <Jr>', 1, 1, 'T', '2020-01-01');
+                    INSERT INTO tblEmployeeExperience (EmployeeId, SerialNo, Institute, Designation, Experience) VALUES (5, 1, 'A&amp;M <College>', 'Lecturer', 1);
                     UPDATE tblEmployees SET DOJ = date('now', '-1 year') WHERE EmployeeId = 1;");
                 TestDb.Session("UserId", "1");
                 var page = typeof(Employee_stafflistjntu);
@@ -168,7 +170,9 @@ namespace CAP.Tests
                 Assert.Contains("RVR College</br>", report);
                 Assert.Contains("01/06/2009 - 01/12/2012</br>", report);
                 Assert.Contains("4 Years 6 Months", report);   // 3.5 years before, 1 year here
-                Assert.Contains("Rama Rao,F;65", report);
+                Assert.Contains("Rama Rao,F;65.0;;;;<br/>Sita Rao", report);
+                Assert.Contains("<td class='cellBorder'>Rao &lt;Jr&gt;</td>", report);
+                Assert.Contains("A&amp;M &lt;College&gt;</br>", report);
                 Assert.Contains("Ravi Kumar", report);
                 Assert.DoesNotContain("Meena Devi", report);  // non-teaching
                 Assert.DoesNotContain("Suresh Babu", report); // relieved
