@@ -75,8 +75,8 @@ public partial class Employee_staffvscourse : Page, IRequiresSessionState
         foreach (DataRow _row in _rows)
         {
             _builder.Append("<tr align='left'><td><input type='checkbox' title='" + _row["EmployeeId"].ToString() + "' onclick=\"OnClickRowCheckBox('tblStaff',0)\"/></td>");
-            _builder.Append("<td>" + _row["EmployeeCode"].ToString().ToUpper() + "</td>");
-            _builder.Append("<td>" + _row["EmployeeName"].ToString() + "</td>");
+            _builder.Append("<td>" + HttpUtility.HtmlEncode(_row["EmployeeCode"].ToString().ToUpper()) + "</td>");
+            _builder.Append("<td>" + HttpUtility.HtmlEncode(_row["EmployeeName"].ToString()) + "</td>");
             _builder.Append("<td><div class='editimage' onclick='_showDetails(" + _row["EmployeeId"].ToString() + ")' title='edit'></div></td>");
             _builder.Append("</tr>");
         }
@@ -155,7 +155,7 @@ public partial class Employee_staffvscourse : Page, IRequiresSessionState
                 _builder.Append("<tr>");
                 _builder.Append("<td>" + _serial + "</td>");
                 _builder.Append("<td><input type='checkbox' onclick=\"OnClickRowCheckBox('tblstaffcourses',1,null)\"  value='" + _row["serialno"].ToString() + "'/></td>");
-                _builder.Append(" <td align='left'>" + _row["CourseName"].ToString() + "</td>");
+                _builder.Append(" <td align='left'>" + HttpUtility.HtmlEncode(_row["CourseName"].ToString()) + "</td>");
                 _builder.Append("<td align='left'>" + _row["Branch"].ToString() + "</td>");
                 _builder.Append("<td>" + _row["SemesterName"].ToString() + "</td>");
                 _builder.Append("<td><div class='deleteimage' title='delete' onclick='_onDeleteClick(" + _row["SerialNo"].ToString() + "," + EmployeeId + ")' style='display:" + (AllowDelete ? "block" : "none") + "'></div></td>");

@@ -107,7 +107,7 @@
      var _result = Employee_staffvscourse.GetStaffByDeptCourseDetails(_ddlDept.val(), parseInt(_ddlCourse.val())).value;
      if (_result == "0")
      {
-         $("#divDeptStaff").html("<span class='style24'>" + _ddlDept.find("option:selected").text() + " does not offer " + _ddlCourse.find("option:selected").text() + ".</span>");
+         $("#divDeptStaff").html($("<span class='style24'/>").text(_ddlDept.find("option:selected").text() + " does not offer " + _ddlCourse.find("option:selected").text() + "."));
          return;
      }
      var _parts = _result.split("|||");

@@ -89,8 +89,8 @@ public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessi
                     for (int i = 0; i < dtStaffByDept.Rows.Count; i++)
                     {
                        strFormData.Append("<tr class='gvItemStyleNew' style='display:none'><td width='5%'><label id='lblSlNo' name='lblSlNo'>" + (i + 1).ToString() + "</label></td> ");
-                       strFormData.Append("<td width='10%' id='lblCSid'>" + dtStaffByDept.Rows[i]["csid"].ToString() + "</td> ");
-                       strFormData.Append("<td width='30%' id='lblEmpname'>" + dtStaffByDept.Rows[i]["empname"].ToString() + "</td></tr> ");
+                       strFormData.Append("<td width='10%' id='lblCSid'>" + HttpUtility.HtmlEncode(dtStaffByDept.Rows[i]["csid"].ToString()) + "</td> ");
+                       strFormData.Append("<td width='30%' id='lblEmpname'>" + HttpUtility.HtmlEncode(dtStaffByDept.Rows[i]["empname"].ToString()) + "</td></tr> ");
                     }                  
                     strFormData.Append("</table>");                  
                 }
@@ -122,10 +122,10 @@ public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessi
                     for (int j = 0; j < dtStaffByCourse.Rows.Count; j++)
                     {                        
                         strFormData.Append("<tr class='gvItemStyleNew'><td width='5%'><label id='lblSlNo' name='lblSlNo'>" + (j + 1).ToString() + "</label></td> ");
-                        strFormData.Append("<td width='10%'>" + dtStaffByCourse.Rows[j]["csid"].ToString() + "</td> ");
-                        strFormData.Append("<td width='20%'>" + dtStaffByCourse.Rows[j]["empname"].ToString() + "</td> ");
-                        strFormData.Append("<td width='10%'>" + dtStaffByCourse.Rows[j]["coursecode"].ToString() + "</td> ");
-                        strFormData.Append("<td width='60%'>" + dtStaffByCourse.Rows[j]["stname"].ToString() + "</td></tr>");
+                        strFormData.Append("<td width='10%'>" + HttpUtility.HtmlEncode(dtStaffByCourse.Rows[j]["csid"].ToString()) + "</td> ");
+                        strFormData.Append("<td width='20%'>" + HttpUtility.HtmlEncode(dtStaffByCourse.Rows[j]["empname"].ToString()) + "</td> ");
+                        strFormData.Append("<td width='10%'>" + HttpUtility.HtmlEncode(dtStaffByCourse.Rows[j]["coursecode"].ToString()) + "</td> ");
+                        strFormData.Append("<td width='60%'>" + HttpUtility.HtmlEncode(dtStaffByCourse.Rows[j]["stname"].ToString()) + "</td></tr>");
                      }
                     strFormData.Append("</table>");
                 }
@@ -172,7 +172,7 @@ public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessi
             strFormData.Append("<option value='0'>-Select-</option>");
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                strFormData.Append("<option value='" + dt.Rows[i]["courseid"].ToString() + "'>" + dt.Rows[i]["coursename"].ToString() + "</option>");
+                strFormData.Append("<option value='" + dt.Rows[i]["courseid"].ToString() + "'>" + HttpUtility.HtmlEncode(dt.Rows[i]["coursename"].ToString()) + "</option>");
             }
             strFormData.Append("</select></td>");
             strFormData.Append("</tr>");

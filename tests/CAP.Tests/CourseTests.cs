@@ -60,7 +60,9 @@ namespace CAP.Tests
         {
             using (var db = new TestDb())
             {
-                db.Exec(Rows + "INSERT INTO tblStaffCourses (EmployeeId, CourseId, BranchId, SemesterId) VALUES (3, 1, 1, 1), (3, 1, 1, 2), (4, 1, 2, 1), (2, 2, 3, 1);");
+                db.Exec(Rows + "INSERT INTO tblStaffCourses (EmployeeId, CourseId, BranchId, SemesterId) VALUES (3, 1, 1, 1), (3, 1, 1, 2), (4, 1, 2, 1), (2, 2, 3, 1);"
+                    + "INSERT INTO tblEmployees (EmployeeId, EmployeeCode, EmployeeName, DepartmentId) VALUES (5, 'E005', 'Rao <Jr>', 1); INSERT INTO tblCourses VALUES (4, 'PhD <Part time>', 'PHD');"
+                    + "INSERT INTO tblDepartmentCourses VALUES (1, 4); INSERT INTO tblSemesters VALUES (8, 4, 'I'); INSERT INTO tblStaffCourses (EmployeeId, CourseId, BranchId, SemesterId) VALUES (5, 4, 0, 8);");
 
                 string[] cse = Call("GetStaffByDeptCourseDetails", "1", 1).Split(new[] { "|||" }, System.StringSplitOptions.None);
                 string courses = Call("GetCourseData", "1");
@@ -76,6 +78,13 @@ namespace CAP.Tests
                 Assert.Contains("No Data Found", Call("GetStaffByDeptCourseDetails", "0", 3).Split(new[] { "|||" }, System.StringSplitOptions.None)[1]);
                 Assert.Contains("<option value='2'>M.Tech</option>", courses);
                 Assert.DoesNotContain("MBA", courses);
+
+                // names are shown as text
+                Assert.Contains("<td width='30%' id='lblEmpname'>Rao &lt;Jr&gt;</td>", cse[0]);
+                Assert.Contains("<td width='20%'>Rao &lt;Jr&gt;</td>", Call("GetStaffByDeptCourseDetails", "1", 4));
+                Assert.Contains("<option value='4'>PhD &lt;Part time&gt;</option>", courses);
+                Assert.Contains("<td>Rao &lt;Jr&gt;</td>", Call("FillEmployees", 1));
+                Assert.Contains(">PhD &lt;Part time&gt;</td>", Call("ShowAssignedCourses", 5, true));
             }
         }
     }
