@@ -167,9 +167,9 @@ public class General
         foreach (DataRow row in dt.Rows)
         {
             string workType = row["WorkType"].ToString();
-            sb.Append("<tr class='reportData1' align='left'><td>" + sno++ + "</td><td>" + row["NameOfWork"] + "</td><td>"
+            sb.Append("<tr class='reportData1' align='left'><td>" + sno++ + "</td><td>" + HttpUtility.HtmlEncode(row["NameOfWork"]) + "</td><td>"
                 + (workType == "D" ? "Department" : workType == "C" ? "College" : workType == "S" ? "Society" : "") + "</td><td>"
-                + (row["WorkPeriodType"].ToString() == "P" ? row["FDate"] + " To " + row["TDate"] : "For the year " + row["WorkYear"]) + "</td><td>" + row["WorkDescription"] + "</td></tr>");
+                + (row["WorkPeriodType"].ToString() == "P" ? row["FDate"] + " To " + row["TDate"] : "For the year " + row["WorkYear"]) + "</td><td>" + HttpUtility.HtmlEncode(row["WorkDescription"]) + "</td></tr>");
         }
         return sb.Append("</table>").ToString();
     }

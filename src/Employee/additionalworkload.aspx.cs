@@ -92,7 +92,7 @@ public partial class Employee_additionalworkload : System.Web.UI.Page
                 strHTML.Append("<tr title='" + drw["WorkType"].ToString() + "'>");
                 strHTML.Append("<td>"+sno+"</td>");
                 sno++;
-                strHTML.Append("<td title='" + drw["WorkDescription"].ToString() + "' align='left'>"+drw["NameOfWork"].ToString()+"</td>");
+                strHTML.Append("<td title='" + HttpUtility.HtmlEncode(drw["WorkDescription"].ToString()) + "' align='left'>"+HttpUtility.HtmlEncode(drw["NameOfWork"].ToString())+"</td>");
                 strHTML.Append("<td title='" + workPeriodType + "' align='left'>" + performanceYears + "</td>");
 
                 strHTML.Append("<td><span class='spanLink' onclick='_onEditClick(" + sno + "," + serialNo + ")'>Edit</span></td>");

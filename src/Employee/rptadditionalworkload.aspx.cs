@@ -54,7 +54,7 @@ public class Employee_rptadditionalworkload : System.Web.UI.Page,IRequiresSessio
     {
         StringBuilder sb = new StringBuilder();
         sb.Append("<div id='tblReport' style='background-color:White'>");
-        string headLine = "ADDITIONAL WORK LOAD OF "+ employeeName +" ("+ departmentName +")";
+        string headLine = "ADDITIONAL WORK LOAD OF "+ HttpUtility.HtmlEncode(employeeName) +" ("+ HttpUtility.HtmlEncode(departmentName) +")";
         sb.Append(General.ReportHead(headLine));
         General objGen = new General();
         sb.Append(objGen.FillEmployeeAdditionalWork(empId));
@@ -80,7 +80,7 @@ public class Employee_rptadditionalworkload : System.Web.UI.Page,IRequiresSessio
             if(rows.Length > 0)
             {
                 displayUtility = true;
-                sb.Append("<tr class='reportHeading1'><td colspan='7'>Department : "+ arrDeptName[i] +"</td></tr>");
+                sb.Append("<tr class='reportHeading1'><td colspan='7'>Department : "+ HttpUtility.HtmlEncode(arrDeptName[i]) +"</td></tr>");
                 sb.Append("<tr class='reportHeading2' align='left'>");
                 sb.Append("<td>Sl.No</td><td>Emp.Code</td><td>Emp.Name</td><td>Name Of Work</td><td>Related To</td><td>Period</td><td>Description</td>");
                 sb.Append("</tr>");
@@ -91,9 +91,9 @@ public class Employee_rptadditionalworkload : System.Web.UI.Page,IRequiresSessio
                     char periodType = Convert.ToChar(row["WorkPeriodType"]);
                     sb.Append("<tr class='reportData1' align='left'>");
                     sb.Append("<td>"+ sno +"</td>");
-                    sb.Append("<td>"+ row["EmployeeCode"].ToString() +"</td>");
-                    sb.Append("<td>"+ row["EmployeeName"].ToString() +"</td>");
-                    sb.Append("<td>"+ row["NameOfWork"].ToString() +"</td>");
+                    sb.Append("<td>"+ HttpUtility.HtmlEncode(row["EmployeeCode"].ToString()) +"</td>");
+                    sb.Append("<td>"+ HttpUtility.HtmlEncode(row["EmployeeName"].ToString()) +"</td>");
+                    sb.Append("<td>"+ HttpUtility.HtmlEncode(row["NameOfWork"].ToString()) +"</td>");
                     sb.Append("<td>");
                     if (workType=='D')
                     {
@@ -118,7 +118,7 @@ public class Employee_rptadditionalworkload : System.Web.UI.Page,IRequiresSessio
                         periodText = "For the year " + row["WorkYear"].ToString();
                     }
                     sb.Append("<td>" + periodText + "</td>");
-                    sb.Append("<td>"+ row["WorkDescription"].ToString() +"</td>");
+                    sb.Append("<td>"+ HttpUtility.HtmlEncode(row["WorkDescription"].ToString()) +"</td>");
                     sb.Append("</tr>");
                     sno += 1;
                 }

@@ -38,6 +38,9 @@ namespace CAP.Tests
                 Assert.Contains("<tr title='C'>", annual);
                 Assert.Contains("<td title='A' align='left'>2026</td>", annual);
                 Assert.DoesNotContain("tblWorks", Call(page, "FillFacultyWorkLoads", 2));
+
+                Call(page, "SaveFacultyLoad", 0, 2, "D", "A", "", "", 2026, "Lab <setup>", "Tools & 'kits'");
+                Assert.Contains("<td title='Tools &amp; &#39;kits&#39;' align='left'>Lab &lt;setup&gt;</td>", Call(page, "FillFacultyWorkLoads", 2));
             }
         }
 
@@ -48,7 +51,8 @@ namespace CAP.Tests
             {
                 db.Exec(Rows + @"INSERT INTO tblFacultyAdditionalWork (EmployeeId, WorkType, WorkPeriodType, FDate, TDate, WorkYear, NameOfWork, WorkDescription) VALUES
                     (2, 'D', 'P', '2026-07-01', '2026-11-30', NULL, 'Timetable coordinator', 'Odd semester'),
-                    (3, 'S', 'A', NULL, NULL, 2025, 'IEEE counsellor', ''), (4, 'C', 'A', NULL, NULL, 2026, 'Sports committee', '');");
+                    (3, 'S', 'A', NULL, NULL, 2025, 'IEEE counsellor', ''), (4, 'C', 'A', NULL, NULL, 2026, 'Sports committee', ''),
+                    (3, 'D', 'A', NULL, NULL, 2026, 'Lab <setup>', 'Tools & <kits>');");
                 var page = typeof(Employee_rptadditionalworkload);
 
                 string ravi = Call(page, "ShowEmployeeLoad", 2, "Ravi Kumar", "Computer Science");
@@ -65,6 +69,13 @@ namespace CAP.Tests
                 Assert.Contains("value='Close'", cse);
                 Assert.DoesNotContain("value='Close'", none);
                 Assert.Contains("No additional work.", Call(page, "ShowEmployeeLoad", 9, "Nobody", ""));
+
+                string meena = Call(page, "ShowEmployeeLoad", 3, "Meena <Jr>", "R&D");
+                Assert.Contains("ADDITIONAL WORK LOAD OF Meena &lt;Jr&gt; (R&amp;D)", meena);
+                Assert.Contains("<td>Lab &lt;setup&gt;</td><td>Department</td><td>For the year 2026</td><td>Tools &amp; &lt;kits&gt;</td>", meena);
+                string rnd = Call(page, "ShowDepartmentLoad", new[] { 1 }, new[] { "R&D <PG>" });
+                Assert.Contains("Department : R&amp;D &lt;PG&gt;</td>", rnd);
+                Assert.Contains("<td>Lab &lt;setup&gt;</td><td>Department</td><td>For the year 2026</td><td>Tools &amp; &lt;kits&gt;</td>", rnd);
             }
         }
     }
