@@ -53,7 +53,7 @@ public partial class Employee_employeepromotion : System.Web.UI.Page
                 strddl.Append("<option value='0'>-Designation-</option>");
                 foreach (DataRow dr in dtdesignations.Rows)
                 {
-                    strddl.Append("<option value='" + dr["designationid"].ToString() + "'>" + dr["designation"].ToString() + "</option>");
+                    strddl.Append("<option value='" + dr["designationid"].ToString() + "'>" + HttpUtility.HtmlEncode(dr["designation"].ToString()) + "</option>");
                 }
                 strddl.Append("</select>");
                 
@@ -75,8 +75,8 @@ public partial class Employee_employeepromotion : System.Web.UI.Page
                         strhtml.Append("<tr>");
                         strhtml.Append("<td align='center'>" + cnt + "</td>");
                         strhtml.Append("<td align='center'><input type='checkbox' onclick=\"OnClickRowCheckBox('tblemployees',1,null)\" value='"+dr["employeeid"].ToString()+"'/></td>");
-                        strhtml.Append("<td align='left'>" + dr["employeecode"].ToString() + "</td>");
-                        strhtml.Append("<td align='left'>" + dr["employeename"].ToString() + "</td>");
+                        strhtml.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["employeecode"].ToString()) + "</td>");
+                        strhtml.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["employeename"].ToString()) + "</td>");
                         strhtml.Append("<td align='center'>");
                         if (dr["lastpromotiondate"] != DBNull.Value)
                         {
@@ -184,9 +184,9 @@ public partial class Employee_employeepromotion : System.Web.UI.Page
                 {
                     strhtml.Append("<tr>");
                     strhtml.Append("<td align='center'>" + dr["wef"].ToString() + "</td>");
-                    strhtml.Append("<td align='left'>" + dr["promoteto"].ToString() + "</td>");
-                    strhtml.Append("<td align='left'>" + dr["prevdesignation"].ToString() + "</td>");
-                    strhtml.Append("<td align='left'>" + dr["updatedby"].ToString() + "</td>");
+                    strhtml.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["promoteto"].ToString()) + "</td>");
+                    strhtml.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["prevdesignation"].ToString()) + "</td>");
+                    strhtml.Append("<td align='left'>" + HttpUtility.HtmlEncode(dr["updatedby"].ToString()) + "</td>");
                     strhtml.Append("<td align='center'>" + dr["updatedon"].ToString() + "</td>");
                     strhtml.Append("<td align='center'>");
                     if (allowdelete)

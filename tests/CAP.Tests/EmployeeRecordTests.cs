@@ -145,6 +145,12 @@ namespace CAP.Tests
                 TestDb.Session("UserId", "3", "LevelId", "1");
                 Assert.Equal("ok", TestDb.Ajax(page, "DeletePromotionDetails", 1)["value"]);
                 Assert.Equal("No previous details", TestDb.Ajax(page, "FillPromotionDetails", 1, true)["value"]);
+
+                // designations are shown as text
+                db.Exec("INSERT INTO tblDesignations (DesignationId, Designation) VALUES (4, 'Dean <Academic>')");
+                Assert.Contains("<option value='4'>Dean &lt;Academic&gt;</option>", (string)TestDb.Ajax(page, "FillEmployeesForPromotion", 1, 0)["value"]);
+                TestDb.Ajax(page, "EmployeesPromotion", new object[] { 1 }, new object[] { 4 }, new object[] { "Dean <Academic>" }, new object[] { "06-Jan-2026" }, "R&D Head");
+                Assert.Contains("<td align='left'>Dean &lt;Academic&gt;</td><td align='left'>R&amp;D Head</td>", (string)TestDb.Ajax(page, "FillPromotionDetails", 1, false)["value"]);
             }
         }
 
