@@ -74,12 +74,12 @@ public partial class Employee_joiningreport : System.Web.UI.Page
                 sb.Append("<tr><td align='left'>Respected Sir,</td></tr>");
                 sb.Append("<tr><td style='height:20px'>&nbsp;</td></tr>");
                 sb.Append("<tr><td align='left'><p style='text-indent:100px'>Sub : Joining Report – Reg.</p></td></tr>");
-                sb.Append("<tr><td align='left'><p style='text-indent:100px'>Ref : Your appointment Order No. " + orderNo + " dated " + orderDate + ".</p></td></tr>");
+                sb.Append("<tr><td align='left'><p style='text-indent:100px'>Ref : Your appointment Order No. " + HttpUtility.HtmlEncode(orderNo) + " dated " + HttpUtility.HtmlEncode(orderDate) + ".</p></td></tr>");
                 sb.Append("<tr><td style='height:50px'>&nbsp;</td></tr>");
 
                 sb.Append("<tr><td><p style='text-align:justify;text-indent:50px;line-height:40px'>");
-                sb.Append("With reference to your appointment order cited above, I report myself to duty on " + reportDate);
-                sb.Append(" F.N/A.N as " + designation + " in the department of " + deptName + ". I will be very much grateful ");
+                sb.Append("With reference to your appointment order cited above, I report myself to duty on " + HttpUtility.HtmlEncode(reportDate));
+                sb.Append(" F.N/A.N as " + HttpUtility.HtmlEncode(designation) + " in the department of " + HttpUtility.HtmlEncode(deptName) + ". I will be very much grateful ");
                 sb.Append("to you and the management for the opportunity given to me to work in your esteemed organization. ");
                 sb.Append("I will abide by the rules and regulations of the institution. I am sure that I will discharge my duties at your utmost satisfaction.");
                 sb.Append("</p></td></tr>");
@@ -94,7 +94,7 @@ public partial class Employee_joiningreport : System.Web.UI.Page
                 sb.Append("<tr><td align='right'>Yours faithfully,</td></tr>");
                 sb.Append("<tr><td style='height:50px'>&nbsp;</td></tr>");
                 sb.Append("<tr><td align='right'>NAME  IN CAPITAL LETTERS</td></tr>");
-                sb.Append("<tr><td align='right'>( " + empName.ToUpper() + " )</td></tr>");
+                sb.Append("<tr><td align='right'>( " + HttpUtility.HtmlEncode(empName.ToUpper()) + " )</td></tr>");
                 sb.Append("</table>");
             }
             if (copyTo == "S" || copyTo == "B")
@@ -112,12 +112,12 @@ public partial class Employee_joiningreport : System.Web.UI.Page
                 sb.Append("<tr><td align='left'>Respected Sir,</td></tr>");
                 sb.Append("<tr><td style='height:20px'>&nbsp;</td></tr>");
                 sb.Append("<tr><td align='left'><p style='text-indent:100px'>Sub : Joining Report – Reg.</p></td></tr>");
-                sb.Append("<tr><td align='left'><p style='text-indent:100px'>Ref : Your appointment Order No. " + orderNo + " dated " + orderDate + ".</p></td></tr>");
+                sb.Append("<tr><td align='left'><p style='text-indent:100px'>Ref : Your appointment Order No. " + HttpUtility.HtmlEncode(orderNo) + " dated " + HttpUtility.HtmlEncode(orderDate) + ".</p></td></tr>");
                 sb.Append("<tr><td style='height:50px'>&nbsp;</td></tr>");
 
                 sb.Append("<tr><td><p style='text-align:justify;text-indent:50px;line-height:40px'>");
-                sb.Append("With reference to your appointment order cited above, I report myself to duty on " + reportDate);
-                sb.Append(" F.N/A.N as " + designation + " in the department of " + deptName + ". I will be very much grateful ");
+                sb.Append("With reference to your appointment order cited above, I report myself to duty on " + HttpUtility.HtmlEncode(reportDate));
+                sb.Append(" F.N/A.N as " + HttpUtility.HtmlEncode(designation) + " in the department of " + HttpUtility.HtmlEncode(deptName) + ". I will be very much grateful ");
                 sb.Append("to you and the management for the opportunity given to me to work in your esteemed organization. ");
                 sb.Append("I will abide by the rules and regulations of the institution. I am sure that I will discharge my duties at your utmost satisfaction.");
                 sb.Append("</p></td></tr>");
@@ -132,7 +132,7 @@ public partial class Employee_joiningreport : System.Web.UI.Page
                 sb.Append("<tr><td align='right'>Yours faithfully,</td></tr>");
                 sb.Append("<tr><td style='height:50px'>&nbsp;</td></tr>");
                 sb.Append("<tr><td align='right'>NAME  IN CAPITAL LETTERS</td></tr>");
-                sb.Append("<tr><td align='right'>( " + empName.ToUpper() + " )</td></tr>");
+                sb.Append("<tr><td align='right'>( " + HttpUtility.HtmlEncode(empName.ToUpper()) + " )</td></tr>");
                 sb.Append("</table>");
             }
             sb.Append("</div>");

@@ -39,6 +39,10 @@ namespace CAP.Tests
                 Assert.Null(both["error"]);
                 Assert.Contains("( KIRAN DAS )", (string)both["value"]);
                 Assert.Contains("The Secretary", (string)both["value"]);
+                string marked = (string)TestDb.Ajax(typeof(Employee_joiningreport), "GenerateReport", "R&D", "Lecturer <Sr>", "RIT/42 <A>", "01/06/2026", "10/06/2026", "Rao <Jr>", "P", true)["value"];
+                Assert.Contains("Order No. RIT/42 &lt;A&gt; dated 01/06/2026.", marked);
+                Assert.Contains(" a Lecturer &lt;Sr&gt; in the department of R&amp;D.", marked);
+                Assert.Contains("( RAO &lt;JR&gt; )", marked);
                 Assert.Equal("success", answer["value"]);
                 Assert.Contains("Lecturer", Pdf(context, "jt_t.pdf"));
 
