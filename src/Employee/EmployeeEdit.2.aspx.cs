@@ -40,7 +40,7 @@ public partial class EmployeeEdit : System.Web.UI.Page, IRequiresSessionState
                     iStaffContactNo = Convert.ToInt64(dtEmpBasicData.Rows[0]["StaffContactNo"]);
                 }
 
-                ResponseHelper.Redirect("EditSalaryDetails.aspx?empid=" + strEmpId + "&Name=" + strEmpName + "&Email=" + strEmpEmail + "&CellNum=" + iStaffContactNo, "_self", "");
+                ResponseHelper.Redirect("EditSalaryDetails.aspx?empid=" + Uri.EscapeDataString(strEmpId) + "&Name=" + Uri.EscapeDataString(strEmpName) + "&Email=" + Uri.EscapeDataString(strEmpEmail) + "&CellNum=" + iStaffContactNo, "_self", "");
 			}
             else
             {
