@@ -104,7 +104,12 @@
          alert("Select the course.");
          return;
      }
-     var _result = Employee_staffvscourse.GetStaffByDeptCourseDetails(_ddlDept.val(), parseInt(_ddlCourse.val())).value;
+     var _response = Employee_staffvscourse.GetStaffByDeptCourseDetails(_ddlDept.val(), parseInt(_ddlCourse.val())), _result = _response.value;
+     if (_response.error)
+     {
+         alert(_response.error.Message);
+         return;
+     }
      if (_result == "0")
      {
          $("#divDeptStaff").html($("<span class='style24'/>").text(_ddlDept.find("option:selected").text() + " does not offer " + _ddlCourse.find("option:selected").text() + "."));

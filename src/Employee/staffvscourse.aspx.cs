@@ -146,7 +146,7 @@ public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessi
         }
         catch (Exception ex)
         {
-            return ex.Message;
+            throw ex;
         }
     }
 
