@@ -78,6 +78,8 @@ function OnLeaveRuleDelete(ctl)
     if (!confirm("Delete the leave rule of " + $.trim(row.cells[2].innerHTML) + " ?"))
         return;
     LeaveRules.DeleteLeaveRule(parseInt($.trim(row.cells[0].innerHTML)), function(response){
+        if (response.value != "1")
+            alert(response.value);
         getleaveRuleTable();
     });
 }

@@ -172,9 +172,11 @@ public partial class LeaveRules : System.Web.UI.Page
     }
 
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string InserUpdtLeave(string[] _arrLIds, string[] _arrNoOfDays, string DesigId, string DesigType, string[] _arrDesigIds)
     {
+        if (Convert.ToString(Session["LevelId"]) != "1")
+            return "Not an authorized user";
 
         CAPEmpDAL objEmp = new CAPEmpDAL();
 
@@ -234,9 +236,11 @@ public partial class LeaveRules : System.Web.UI.Page
 
 
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string DeleteLeaveRule(int DesigId)
     {
+        if (Convert.ToString(Session["LevelId"]) != "1")
+            return "Not an authorized user";
         CAPEmpDAL objEmp = new CAPEmpDAL();
         return objEmp.DeleteLeaveRule(DesigId);
     }

@@ -45,6 +45,14 @@ namespace CAP.Tests
                 Assert.Contains("id='txt_3'", form);
                 Assert.DoesNotContain("txt_1000", form);
 
+                // only an administrator changes the rules
+                TestDb.Session();
+                Assert.Equal("Not an authorized user", Value(typeof(LeaveRules), "InserUpdtLeave", new[] { "1" }, new[] { "8" }, "1", "T", new[] { "1", "2" }));
+                TestDb.Session("UserId", "2", "LevelId", "2");
+                Assert.Equal("Not an authorized user", Value(typeof(LeaveRules), "InserUpdtLeave", new[] { "1" }, new[] { "8" }, "1", "T", new[] { "1", "2" }));
+                Assert.Equal(0, db.Query("SELECT * FROM tblLeaveRules").Rows.Count);
+                TestDb.Session("UserId", "1", "LevelId", "1");
+
                 // "All" (0): the rule goes to every designation listed
                 Assert.Equal("1", Value(typeof(LeaveRules), "InserUpdtLeave", new[] { "1", "2", "3" }, new[] { "8", "7", "20" }, "0", "T", new[] { "1", "2" }));
                 string table = (string)Value(typeof(LeaveRules), "getLeavesTable", "T", 0, true, true);
@@ -58,6 +66,12 @@ namespace CAP.Tests
                 table = (string)Value(typeof(LeaveRules), "getLeavesTable", "T", 2, true, false);
                 Assert.Contains("<td> Lecturer</td><td align='center'>8</td><td align='center'>7</td><td align='center'>9</td>", table);
                 Assert.DoesNotContain("Professor", table);
+                TestDb.Session("UserId", "2", "LevelId", "2");
+                Assert.Equal("Not an authorized user", Value(typeof(LeaveRules), "DeleteLeaveRule", 2));
+                TestDb.Session();
+                Assert.Equal("Not an authorized user", Value(typeof(LeaveRules), "DeleteLeaveRule", 2));
+                Assert.Equal(3, db.Query("SELECT * FROM tblLeaveRules WHERE DesigId = 2").Rows.Count);
+                TestDb.Session("UserId", "1", "LevelId", "1");
                 Assert.Equal("1", Value(typeof(LeaveRules), "DeleteLeaveRule", 2));
                 table = (string)Value(typeof(LeaveRules), "getLeavesTable", "T", 0, true, true);
                 Assert.DoesNotContain("Lecturer", table);
