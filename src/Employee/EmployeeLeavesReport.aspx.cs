@@ -182,11 +182,11 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
 
                     if (crCl.Length == 2)
                     {
-                        if (Convert.ToInt16(crCl[1]) < 5)
+                        if (Convert.ToInt16(crCl[1].Substring(0, 1)) < 5)
                         {
                             cn_cl = Convert.ToDouble(crCl[0] + ".0");
                         }
-                        else if (Convert.ToInt16(crCl[1]) >= 5)
+                        else if (Convert.ToInt16(crCl[1].Substring(0, 1)) >= 5)
                         {
                             cn_cl = Convert.ToDouble(crCl[0] + "." + 5);
                         }
@@ -195,11 +195,11 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
 
                     if (crSl.Length == 2)
                     {
-                        if (Convert.ToInt16(crSl[1]) < 5)
+                        if (Convert.ToInt16(crSl[1].Substring(0, 1)) < 5)
                         {
                             cn_sl = Convert.ToDouble(crSl[0] + ".0");
                         }
-                        else if (Convert.ToInt16(crSl[1]) >= 5)
+                        else if (Convert.ToInt16(crSl[1].Substring(0, 1)) >= 5)
                         {
                             cn_sl = Convert.ToDouble(crSl[0] + "." + 5);
                         }
@@ -208,11 +208,11 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
 
                     if (crEl.Length == 2)
                     {
-                        if (Convert.ToInt16(crEl[1]) < 5)
+                        if (Convert.ToInt16(crEl[1].Substring(0, 1)) < 5)
                         {
                             cn_el = Convert.ToDouble(crEl[0] + ".0");
                         }
-                        else if (Convert.ToInt16(crEl[1]) >= 5)
+                        else if (Convert.ToInt16(crEl[1].Substring(0, 1)) >= 5)
                         {
                             cn_el = Convert.ToDouble(crEl[0] + "." + 5);
                         }

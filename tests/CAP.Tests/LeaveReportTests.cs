@@ -63,6 +63,13 @@ namespace CAP.Tests
                 Assert.Equal("0.0", LeaveTests.Box(html, "txtclAvailed_1"));
                 Assert.Equal("(2.0)", LeaveTests.Box(html, "txtelClosed_1"));  // -1 + 1 - 2
                 Assert.Equal("1.0", LeaveTests.Box(html, "txtclCredit_4"));
+
+                // saved credits with long or small fractions go to the half day below too
+                db.Exec("INSERT INTO tblEmployeeMonthlyLeaves VALUES (1, 12, 2025, 0, 0, 0, 4.0 / 3, 0.05, 2.45, 0, 0, 0, 0, 0, 0)");
+                html = (string)Value(typeof(Employee_EmployeeLeavesReport), "ShowEmployeeLeaves", 12, 2025);
+                Assert.Equal("1.0", LeaveTests.Box(html, "txtclCredit_1"));
+                Assert.Equal("0.0", LeaveTests.Box(html, "txtslCredit_1"));
+                Assert.Equal("2.0", LeaveTests.Box(html, "txtelClosed_1"));
             }
         }
 
