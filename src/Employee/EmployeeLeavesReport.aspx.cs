@@ -152,7 +152,7 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
             {
                 DataRow[] dRows = dtEmp.Select("DepartmentId=" + dr["DepartmentId"].ToString(), "EmployeeType DESC");
                 
-                sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + dr["DepartmentCode"].ToString() + "</td></tr>");
+                sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + HttpUtility.HtmlEncode(dr["DepartmentCode"].ToString()) + "</td></tr>");
                 
                 bool isEmpNotLoggedIn = false;
                 double ob_cl, ob_sl, ob_el, cr_cl, cr_sl, cr_el;
@@ -237,8 +237,8 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
                     sb.Append("<td align='left'>" + sno + "</td>");
                     sb.Append("<td align='left' style='display:none;'><input type='text' value='" + Emp["EmployeeId"].ToString() + "' /></td>");
                     sb.Append("<td align='left'>");
-                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["EmployeeName"].ToString()); sb.Append("</span>"); }
-                    else { sb.Append(Emp["EmployeeName"].ToString()); }
+                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); sb.Append("</span>"); }
+                    else { sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); }
                     sb.Append("</td>");
                     sb.Append("<td align='center' nowrap='nowrap'>");
                     if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["Doj"].ToString()); sb.Append("</span>"); }
@@ -461,7 +461,7 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
             {
                 DataRow[] dRows = dtEmp.Select("DepartmentId=" + dr["DepartmentId"].ToString());
 
-                sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + dr["DepartmentCode"].ToString() + "</td></tr>");
+                sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + HttpUtility.HtmlEncode(dr["DepartmentCode"].ToString()) + "</td></tr>");
 
                 bool isEmpNotLoggedIn = false;
                 
@@ -482,8 +482,8 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
                     sb.Append("<td align='left'>" + sno + "</td>");
                     sb.Append("<td align='left' style='display:none;'><input type='text' value='" + Emp["EmployeeId"].ToString() + "' /></td>");
                     sb.Append("<td align='left'>");
-                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["EmployeeName"].ToString()); sb.Append("</span>"); }
-                    else { sb.Append(Emp["EmployeeName"].ToString()); }
+                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); sb.Append("</span>"); }
+                    else { sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); }
                     sb.Append("</td>");
                     sb.Append("<td align='center' nowrap='nowrap'>");
                     if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["Doj"].ToString()); sb.Append("</span>"); }

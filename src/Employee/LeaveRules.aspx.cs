@@ -44,7 +44,7 @@ public partial class LeaveRules : System.Web.UI.Page
         foreach (DataRow drdesignations in dtdesignations.Rows)
         {
             strHTML.Append("<option value='" + drdesignations["DesignationId"].ToString()
-                + "'>" + drdesignations["Designation"].ToString() + "</option>");
+                + "'>" + HttpUtility.HtmlEncode(drdesignations["Designation"].ToString()) + "</option>");
         }
 
         strHTML.Append("</select>");
@@ -73,7 +73,7 @@ public partial class LeaveRules : System.Web.UI.Page
             {
                 strHTML.Append("<tr>");
                 strHTML.Append("<td style='display:none'>" + drLeaveType["LId"].ToString() + "</td>");
-                strHTML.Append("<td>" + drLeaveType["LName"].ToString().Trim() + "</td>");
+                strHTML.Append("<td>" + HttpUtility.HtmlEncode(drLeaveType["LName"].ToString().Trim()) + "</td>");
                 string txtid = "txt_" + drLeaveType["LId"].ToString();
                 strHTML.Append("<td><input type='text' value='0' id='" + txtid.Trim() + "' /></td>");
                 strHTML.Append("</tr>");
@@ -129,7 +129,7 @@ public partial class LeaveRules : System.Web.UI.Page
 
                     if (arrName != null && arrName.Length == 2)
                     {
-                        strHTML.Append("<th title='" + arrName[1] + "' align='center'>" + arrName[0] + "</th>");
+                        strHTML.Append("<th title='" + HttpUtility.HtmlEncode(arrName[1]) + "' align='center'>" + HttpUtility.HtmlEncode(arrName[0]) + "</th>");
                     }
 
 
@@ -145,7 +145,7 @@ public partial class LeaveRules : System.Web.UI.Page
                     strHTML.Append("<tr align='left'>");
                     strHTML.Append("<td style='display:none'> " + drRule["DesignationId"].ToString() + "</td>");
                     strHTML.Append("<td> " + count + "</td>");
-                    strHTML.Append("<td> " + drRule["Designation"].ToString() + "</td>");
+                    strHTML.Append("<td> " + HttpUtility.HtmlEncode(drRule["Designation"].ToString()) + "</td>");
 
                     for (int i = 3; i < dtLeaveRules.Columns.Count; i++)
                     {

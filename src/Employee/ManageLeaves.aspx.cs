@@ -100,7 +100,7 @@ public partial class Employee_ManageLeaves : System.Web.UI.Page
                     {
                         foreach (DataRow leaveType in leaveTypeRows)
                         {
-                            html.Append("<td width='33' align='center'>" + leaveType["LSName"].ToString() + "</td>");
+                            html.Append("<td width='33' align='center'>" + System.Web.HttpUtility.HtmlEncode(leaveType["LSName"].ToString()) + "</td>");
                             if (pass == 0)
                             {
                                 if (leaveIds == "")
@@ -120,7 +120,7 @@ public partial class Employee_ManageLeaves : System.Web.UI.Page
                     foreach (DataRow department in departments.Rows)
                     {
                         DataRow[] departmentEmployees = employees.Select("DepartmentId=" + department["DepartmentId"].ToString(), "EmployeeType DESC");
-                        html.Append("<tr class='reportData1' style='background-color:Gray; color:yellow;'><td colspan='17'>" + department["DepartmentName"].ToString() + "</td></tr>");
+                        html.Append("<tr class='reportData1' style='background-color:Gray; color:yellow;'><td colspan='17'>" + System.Web.HttpUtility.HtmlEncode(department["DepartmentName"].ToString()) + "</td></tr>");
                         foreach (DataRow employee in departmentEmployees)
                         {
                             string employeeId = employee["EmployeeId"].ToString();
@@ -129,7 +129,7 @@ public partial class Employee_ManageLeaves : System.Web.UI.Page
                             html.Append("<td align='left'>" + serialNo + "</td>");
                             html.Append("<td align='left' style='display:none;'><input id='txt_EmplId_" + employeeId + "' type='text' value='" + employeeId + "' /></td>");
                             html.Append("<td align='left'>");
-                            html.Append(employee["EmployeeName"].ToString());
+                            html.Append(System.Web.HttpUtility.HtmlEncode(employee["EmployeeName"].ToString()));
                             html.Append("</td>");
                             html.Append("<td align='center' nowrap='nowrap'>");
                             html.Append(employee["Doj"].ToString());
@@ -361,7 +361,7 @@ public partial class Employee_ManageLeaves : System.Web.UI.Page
             foreach (DataRow department in departments.Rows)
             {
                 DataRow[] departmentEmployees = employees.Select("DepartmentId=" + department["DepartmentId"].ToString());
-                html.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + department["DepartmentCode"].ToString() + "</td></tr>");
+                html.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + System.Web.HttpUtility.HtmlEncode(department["DepartmentCode"].ToString()) + "</td></tr>");
                 foreach (DataRow employee in departmentEmployees)
                 {
                     html.Append("<tr class='reportData1' style='background-color:White' >");
@@ -375,12 +375,12 @@ public partial class Employee_ManageLeaves : System.Web.UI.Page
                     if (credited)
                     {
                         html.Append("<span style='color:red;'>");
-                        html.Append(employee["EmployeeName"].ToString());
+                        html.Append(System.Web.HttpUtility.HtmlEncode(employee["EmployeeName"].ToString()));
                         html.Append("</span>");
                     }
                     else
                     {
-                        html.Append(employee["EmployeeName"].ToString());
+                        html.Append(System.Web.HttpUtility.HtmlEncode(employee["EmployeeName"].ToString()));
                     }
                     html.Append("</td>");
                     html.Append("<td align='center' nowrap='nowrap'>");

@@ -78,9 +78,14 @@ namespace CAP.Tests
         {
             using (var db = new TestDb())
             {
-                db.Exec(LeaveTests.Staff);
+                db.Exec(LeaveTests.Staff + "UPDATE tblEmployees SET EmployeeName = 'Rao <Jr>' WHERE EmployeeId = 1; UPDATE tblDepartments SET DepartmentCode = 'R&D' WHERE DepartmentId = 1;");
                 Value(typeof(Employee_EmployeeLeavesReport), "SaveEmployeeLeaves", 3, 2025, "1,", "1,2,3,4,5,6,7,8,9,10,11,12", "Y");
-                string html = (string)Value(typeof(Employee_EmployeeLeavesReport), "ShowEmployeeLeavesPreview", 3, 2025);
+                string html = (string)Value(typeof(Employee_EmployeeLeavesReport), "ShowEmployeeLeaves", 3, 2025);
+                Assert.Contains("<span style='color:red;'>Rao &lt;Jr&gt;</span>", html);
+                Assert.Contains("<td colspan='17'>R&amp;D</td>", html);
+                html = (string)Value(typeof(Employee_EmployeeLeavesReport), "ShowEmployeeLeavesPreview", 3, 2025);
+                Assert.Contains("<span style='color:red;'>Rao &lt;Jr&gt;</span>", html);
+                Assert.Contains("<td colspan='17'>R&amp;D</td>", html);
                 Assert.Contains("26<sup>th</sup> February TO 25<sup>th</sup> March 2025", html);
                 string cells = "";
                 for (int i = 1; i <= 12; i++)

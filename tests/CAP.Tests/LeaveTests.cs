@@ -76,6 +76,14 @@ namespace CAP.Tests
                 table = (string)Value(typeof(LeaveRules), "getLeavesTable", "T", 0, true, true);
                 Assert.DoesNotContain("Lecturer", table);
                 Assert.Contains("<td align='center'>20</td>", table);
+
+                // stored names with markup characters are shown as text
+                db.Exec("UPDATE tblDesignations SET Designation = 'Professor <Sr>' WHERE DesignationId = 1; INSERT INTO tblLeaveTypes VALUES (7, 'Half <Pay> Leave', 'H&P', 'N', 'Y');");
+                Assert.Contains(">Professor &lt;Sr&gt;</option>", (string)Value(typeof(LeaveRules), "LoadDesignations", "T"));
+                Assert.Contains("<td>Half &lt;Pay&gt; Leave</td>", (string)Value(typeof(LeaveRules), "getLeaveTypes"));
+                table = (string)Value(typeof(LeaveRules), "getLeavesTable", "T", 0, true, true);
+                Assert.Contains("<th title='Half &lt;Pay&gt; Leave' align='center'>H&amp;P</th>", table);
+                Assert.Contains("<td> Professor &lt;Sr&gt;</td>", table);
             }
         }
 
@@ -102,6 +110,11 @@ namespace CAP.Tests
                 Assert.Equal("16", Box(html, "txt_OL_2_1"));
                 Assert.Equal("18", Box(html, "txt_OL_3_1"));
                 Assert.Equal("12", Box(html, "txt_OL_1_3"));
+
+                db.Exec("UPDATE tblEmployees SET EmployeeName = 'Rao <Jr>' WHERE EmployeeId = 2; UPDATE tblDepartments SET DepartmentName = 'R&D' WHERE DepartmentId = 1;");
+                html = (string)Value(typeof(Employee_ManageLeaves), "ShowEmployeeLeaves", false, 2025, 1);
+                Assert.Contains(">Rao &lt;Jr&gt;<", html);
+                Assert.Contains(">R&amp;D<", html);
             }
         }
 
@@ -128,8 +141,10 @@ namespace CAP.Tests
         {
             using (var db = new TestDb())
             {
-                db.Exec(Staff + Rules);
+                db.Exec(Staff + Rules + "UPDATE tblEmployees SET EmployeeName = 'Rao <Jr>' WHERE EmployeeId = 2; UPDATE tblDepartments SET DepartmentCode = 'R&D' WHERE DepartmentId = 1;");
                 string html = (string)Value(typeof(Employee_ManageLeaves), "ShowEmployeeLeavesPreview", 11, 2025);
+                Assert.Contains(">Rao &lt;Jr&gt;<", html);
+                Assert.Contains("<td colspan='17'>R&amp;D</td>", html);
                 Assert.Contains("26<sup>th</sup> October TO 25<sup>th</sup> November 2025", html);
                 Assert.Contains("<td colspan='17'>ADM</td>", html);
                 Assert.Contains("Meena Iyer", html);
