@@ -75,7 +75,7 @@ function OnCanClick()
 function OnLeaveRuleDelete(ctl)
 {
     var row = ctl.parentNode.parentNode;
-    if (!confirm("Delete the leave rule of " + $.trim(row.cells[2].innerHTML) + " ?"))
+    if (!confirm("Delete the leave rule of " + $.trim($(row.cells[2]).text()) + " ?"))
         return;
     LeaveRules.DeleteLeaveRule(parseInt($.trim(row.cells[0].innerHTML)), function(response){
         if (response.value != "1")
