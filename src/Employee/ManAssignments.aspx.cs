@@ -85,9 +85,13 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         return strbui.ToString();
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string download(int aid)
     {
+        if (!isOwnAssignment(aid, true))
+        {
+            return "";
+        }
         string msg = "";
         objAdmin = new CAPAdminDAL();
         DataTable dtbl = objAdmin.getAttachments(aid);
@@ -115,9 +119,13 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         return msg;
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string deleteAssignments(string[] assignments)
     {
+        if (Session["UserId"] == null)
+        {
+            return "";
+        }
         objAdmin = new CAPAdminDAL();
         int n = assignments.Length;
         string arr = "";
@@ -127,13 +135,17 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
             arr += assignments[i] + ",";
         }
         arr = arr.Remove(arr.Length - 1);
-        msg = objAdmin.deleteAssignments(arr, null);
+        msg = objAdmin.deleteAssignments(arr, Convert.ToInt32(Session["UserId"]));
         return msg;
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string showAssignedStaff(int aid)
     {
+        if (!isOwnAssignment(aid, false))
+        {
+            return "";
+        }
         StringBuilder strbuil = new StringBuilder();
         objAdmin = new CAPAdminDAL();
         DataTable dtbl = objAdmin.showAssignedStaff(aid);
@@ -169,9 +181,13 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         return strbuil.ToString();
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string deleteStaff(string[] staff, int aid)
     {
+        if (!isOwnAssignment(aid, false))
+        {
+            return "";
+        }
         objAdmin = new CAPAdminDAL();
         int n = staff.Length;
         string arr = "";
@@ -186,9 +202,13 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         return msg;
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string changeStatus(string[] staff, int aid)
     {
+        if (!isOwnAssignment(aid, false))
+        {
+            return "";
+        }
         objAdmin = new CAPAdminDAL();
         int n = staff.Length;
         string arr = "";
@@ -203,9 +223,13 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
 
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string showResponses(int aid, string ecode)
     {
+        if (!isOwnAssignment(aid, false))
+        {
+            return "";
+        }
         objAdmin = new CAPAdminDAL();
         StringBuilder strbuil = new StringBuilder();
         DataSet dset = objAdmin.getResponses(aid, ecode);
@@ -273,13 +297,29 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         return strbuil.ToString();
     }
 
-    [AjaxMethod]
+    [AjaxMethod(HttpSessionStateRequirement.Read)]
     public string saveRemarks(int aid, string ecode, string remarks)
     {
+        if (!isOwnAssignment(aid, false))
+        {
+            return "";
+        }
         objAdmin = new CAPAdminDAL();
         string msg = objAdmin.saveAssignerRemarks(aid, ecode, remarks);
         return msg;
 
+    }
+
+    // Whether the signed-in user gave the assignment (or, with assignee, was given it); the methods of the assignor's screen answer "" when not.
+    private bool isOwnAssignment(int aid, bool assignee)
+    {
+        if (Session["UserId"] == null)
+        {
+            return false;
+        }
+        int _eid = Convert.ToInt32(Session["UserId"]);
+        objAdmin = new CAPAdminDAL();
+        return objAdmin.showAssignments(null, _eid).Select("AID = " + aid).Length > 0 || (assignee && objAdmin.showSelfAssignments(_eid).Select("AID = " + aid).Length > 0);
     }
 
 }

@@ -83,9 +83,14 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
         return sb.ToString();
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(Ajax.HttpSessionStateRequirement.Read)]
     public string showResponses(int aid, int eid)
     {
+        if(Session["UserId"] == null)
+        {
+            return "";
+        }
+        eid = Convert.ToInt32(Session["UserId"]);   // the signed-in assignee's own responses, whatever id the client sends
         objAdmin = new CAPAdminDAL();
         StringBuilder sb = new StringBuilder();
         DataSet dsResponses = objAdmin.showResponses(aid, eid);

@@ -86,12 +86,12 @@ namespace NsCAPDAL
             return CAPDatabase.Table("SELECT Attachments FROM tblAssignments WHERE AID = @aid AND Attachments <> ''", "@aid", aid);
         }
 
-        // Deletes the assignments of a comma list ("4,7") with their staff, responses and remarks (the pages pass null for p2).
+        // Deletes those assignments of a comma list ("4,7") that the employee p2 (the signed-in assignor's id) gave, with their staff, responses and remarks.
         public string deleteAssignments(string aidList, object p2)
         {
-            const string assignments = " WHERE instr(',' || @ids || ',', ',' || AID || ',') > 0;";
+            const string assignments = " WHERE instr(',' || @ids || ',', ',' || AID || ',') > 0 AND AID IN (SELECT AID FROM tblAssignments WHERE AssignedBy = @by);";
             return Write("DELETE FROM tblAssignmentRemarks" + assignments + "DELETE FROM tblAssignmentResponses" + assignments
-                + "DELETE FROM tblAssignmentStaff" + assignments + "DELETE FROM tblAssignments" + assignments, "Deleted.", "@ids", aidList);
+                + "DELETE FROM tblAssignmentStaff" + assignments + "DELETE FROM tblAssignments" + assignments, "Deleted.", "@ids", aidList, "@by", p2);
         }
 
         // The staff an assignment is given to with their status (o open, c closed).

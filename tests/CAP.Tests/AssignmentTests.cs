@@ -54,6 +54,15 @@ namespace CAP.Tests
                 Assert.Contains("Draft sent", responses);
                 Assert.Contains("downloadAttachments(5)", responses);
                 Assert.Contains("Send it by Friday", responses);
+
+                TestDb.Session("UserId", "2");   // Ravi gave assignment 3 only
+                Assert.Equal("", Call(typeof(Employee_ManAssignments), "showAssignedStaff", 1));
+                Assert.Equal("", Call(typeof(Employee_ManAssignments), "showResponses", 1, "E002"));
+                Assert.Equal("", Call(typeof(Employee_ManAssignments), "saveRemarks", 1, "E002", "Mine now"));
+                Assert.Equal("", Call(typeof(Employee_ManAssignments), "changeStatus", new[] { "E002" }, 1));
+                Assert.Equal("", Call(typeof(Employee_ManAssignments), "deleteStaff", new[] { "E002" }, 1));
+                Assert.Equal(1, db.Query("SELECT * FROM tblAssignmentRemarks").Rows.Count);
+                Assert.Equal("o2c3", string.Concat(db.Query("SELECT AStatus || EmployeeId FROM tblAssignmentStaff WHERE AID = 1 ORDER BY EmployeeId").Rows.Cast<DataRow>().Select(r => r[0])));
             }
         }
 
@@ -63,6 +72,7 @@ namespace CAP.Tests
             using (var db = new TestDb())
             {
                 db.Exec(Rows);
+                TestDb.Session("UserId", "1");
 
                 Assert.Equal("Status changed.", Call(typeof(Employee_ManAssignments), "changeStatus", new[] { "E002", "E003" }, 1));
 
@@ -80,6 +90,11 @@ namespace CAP.Tests
             {
                 db.Exec(Rows + @"INSERT INTO tblAssignmentResponses (RID, AID, EmployeeId, RDate, Response) VALUES (1, 2, 4, '2026-12-03', 'Done'), (2, 1, 2, '2026-12-03', 'Draft');
                     INSERT INTO tblAssignmentRemarks (AID, EmployeeId, RDate, Remarks) VALUES (2, 4, '2026-12-04', 'Fine');");
+                TestDb.Session();
+                Call(typeof(Employee_ManAssignments), "deleteAssignments", (object)new[] { "1" });
+                TestDb.Session("UserId", "2");   // Ravi gave assignment 3 only
+                Call(typeof(Employee_ManAssignments), "deleteAssignments", (object)new[] { "1", "2" });
+                Assert.Equal(3, db.Query("SELECT * FROM tblAssignments").Rows.Count);
                 TestDb.Session("UserId", "1");
 
                 Call(typeof(Employee_ManAssignments), "deleteStaff", new[] { "E004" }, 2);
@@ -92,7 +107,8 @@ namespace CAP.Tests
                 Assert.Contains("No Responses", Call(typeof(Employee_ManAssignments), "showResponses", 2, "E004"));
                 Assert.Contains("Submit question papers", list);
                 Assert.DoesNotContain("Prepare lab manual", list);
-                Assert.Contains("could not be retrieved", Call(typeof(Employee_ManAssignments), "showAssignedStaff", 1));
+                Assert.Empty(new CAPAdminDAL().showAssignedStaff(1).Rows);
+                Assert.Equal("3", string.Join(",", db.Query("SELECT AID FROM tblAssignments WHERE AssignedBy = 2").Rows.Cast<DataRow>().Select(r => r[0])));
                 Assert.Equal("0", new CAPAdminDAL().getMaxResponseID().Rows[0]["MaxNo"].ToString());   // no response is left
             }
         }
@@ -113,6 +129,13 @@ namespace CAP.Tests
                 Assert.Equal(Path.Combine(db.Folder, "Employee/Assignments/labmanual.txt"), TestDb.Request.Files.Single());
                 Assert.Equal("attachment; filename=labmanual.txt", TestDb.Request.Headers["Content-Disposition"]);
                 Assert.Equal("error", Call(typeof(Employee_ManAssignments), "download", 2));
+
+                TestDb.Session("UserId", "3");   // Meena was given assignment 1, Suresh was not
+                Call(typeof(Employee_ManAssignments), "download", 1);
+                Assert.Single(TestDb.Request.Files);
+                TestDb.Session("UserId", "4");
+                Assert.Equal("", Call(typeof(Employee_ManAssignments), "download", 1));
+                Assert.Empty(TestDb.Request.Files);
             }
         }
 
@@ -143,6 +166,8 @@ namespace CAP.Tests
                 Assert.Contains("Final version</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(2)'>No Attachments<", after);
                 Assert.Empty(Directory.GetFiles(Path.Combine(db.Folder, "tmpAttachments")));
                 Assert.Equal("draft", File.ReadAllText(Path.Combine(db.Folder, "Employee/Responses/notes.txt_1_1")));
+                TestDb.Session("UserId", "3");   // Meena, given assignment 1 too, asks for Ravi's responses
+                Assert.DoesNotContain("First draft", Call(typeof(Employee_ResAssignments), "showResponses", 1, 2));
             }
         }
 
