@@ -81,11 +81,11 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
                     assgndate = Convert.ToDateTime(dr["ADate"].ToString());
                     sbAssignments.Append("<tr>");
                     sbAssignments.Append("<td class = 'cellBorder'>" + sno + "</td>" +
-                                         "<td class = 'cellBorder'>" + dr["EName"].ToString() + "</td>" +
-                                         "<td class = 'cellBorder'>" + dr["Designation"].ToString() + "</td>" +
-                                         "<td class = 'cellBorder'>" + dr["Department"].ToString() + "</td>" +
-                                         "<td class = 'cellBorder'>" + dr["Assignment"].ToString() + "</td>" +
-                                         "<td class = 'cellBorder'>" + attachments + "</td>" +
+                                         "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["EName"].ToString()) + "</td>" +
+                                         "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Designation"].ToString()) + "</td>" +
+                                         "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Department"].ToString()) + "</td>" +
+                                         "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</td>" +
+                                         "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(attachments) + "</td>" +
                                           "<td class = 'cellBorder'>" + assgndate.ToShortDateString() + "</td>" +
                                          "<td class = 'cellBorder'>" + dr["PDays"].ToString() + "</td>"
                                          );
@@ -116,7 +116,7 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
                 if (dtAssignments != null && dtAssignments.Rows.Count > 0)
                 {
                     sbAssignments.Append("<table id = 'tblAsignmentsReport' cellpadding = '2' style = 'background-color:White;'>");
-                    sbAssignments.Append("<tr align = 'center'><td colspan='5' ><span>Details of Assignments assigned to &nbsp;" + ename +"</span></td></tr>");
+                    sbAssignments.Append("<tr align = 'center'><td colspan='5' ><span>Details of Assignments assigned to &nbsp;" + HttpUtility.HtmlEncode(ename) +"</span></td></tr>");
                     sbAssignments.Append("<tr class = 'gvHeaderStyle'><td class = 'cellBorder'>Sl.No</td><td class = 'cellBorder'>Assignment</td><td class = 'cellBorder'>Attachments</td>" +
                                             "<td class = 'cellBorder'>Date</td><td class = 'cellBorder'>Days Pending</td></tr>");
                     int sno = 1;
@@ -136,8 +136,8 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
                         assigndt = Convert.ToDateTime(dr["ADate"]);
                         sbAssignments.Append("<tr>");
                         sbAssignments.Append("<td class = 'cellBorder'>" + sno + "</td>" +
-                                             "<td class = 'cellBorder'>" + dr["Assignment"].ToString() + "</td>" +
-                                             "<td class = 'cellBorder'>" + attachments + "</td>" +
+                                             "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</td>" +
+                                             "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(attachments) + "</td>" +
                                              "<td class = 'cellBorder'>" + assigndt.ToShortDateString() + "</td>" +
                                              "<td class = 'cellBorder'>" + dr["PDays"].ToString() + "</td>");
                         sbAssignments.Append("</tr>");
@@ -147,7 +147,7 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
                 }
                 else
                 {
-                    sbAssignments.Append("<span class = 'style24'>No Assignments pending from &nbsp;" + ename+"</span>");
+                    sbAssignments.Append("<span class = 'style24'>No Assignments pending from &nbsp;" + HttpUtility.HtmlEncode(ename)+"</span>");
                 }
             }
             else
@@ -156,7 +156,7 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
                 if (dt != null && dt.Rows.Count > 0)
                 {
                     sbAssignments.Append("<table id = 'tblAsignmentsReport' cellpadding = '2' style = 'background-color:White;'>");
-                    sbAssignments.Append("<tr><td colspan = '7'><span class = 'style24'>Details of Assessments pending from staff of &nbsp;" + dname + "</span></td></tr>");
+                    sbAssignments.Append("<tr><td colspan = '7'><span class = 'style24'>Details of Assessments pending from staff of &nbsp;" + HttpUtility.HtmlEncode(dname) + "</span></td></tr>");
                     sbAssignments.Append("<tr class = 'gvHeaderStyle'><td class = 'cellBorder'>Sl.No</td><td class = 'cellBorder'>EmployeeName</td><td class = 'cellBorder'>Designation</td>" +
                                         "<td class = 'cellBorder'>Assignment</td><td class = 'cellBorder'>Attachments</td>" +
                                         "<td class = 'cellBorder'>Date</td><td class = 'cellBorder'>Days Pending</td></tr>");
@@ -177,10 +177,10 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
                         assigneddt = Convert.ToDateTime(dr["ADate"]);
                         sbAssignments.Append("<tr>");
                         sbAssignments.Append("<td class = 'cellBorder'>" + sno + "</td>" +
-                                             "<td class = 'cellBorder'>" + dr["EName"].ToString() + "</td>" +
-                                             "<td class = 'cellBorder'>" + dr["Designation"].ToString() + "</td>" +
-                                              "<td class = 'cellBorder'> " + dr["Assignment"].ToString() + "</td>" +
-                                              "<td class = 'cellBorder'>" + attachments + "</td>" +
+                                             "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["EName"].ToString()) + "</td>" +
+                                             "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Designation"].ToString()) + "</td>" +
+                                              "<td class = 'cellBorder'> " + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</td>" +
+                                              "<td class = 'cellBorder'>" + HttpUtility.HtmlEncode(attachments) + "</td>" +
                                               "<td class = 'cellBorder'> " + assigneddt.ToShortDateString() + "</td>" +
                                               "<td class = 'cellBorder'> " + dr["PDays"].ToString() + "</td>");
                         sbAssignments.Append("</tr>");
@@ -190,7 +190,7 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
                 }
                 else
                 {
-                    sbAssignments.Append("<span class = 'style24'> No Assignments to staff of &nbsp;" + dname+"</span>");
+                    sbAssignments.Append("<span class = 'style24'> No Assignments to staff of &nbsp;" + HttpUtility.HtmlEncode(dname)+"</span>");
                 }
             }
 

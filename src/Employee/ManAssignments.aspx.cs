@@ -71,7 +71,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
                     aDate = Convert.ToDateTime(dr["ADate"].ToString());
                     assignmentId = Convert.ToInt32(dr["AID"].ToString());
                     strbui.Append("<tr>");
-                    strbui.Append("<td class = 'cellBorder' align = 'center' ><input type = 'checkbox' id = 'chk1_" + i + "' checked = 'checked' name =  '" + assignmentId + "' /></td><td class = 'cellBorder' align = 'center'>" + i + "</td><td class = 'cellBorder' align = 'center'>" + aDate.ToShortDateString() + " </td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'showAssignedStaff(" + assignmentId + ")' >" + dr["Assignment"].ToString() + "</span></td><td class = 'cellBorder' align = 'center'>" + attachmentNames + "</td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'attachmentsDownload(" + assignmentId + " )'>" + str + "</span></td>");
+                    strbui.Append("<td class = 'cellBorder' align = 'center' ><input type = 'checkbox' id = 'chk1_" + i + "' checked = 'checked' name =  '" + assignmentId + "' /></td><td class = 'cellBorder' align = 'center'>" + i + "</td><td class = 'cellBorder' align = 'center'>" + aDate.ToShortDateString() + " </td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'showAssignedStaff(" + assignmentId + ")' >" + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</span></td><td class = 'cellBorder' align = 'center'>" + HttpUtility.HtmlEncode(attachmentNames) + "</td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'attachmentsDownload(" + assignmentId + " )'>" + str + "</span></td>");
                     strbui.Append("</tr>");
                     i++;
                 }
@@ -166,9 +166,9 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
                 {
                     str = "Closed";
                 }
-                ecode = dr["ECode"].ToString();
+                ecode = HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(dr["ECode"].ToString()));
                 strbuil.Append("<tr>");
-                strbuil.Append("<td align = 'center' class = 'cellBorder'><input type = 'checkbox' id = 'chb_" + i + "' title = ' " + dr["ECode"].ToString() + " ' /></td><td align = 'center' class = 'cellBorder'>" + i + "</td><td align = 'center' class = 'cellBorder'>" + dr["ECode"].ToString() + "</td><td align = 'center' class = 'cellBorder'><span class = 'spanLink' onclick = 'showStaffResponses(" + aid + ",\"" + ecode + "\")'>" + dr["EName"].ToString() + "</span></td><td align = 'center' class = 'cellBorder'>" + dr["Department"].ToString() + "</td><td align = 'center' class = 'cellBorder'> " + dr["Designation"].ToString() + "</td><td align = 'center' class = 'cellBorder'> " + str + "</td><td class = 'cellBorder'><input type = 'checkbox' id = 'chk3_" + i + "' name = '" + dr["ECode"].ToString() + "'  /></td>");
+                strbuil.Append("<td align = 'center' class = 'cellBorder'><input type = 'checkbox' id = 'chb_" + i + "' title = ' " + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + " ' /></td><td align = 'center' class = 'cellBorder'>" + i + "</td><td align = 'center' class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + "</td><td align = 'center' class = 'cellBorder'><span class = 'spanLink' onclick = 'showStaffResponses(" + aid + ",\"" + ecode + "\")'>" + HttpUtility.HtmlEncode(dr["EName"].ToString()) + "</span></td><td align = 'center' class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Department"].ToString()) + "</td><td align = 'center' class = 'cellBorder'> " + HttpUtility.HtmlEncode(dr["Designation"].ToString()) + "</td><td align = 'center' class = 'cellBorder'> " + str + "</td><td class = 'cellBorder'><input type = 'checkbox' id = 'chk3_" + i + "' name = '" + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + "'  /></td>");
                 strbuil.Append("</tr>");
                 i++;
             }
@@ -241,7 +241,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
 
             int i = 1;
             strbuil.Append("<table id = 'tblResponses' cellpadding='2' style='background-color:White;'>");
-            strbuil.Append("<tr ><td align = center colspan = '4'><span class = 'style24'> Reponses of &nbsp; " + dtbldet.Rows[0]["EName"].ToString() + " </span></td></tr>");
+            strbuil.Append("<tr ><td align = center colspan = '4'><span class = 'style24'> Reponses of &nbsp; " + HttpUtility.HtmlEncode(dtbldet.Rows[0]["EName"].ToString()) + " </span></td></tr>");
             strbuil.Append("<tr class = 'gvHeaderStyle'><td class = 'cellBorder'>Sl.No</td><td class = 'cellBorder'>Date</td><td class = 'cellBorder'>Response</td><td class = 'cellBorder'>Attachments</td></tr>");
             DateTime rDate;
             string attachments;
@@ -254,7 +254,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
                     attachments = "No Attachments";
                 }
                 strbuil.Append("<tr>");
-                strbuil.Append("<td class = 'cellBorder'>" + i + "</td><td class = 'cellBorder'>" + rDate.ToShortDateString() + "</td><td class = 'cellBorder'>" + dr["Response"].ToString() + "</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(" + dr["RID"].ToString() + ")'>" + attachments + "</span></td>");
+                strbuil.Append("<td class = 'cellBorder'>" + i + "</td><td class = 'cellBorder'>" + rDate.ToShortDateString() + "</td><td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Response"].ToString()) + "</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(" + dr["RID"].ToString() + ")'>" + HttpUtility.HtmlEncode(attachments) + "</span></td>");
                 strbuil.Append("</tr>");
                 i++;
             }
@@ -281,7 +281,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
                 rDate = Convert.ToDateTime(dr["RDate"].ToString());
 
                 strbuil.Append("<tr>");
-                strbuil.Append("<td class = 'cellBorder'>" + i + "</td><td class = 'cellBorder'>" + rDate.ToShortDateString() + " </td><td class = 'cellBorder' colspan = '2'>" + dr["Remarks"].ToString() + "</td>");
+                strbuil.Append("<td class = 'cellBorder'>" + i + "</td><td class = 'cellBorder'>" + rDate.ToShortDateString() + " </td><td class = 'cellBorder' colspan = '2'>" + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "</td>");
                 strbuil.Append("</tr>");
                 i++;
 

@@ -61,12 +61,12 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
                     sb.Append("<tr>");
                     sb.Append("<td class = 'cellBorder'>" + i + "</td><td class = 'cellBorder'>" +
                     "<span class = 'spanLink' onclick = 'showResponses(" + dr["AID"].ToString() + "," + eid + ")'>"
-                    + dr["Assignment"].ToString() + "</span></td>" +
+                    + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</span></td>" +
                         "<td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(" + dr["AID"].ToString() + ")'>"
-                    + attachment + "</span></td><td class = 'cellBorder'>" +
-                    dr["AssignedBy"].ToString() +
+                    + HttpUtility.HtmlEncode(attachment) + "</span></td><td class = 'cellBorder'>" +
+                    HttpUtility.HtmlEncode(dr["AssignedBy"].ToString()) +
                        "</td><td class = 'cellBorder'>" +
-                    dr["Designation"].ToString() +
+                    HttpUtility.HtmlEncode(dr["Designation"].ToString()) +
                        "</td><td class = 'cellBorder'> " +
                     dt.ToShortDateString() +
                        "</td><td class = 'cellBorder'>" + Status + " </td>");
@@ -118,12 +118,12 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
             sb.Append("<tr class = 'gvHeaderStyle'><td class = 'cellBorder'>Assignment</td><td class = 'cellBorder'>Attachments</td>" +
             "<td class = 'cellBorder'>Date</td><td class = 'cellBorder'>Assigned By</td><td class = 'cellBorder'>" +
             "Designation</td><td class = 'cellBorder'>Status</td></tr>");
-            sb.Append("<tr><td class = 'cellBorder'>" + dt.Rows[0]["Assignment"].ToString() +
+            sb.Append("<tr><td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dt.Rows[0]["Assignment"].ToString()) +
                 "</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(" + dt.Rows[0]["AID"].ToString() + ")'>" +
-            attachments + "</span></td><td class = 'cellBorder'>" +
+            HttpUtility.HtmlEncode(attachments) + "</span></td><td class = 'cellBorder'>" +
             AssignDate.ToShortDateString() + "</td><td class = 'cellBorder'>" +
-            dt.Rows[0]["AssignedBy"].ToString() + "</td><td class = 'cellBorder'>" +
-            dt.Rows[0]["Designation"].ToString() + "</td><td class = 'cellBorder'>" + AStatus + "</td></tr>");
+            HttpUtility.HtmlEncode(dt.Rows[0]["AssignedBy"].ToString()) + "</td><td class = 'cellBorder'>" +
+            HttpUtility.HtmlEncode(dt.Rows[0]["Designation"].ToString()) + "</td><td class = 'cellBorder'>" + AStatus + "</td></tr>");
             sb.Append("</table>");
 
             sb.Append("<table id = 'tblResponses' cellpadding='2' style='background-color:White;'>");
@@ -143,9 +143,9 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
                     }
                     sb.Append("<tr>");
                     sb.Append("<td class = 'cellBorder'>" + slno + "</td><td class = 'cellBorder'>"
-                    + ResDate.ToShortDateString() + "</td><td class = 'cellBorder'>" + dr["Response"].ToString() +
+                    + ResDate.ToShortDateString() + "</td><td class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Response"].ToString()) +
                         "</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(" + dr["RID"].ToString() + ")'>"
-                    + Rattachment + "</span></td>");
+                    + HttpUtility.HtmlEncode(Rattachment) + "</span></td>");
                     sb.Append("</tr>");
                     slno++;
                 }
@@ -174,7 +174,7 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
                     sb.Append("<tr>");
                     sb.Append("<td class = 'cellBorder'>" + slno + "</td><td class = 'cellBorder'>"
                     + ResDate.ToShortDateString() + " </td><td class = 'cellBorder' colspan = '2'>"
-                    + dr["Remarks"].ToString() + "</td>");
+                    + HttpUtility.HtmlEncode(dr["Remarks"].ToString()) + "</td>");
                     sb.Append("</tr>");
                     slno++;
                 }

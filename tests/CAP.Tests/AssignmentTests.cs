@@ -35,12 +35,12 @@ namespace CAP.Tests
         {
             using (var db = new TestDb())
             {
-                db.Exec(Rows + "INSERT INTO tblAssignmentResponses (RID, AID, EmployeeId, RDate, Response, Attachments) VALUES (5, 1, 2, '2026-12-03', 'Draft sent', 'notes.txt_5_1');");
+                db.Exec(Rows + "INSERT INTO tblAssignmentResponses (RID, AID, EmployeeId, RDate, Response, Attachments) VALUES (5, 1, 2, '2026-12-03', 'Draft sent to R&D', 'notes.txt_5_1');");
                 TestDb.Session("UserId", "1");
 
                 string list = Call(typeof(Employee_ManAssignments), "showAllAssignments");
                 string staff = Call(typeof(Employee_ManAssignments), "showAssignedStaff", 1);
-                Assert.Equal("Remarks saved.", Call(typeof(Employee_ManAssignments), "saveRemarks", 1, "E002", "Send it by Friday"));
+                Assert.Equal("Remarks saved.", Call(typeof(Employee_ManAssignments), "saveRemarks", 1, "E002", "Marks < 40 need a re-test"));
                 string responses = Call(typeof(Employee_ManAssignments), "showResponses", 1, "E002");
 
                 Assert.Contains("showAssignedStaff(1)", list);
@@ -51,9 +51,9 @@ namespace CAP.Tests
                 Assert.Contains("Meena Iyer", staff);
                 Assert.Contains("Closed", staff);
                 Assert.Contains("Reponses of &nbsp; Ravi Kumar", responses);
-                Assert.Contains("Draft sent", responses);
+                Assert.Contains("Draft sent to R&amp;D", responses);
                 Assert.Contains("downloadAttachments(5)", responses);
-                Assert.Contains("Send it by Friday", responses);
+                Assert.Contains("Marks &lt; 40 need a re-test", responses);
 
                 TestDb.Session("UserId", "2");   // Ravi gave assignment 3 only
                 Assert.Equal("", Call(typeof(Employee_ManAssignments), "showAssignedStaff", 1));
@@ -153,7 +153,7 @@ namespace CAP.Tests
                 string list = Call(typeof(Employee_ResAssignments), "showAssignments");
                 string before = Call(typeof(Employee_ResAssignments), "showResponses", 1, 2);
                 Assert.Equal("Response saved.", Call(typeof(Employee_ResAssignments), "saveResponse", 1, "First draft"));
-                Assert.Equal("Response saved.", Call(typeof(Employee_ResAssignments), "saveResponse", 1, "Final version"));
+                Assert.Equal("Response saved.", Call(typeof(Employee_ResAssignments), "saveResponse", 1, "Final version & index"));
                 string after = Call(typeof(Employee_ResAssignments), "showResponses", 1, 2);
 
                 Assert.Contains("showResponses(1,2)", list);
@@ -163,7 +163,7 @@ namespace CAP.Tests
                 Assert.Contains("No Responses", before);
                 Assert.Contains("labmanual.txt", before);
                 Assert.Contains("First draft</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(1)'>notes.txt_1_1<", after);
-                Assert.Contains("Final version</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(2)'>No Attachments<", after);
+                Assert.Contains("Final version &amp; index</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(2)'>No Attachments<", after);
                 Assert.Empty(Directory.GetFiles(Path.Combine(db.Folder, "tmpAttachments")));
                 Assert.Equal("draft", File.ReadAllText(Path.Combine(db.Folder, "Employee/Responses/notes.txt_1_1")));
                 TestDb.Session("UserId", "3");   // Meena, given assignment 1 too, asks for Ravi's responses
@@ -176,16 +176,18 @@ namespace CAP.Tests
         {
             using (var db = new TestDb())
             {
-                db.Exec(Rows);
+                db.Exec(Rows + "UPDATE tblAssignments SET Assignment = 'Prepare lab manual <part 2>' WHERE AID = 1; UPDATE tblDepartments SET DepartmentName = 'R&D' WHERE DepartmentId = 1;");
                 TestDb.Session("UserId", "1");
 
                 var staff = (Dictionary<string, object>)TestDb.Ajax(typeof(Employee_AssignmentsReports), "fillStaff", 1)["value"];
                 string ravi = Call(typeof(Employee_AssignmentsReports), "showAssignmentsReport", 2, "Ravi Kumar", "Computer Science", 1);
-                string department = Call(typeof(Employee_AssignmentsReports), "showAssignmentsReport", 0, "All", "Computer Science", 1);
+                string department = Call(typeof(Employee_AssignmentsReports), "showAssignmentsReport", 0, "All", "R&D", 1);
                 string electronics = Call(typeof(Employee_AssignmentsReports), "showAssignmentsReport", 0, "All", "Electronics", 2);
 
                 Assert.Equal(new[] { "Asha Rao", "Meena Iyer", "Ravi Kumar" }, ((object[])staff["Rows"]).Select(r => ((Dictionary<string, object>)r)["EName"]));
-                Assert.Contains("Prepare lab manual", ravi);
+                Assert.Contains("Prepare lab manual &lt;part 2&gt;", ravi);
+                Assert.Contains("staff of &nbsp;R&amp;D", department);
+                Assert.Contains("<td class = 'cellBorder'>R&amp;D</td><td class = 'cellBorder'>Prepare lab manual &lt;part 2&gt;</td>", Call(typeof(Employee_AssignmentsReports), "showReport", "01/11/2026", "31/12/2026"));
                 Assert.Contains("Submit question papers", ravi);
                 Assert.Contains("Ravi Kumar", department);
                 Assert.DoesNotContain("Meena Iyer", department);   // closed for her, and assignment 3 is Ravi's
