@@ -40,7 +40,8 @@ public partial class Employee_ResAssignments : System.Web.UI.Page,IRequiresSessi
         get { return this.Context.ApplicationInstance; }
     }
 
-    // The folders the responses' files pass through; the plainest upload puts a file into ~/tmpAttachments, from where saveResponse moves it.
+    // The folders the responses' files pass through; the plainest upload puts a file into ~/tmpAttachments under its name and "_" and the
+    // uploader's id (no page or config runs under that name), from where saveResponse moves the uploader's own files.
     protected void Page_Init(object sender, EventArgs e)
     {
         System.IO.Directory.CreateDirectory(Server.MapPath("~/tmpAttachments"));
@@ -50,6 +51,6 @@ public partial class Employee_ResAssignments : System.Web.UI.Page,IRequiresSessi
     protected void btnUpload_Click(object sender, EventArgs e)
     {
         if (fuAttachment.HasFile)
-            fuAttachment.SaveAs(Server.MapPath("~/tmpAttachments/") + System.IO.Path.GetFileName(fuAttachment.FileName));
+            fuAttachment.SaveAs(Server.MapPath("~/tmpAttachments/") + System.IO.Path.GetFileName(fuAttachment.FileName) + "_" + Convert.ToInt32(Session["UserId"]));
     }
 }

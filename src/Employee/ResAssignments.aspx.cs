@@ -208,7 +208,7 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
             }
             if(ResposeID > 0)
             {
-                string[] files = System.IO.Directory.GetFiles(HttpContext.Current.Server.MapPath("~/tmpAttachments"));
+                string[] files = System.IO.Directory.GetFiles(HttpContext.Current.Server.MapPath("~/tmpAttachments"), "*_" + eid);
                 int i = 1;
                 string applicationPath = Server.MapPath("~");
                 String newFname;
@@ -216,7 +216,7 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
                 String attachments = "";
                 foreach(string s in files)
                 {
-                    newFname = Path.GetFileName(s) + "_" + ResposeID + "_" + i;
+                    newFname = Path.GetFileName(s).Remove(Path.GetFileName(s).Length - ("_" + eid).Length) + "_" + ResposeID + "_" + i;
                     attachments = newFname + "," + attachments;
                     newPath = Server.MapPath("~/Employee/Responses/");
                     File.Move(s, newPath + newFname);

@@ -147,7 +147,8 @@ namespace CAP.Tests
                 db.Exec(Rows);
                 Directory.CreateDirectory(Path.Combine(db.Folder, "Employee/Responses"));
                 Directory.CreateDirectory(Path.Combine(db.Folder, "tmpAttachments"));
-                File.WriteAllText(Path.Combine(db.Folder, "tmpAttachments/notes.txt"), "draft");
+                File.WriteAllText(Path.Combine(db.Folder, "tmpAttachments/notes.txt_2"), "draft");   // as the upload names Ravi's (2) file
+                File.WriteAllText(Path.Combine(db.Folder, "tmpAttachments/notes.txt_3"), "Meena's");
                 TestDb.Session("UserId", "2");
 
                 string list = Call(typeof(Employee_ResAssignments), "showAssignments");
@@ -164,7 +165,7 @@ namespace CAP.Tests
                 Assert.Contains("labmanual.txt", before);
                 Assert.Contains("First draft</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(1)'>notes.txt_1_1<", after);
                 Assert.Contains("Final version &amp; index</td><td class = 'cellBorder'><span class = 'spanLink' onclick = 'downloadAttachments(2)'>No Attachments<", after);
-                Assert.Empty(Directory.GetFiles(Path.Combine(db.Folder, "tmpAttachments")));
+                Assert.Equal(new[] { "notes.txt_3" }, Directory.GetFiles(Path.Combine(db.Folder, "tmpAttachments")).Select(Path.GetFileName));
                 Assert.Equal("draft", File.ReadAllText(Path.Combine(db.Folder, "Employee/Responses/notes.txt_1_1")));
                 TestDb.Session("UserId", "3");   // Meena, given assignment 1 too, asks for Ravi's responses
                 Assert.DoesNotContain("First draft", Call(typeof(Employee_ResAssignments), "showResponses", 1, 2));
