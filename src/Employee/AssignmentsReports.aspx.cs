@@ -53,7 +53,7 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
         StringBuilder sbAssignments = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int empid =Convert.ToInt16(Session["UserId"]);
+            int empid =Convert.ToInt32(Session["UserId"]);
             objAdmin = new CAPAdminDAL();
             DataTable dtAssignements = objAdmin.getAssignments(empid, fdate, tdate);
             
@@ -108,7 +108,7 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
         StringBuilder sbAssignments = new StringBuilder();
         if (Session["UserId"] != null)
         {
-            int adminid = Convert.ToInt16(Session["UserId"]);
+            int adminid = Convert.ToInt32(Session["UserId"]);
             objAdmin = new CAPAdminDAL();
             if (empid != 0)
             {

@@ -48,7 +48,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
           
         if (Session["UserId"] != null)
         {
-            int eid = Convert.ToInt16(Session["UserId"]);
+            int eid = Convert.ToInt32(Session["UserId"]);
             objAdmin = new CAPAdminDAL();
             DataTable dtbl = objAdmin.showAssignments(null, eid);
             if (dtbl != null && dtbl.Rows.Count > 0)

@@ -30,7 +30,7 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
         if(Session["UserId"] != null)
         {
             objAdmin = new CAPAdminDAL();
-            int eid = Convert.ToUInt16(Session["UserId"]);
+            int eid = Convert.ToInt32(Session["UserId"]);
             DataTable dtSelfAssignments = objAdmin.showSelfAssignments(eid);
             if(dtSelfAssignments != null && dtSelfAssignments.Rows.Count > 0)
             {
@@ -158,7 +158,10 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
             else
             {
                 sb.Append("<tr><td  colspan = '4' align = 'center'><span class = 'style24'> No Responses. Click on New Response button to add Reponse.</span></td></tr>");
-                sb.Append("<tr><td  align = 'center' colspan = '4'><input type = 'button' id = 'btn1' value = 'New Response' class = 'buttonStyle' onclick = 'newResponse()' /></td></tr>");
+                if(AStatus.Equals("Open"))
+                {
+                    sb.Append("<tr><td  align = 'center' colspan = '4'><input type = 'button' id = 'btn1' value = 'New Response' class = 'buttonStyle' onclick = 'newResponse()' /></td></tr>");
+                }
                 sb.Append("</table>");
             }
             if(dtRemarks != null && dtRemarks.Rows.Count > 0)
@@ -194,7 +197,7 @@ public partial class Employee_ResAssignments : System.Web.UI.Page
         String msg = "";
         if(Session["UserId"] != null)
         {
-            int eid = Convert.ToInt16(Session["UserId"]);
+            int eid = Convert.ToInt32(Session["UserId"]);
             int ResposeID = 0;
             objAdmin = new CAPAdminDAL();
             DataTable dt = objAdmin.getMaxResponseID();
