@@ -43,7 +43,7 @@ public partial class Employee_attendancedownload : System.Web.UI.Page
         if (Qry == "")
         {
             string connectionString;
-            connectionString = "Provider=Microsoft.JET.OLEDB.4.0;Data Source=" + fileName;
+            connectionString = new System.Data.Common.DbConnectionStringBuilder { { "Provider", "Microsoft.JET.OLEDB.4.0" }, { "Data Source", Server.MapPath("../TempPhotos") + "/" + Path.GetFileName(fileName) } }.ConnectionString;
 
             DataTable dtb = new DataTable();
             dtb.Columns.Add("Userid", Type.GetType("System.String"));

@@ -36,7 +36,7 @@ function _onDownloadFile()
             <td><asp:Button ID="btnDownload" runat="server" Text="Download" CssClass="buttonStyle" OnClick="btnDownload_Click" /></td>
         </tr>
         <tr>
-            <td>From a device file (path on the server)</td>
+            <td>From a device file (its name in TempPhotos)</td>
             <td><input type="text" id="txtFile" style="width: 60%" />
                 <input type="button" id="btnDownloadFile" class="buttonStyle" value="Download" onclick="_onDownloadFile()" /></td>
         </tr>

@@ -33,14 +33,14 @@ public partial class Employee_empoffline : System.Web.UI.Page
         string rtnMsg="";
         string eCode = "";
         bool success = true;
-        string filepath = Server.MapPath("../TempPhotos") + "/ED_" + Session.SessionID + fileExt;
+        string filepath = Server.MapPath("../TempPhotos") + "/ED_" + Session.SessionID + System.IO.Path.GetExtension(fileExt);
         DataTable dtSource = new DataTable();
         StringBuilder empIds = new StringBuilder();
         CAPEmpDAL cDAL = new CAPEmpDAL();
         int rowNo = 1;
         try
         {
-            using (Stores.OleDb.OleDbConnection objConn = new Stores.OleDb.OleDbConnection(@"Provider=Microsoft.Jet.OLEDB.4.0;data source=" + filepath + ";Extended Properties='Excel 8.0;HDR=YES;ImportMixedTypes=text;imex=1'"))
+            using (Stores.OleDb.OleDbConnection objConn = new Stores.OleDb.OleDbConnection(new System.Data.Common.DbConnectionStringBuilder { { "Provider", "Microsoft.Jet.OLEDB.4.0" }, { "data source", filepath }, { "Extended Properties", "Excel 8.0;HDR=YES;ImportMixedTypes=text;imex=1" } }.ConnectionString))
             {
                 objConn.Open();
                 Stores.OleDb.OleDbCommand cmd = new Stores.OleDb.OleDbCommand();

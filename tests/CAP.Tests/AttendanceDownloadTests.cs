@@ -91,7 +91,9 @@ namespace CAP.Tests
         {
             using (var db = new TestDb())
             {
-                string file = Device(db, "device.mdb", "INSERT INTO DeviceLogs VALUES ('101', '2026-01-05 09:00:00'), ('102', '2026-01-05 09:10:00'), ('101', '2026-01-05 17:05:00');");
+                TestDb.Session();
+                Device(db, "TempPhotos/device.mdb", "INSERT INTO DeviceLogs VALUES ('101', '2026-01-05 09:00:00'), ('102', '2026-01-05 09:10:00'), ('101', '2026-01-05 17:05:00');");
+                string file = "device.mdb";   // its name in ~/TempPhotos/
 
                 var answer = TestDb.Ajax(typeof(Employee_attendancedownload), "DownloadRecords", file);
                 Assert.Null(answer["error"]);
@@ -100,6 +102,11 @@ namespace CAP.Tests
                 Assert.Equal("", TestDb.Ajax(typeof(Employee_attendancedownload), "DownloadRecords", file)["value"]);
                 Assert.Equal(3, Punches(db));
                 Assert.StartsWith("Error : ", (string)TestDb.Ajax(typeof(Employee_attendancedownload), "DownloadRecords", Path.Combine(db.Folder, "cap.db"))["value"]);
+
+                // a file outside ~/TempPhotos/ is not opened
+                string outside = Device(db, "old.mdb", "INSERT INTO DeviceLogs VALUES ('103', '2026-01-06 09:00:00');");
+                Assert.StartsWith("Error : ", (string)TestDb.Ajax(typeof(Employee_attendancedownload), "DownloadRecords", outside)["value"]);
+                Assert.Equal(3, Punches(db));
             }
         }
     }

@@ -40,12 +40,12 @@ namespace CAP.Tests
             }
         }
 
-        static string Import(string sheet)
+        static string Import(string sheet, string ext = ".xlsx")
         {
             TestDb.Session();
             try
             {
-                var answer = TestDb.Ajax(typeof(Employee_empoffline), "ImportEmployeeData", ".xlsx", sheet);
+                var answer = TestDb.Ajax(typeof(Employee_empoffline), "ImportEmployeeData", ext, sheet);
                 Assert.Null(answer["error"]);
                 return (string)answer["value"];
             }
@@ -116,6 +116,12 @@ namespace CAP.Tests
 
                 Workbook("Staff", "EmpCode=E301;EmpName=X;Department=CSE");
                 Assert.Contains("General error::&#39;Sheet2$&#39; is not a valid name", Import("Sheet2"));
+
+                // the uploader keeps "Staff.xlsx;1" as ED_<session id>.xlsx;1: the extension names the file and adds nothing to the connection
+                Workbook("Staff", "EmpCode=E401;EmpName=Uma Shankar;Designation=Lecturer;Department=CSE");
+                File.Move(Path.Combine(TestDb.Site, "TempPhotos", "ED_t.xlsx"), Path.Combine(TestDb.Site, "TempPhotos", "ED_t.xlsx;1"));
+                Assert.Equal("", Import("Staff", ".xlsx;1"));
+                Assert.Equal("7,E001;8,E401;", Rows(db, "SELECT EmployeeId, EmployeeCode FROM tblEmployees"));
             }
         }
     }
