@@ -32,9 +32,11 @@ public partial class staffattendancereport : System.Web.UI.Page
         }
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(HttpSessionStateRequirement.Read)]
     public string GetEmployees(int DepartmentId)
     {
+        if (Session["UserId"] == null)
+            return "";
         StringBuilder sbEmployees = new StringBuilder();
         objEmp = new CAPEmpDAL();
         DataSet ds = objEmp.GetEmployeesList(DepartmentId);
@@ -54,9 +56,11 @@ public partial class staffattendancereport : System.Web.UI.Page
         return sbEmployees.ToString();
     }
 
-    [Ajax.AjaxMethod]
+    [Ajax.AjaxMethod(HttpSessionStateRequirement.Read)]
     public string GetReport(int EmployeeId, string FromDate, string ToDate)
     {
+        if (Session["UserId"] == null)
+            return "";
         StringBuilder sbReport = new StringBuilder();
         objEmp = new CAPEmpDAL();
         FromDate = General.DateConversion(FromDate);

@@ -85,6 +85,10 @@ namespace CAP.Tests
             using (var db = new TestDb())
             {
                 db.Exec(Staff);
+                TestDb.Session();   // no one signed in
+                Assert.Equal("", TestDb.Ajax(typeof(staffattendancereport), "GetEmployees", 1)["value"]);
+                Assert.Equal("", TestDb.Ajax(typeof(staffattendancereport), "GetReport", 1, "01/01/2026", "05/01/2026")["value"]);
+                TestDb.Session("UserId", "2");
                 string employees = (string)TestDb.Ajax(typeof(staffattendancereport), "GetEmployees", 1)["value"];
                 Assert.Contains("onclick='OnTableClick(1)'><td>E001</td><td>Asha Rao</td><td style='display:none'>1</td>", employees);
 
