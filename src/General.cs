@@ -183,11 +183,11 @@ public class General
         StringBuilder _sb = new StringBuilder("<div id='tblReport' style='background-color:White'>");
         _sb.Append(ReportHead("STAFF ATTENDANCE REGISTER ( " + fromDate + " to " + toDate + " )"));
         if (employeeId > 0)
-            _sb.Append("<div align='center' class='reportHeading2'>" + employeeName + "</div>");
+            _sb.Append("<div align='center' class='reportHeading2'>" + HttpUtility.HtmlEncode(employeeName) + "</div>");
         foreach (DataRow _emp in _ds.Tables[1].Rows)
         {
             _sb.Append("<br/><table width='95%' cellspacing='0' cellpadding='2' class='reportTable'><tr class='reportHeading2WithBackground'><td colspan='5' align='left'>"
-                + _emp["EmployeeCode"] + "&nbsp;" + _emp["EmployeeName"] + "</td></tr><tr class='reportHeading2WithBackground'><td class='cellBorder'>Date</td>"
+                + HttpUtility.HtmlEncode(_emp["EmployeeCode"].ToString()) + "&nbsp;" + HttpUtility.HtmlEncode(_emp["EmployeeName"].ToString()) + "</td></tr><tr class='reportHeading2WithBackground'><td class='cellBorder'>Date</td>"
                 + "<td class='cellBorder'>Day</td><td class='cellBorder'>In-Time</td><td class='cellBorder'>Out-Time</td><td class='cellBorder'>Remarks</td></tr>");
             for (DateTime _day = _from; _day <= _to; _day = _day.AddDays(1))
             {

@@ -84,9 +84,9 @@ public partial class StaffAttendance : Page, IRequiresSessionState
                 {
                     _builder.Append("disabled='disabled'");
                 }
-                _builder.Append(" title='" + _deviceId + "' onclick=\"OnClickRowCheckBox('tblStaff',0)\"/></td>");
-                _builder.Append("<td align='left'>" + _row["EmployeeCode"].ToString() + "</td>");
-                _builder.Append("<td align='left'>" + _row["EmployeeName"].ToString() + "</td>");
+                _builder.Append(" title='" + HttpUtility.HtmlEncode(_deviceId) + "' onclick=\"OnClickRowCheckBox('tblStaff',0)\"/></td>");
+                _builder.Append("<td align='left'>" + HttpUtility.HtmlEncode(_row["EmployeeCode"].ToString()) + "</td>");
+                _builder.Append("<td align='left'>" + HttpUtility.HtmlEncode(_row["EmployeeName"].ToString()) + "</td>");
                 _temp = string.Empty;
                 if (_row["InTime"] != DBNull.Value)
                 {

@@ -102,7 +102,7 @@ public partial class Employee_attendance_exception : System.Web.UI.Page
             foreach (DataRow dr in dtEmp.Rows)
             {         
                 Emp = dr["ShortName"].ToString().PadRight(10, ' ') + dr["EmployeeName"].ToString();                                            
-                sb.Append("<option value='" + dr["EmployeeId"].ToString() + "'>" + Emp + "</option>");
+                sb.Append("<option value='" + dr["EmployeeId"].ToString() + "'>" + HttpUtility.HtmlEncode(Emp) + "</option>");
                 
             }
         }

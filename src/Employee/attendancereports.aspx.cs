@@ -114,7 +114,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                 foreach (DataRow drow in dtEmp.Rows)
                 {
                     string code = drow["EmployeeCode"].ToString().PadRight(15, Convert.ToChar(Server.HtmlDecode("&nbsp;"))) + drow["EmployeeName"].ToString();
-                    sbSection.Append("<option value='" + drow["EmployeeId"].ToString() + "'>" + code + "</option>");
+                    sbSection.Append("<option value='" + drow["EmployeeId"].ToString() + "'>" + HttpUtility.HtmlEncode(code) + "</option>");
                 }
                 sbSection.Append("</select>");
             }
@@ -144,7 +144,7 @@ public class Employee_attendancereports : System.Web.UI.Page
             sbReport.Append("<tr><td>" + General.ReportHead(rpthead) + "</td></tr>");
             if (employeeid > 0)
             {
-                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + employeename + "</td></tr>");
+                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + HttpUtility.HtmlEncode(employeename) + "</td></tr>");
             }
             sbReport.Append("<tr><td><hr/></td></tr>");
             sbReport.Append("<tr><td valign='top'>");
@@ -169,7 +169,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                 DataRow[] drowEmps = dtEmp.Select("DepartmentId=" + drowDept["DepartmentId"].ToString());                
                 if (employeeid == 0)
                 {
-                    sbDept.Append("<tr class='reportHeading2WithBackground'><td colspan='9' align='left'>Department :&nbsp;" + drowDept["DepartmentName"].ToString() + "</td></tr>");
+                    sbDept.Append("<tr class='reportHeading2WithBackground'><td colspan='9' align='left'>Department :&nbsp;" + HttpUtility.HtmlEncode(drowDept["DepartmentName"].ToString()) + "</td></tr>");
                 }
                 FDate = Convert.ToDateTime(FromDate);
                 while (FDate <= TDate)
@@ -200,8 +200,8 @@ public class Employee_attendancereports : System.Web.UI.Page
                                     sbDetails.Append("<tr><td align='center' class='cellBorder'>" + srno + "</td>");
                                     if (employeeid == 0)
                                     {
-                                        sbDetails.Append("<td align='left' class='cellBorder'>" + drowEmp["EmployeeCode"].ToString() + "</td>");
-                                        sbDetails.Append("<td align='left' class='cellBorder'>" + drowEmp["EmployeeName"].ToString() + "</td>");
+                                        sbDetails.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drowEmp["EmployeeCode"].ToString()) + "</td>");
+                                        sbDetails.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drowEmp["EmployeeName"].ToString()) + "</td>");
                                     }
                                     sbDetails.Append("<td align='center' class='cellBorder'>" + FDate.ToString("dd-MM-yyyy") + "</td>");
                                     sbDetails.Append("<td align='center' class='cellBorder'>" + ODTime.ToString("hh:mm tt") + "</td>");
@@ -270,7 +270,7 @@ public class Employee_attendancereports : System.Web.UI.Page
             sbReport.Append("<tr><td class='reportMainHeading'>" + General.ReportHead(rpthead) + "</td></tr>");
             if (employeeid > 0)
             {
-                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + employeename + "</td></tr>");
+                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + HttpUtility.HtmlEncode(employeename) + "</td></tr>");
             }
             sbReport.Append("<tr><td></hr></td></tr>");            
             sbReport.Append("<tr><td valign='top'>");
@@ -296,7 +296,7 @@ public class Employee_attendancereports : System.Web.UI.Page
 
                 if (employeeid == 0)
                 {
-                    sbDept.Append("<tr class='reportHeading2WithBackground'><td colspan='9' align='left' >Department :&nbsp" + drowDept["DepartmentName"].ToString() + "</td></tr>");
+                    sbDept.Append("<tr class='reportHeading2WithBackground'><td colspan='9' align='left' >Department :&nbsp" + HttpUtility.HtmlEncode(drowDept["DepartmentName"].ToString()) + "</td></tr>");
                 }
                 FDate = Convert.ToDateTime(FromDate);
                 while (FDate <= TDate)
@@ -328,8 +328,8 @@ public class Employee_attendancereports : System.Web.UI.Page
                                     sbDetails.Append("<tr><td class='cellBorder'>" + srno + "</td>");
                                     if (employeeid == 0)
                                     {
-                                        sbDetails.Append("<td align='left' class='cellBorder'>" + drowEmp["EmployeeCode"].ToString() + "</td>");
-                                        sbDetails.Append("<td align='left' class='cellBorder'>" + drowEmp["EmployeeName"].ToString() + "</td>");
+                                        sbDetails.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drowEmp["EmployeeCode"].ToString()) + "</td>");
+                                        sbDetails.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drowEmp["EmployeeName"].ToString()) + "</td>");
                                     }
                                     sbDetails.Append("<td align='center' class='cellBorder'>" + FDate.ToString("dd-MM-yyyy") + "</td>");
                                     sbDetails.Append("<td align='center' class='cellBorder'>" + OFDTime.ToString("hh:mm tt") + "</td>");
@@ -390,7 +390,7 @@ public class Employee_attendancereports : System.Web.UI.Page
             sbReport.Append("<tr><td>" + General.ReportHead(rpthead) + "</td></tr>");
             if (employeeid > 0)
             {
-                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + employeename + "</td></tr>");
+                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + HttpUtility.HtmlEncode(employeename) + "</td></tr>");
             }
             sbReport.Append("<tr><td><hr/></td></tr>");
             sbReport.Append("<tr><td valign='top'>");
@@ -415,7 +415,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                 {
                     if (employeeid == 0)
                     {
-                        sbReport.Append("<tr class='reportHeading2WithBackground' align='left'><td colspan='7' class='cellBorder'>Department :&nbsp;" + arrdeptname[deptindex] + "</td></tr>");
+                        sbReport.Append("<tr class='reportHeading2WithBackground' align='left'><td colspan='7' class='cellBorder'>Department :&nbsp;" + HttpUtility.HtmlEncode(arrdeptname[deptindex]) + "</td></tr>");
                     }
                     foreach (DataRow drow in drows)
                     {
@@ -423,8 +423,8 @@ public class Employee_attendancereports : System.Web.UI.Page
                         sbReport.Append("<td class='cellBorder'>" + srno + "</td>");
                         if (employeeid == 0)
                         {
-                            sbReport.Append("<td class='cellBorder' align='left'>" + drow["EmployeeCode"].ToString() + "</td>");
-                            sbReport.Append("<td align='left' class='cellBorder'>" + drow["EmployeeName"].ToString() + "</td>");
+                            sbReport.Append("<td class='cellBorder' align='left'>" + HttpUtility.HtmlEncode(drow["EmployeeCode"].ToString()) + "</td>");
+                            sbReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drow["EmployeeName"].ToString()) + "</td>");
                         }
                         sbReport.Append("<td align='left' class='cellBorder'>" + drow["LeaveType"].ToString() + "</td>");
                         sbReport.Append("<td align='center' class='cellBorder'>" + drow["FromDate"].ToString() + "</td>");
@@ -461,7 +461,7 @@ public class Employee_attendancereports : System.Web.UI.Page
             sbReport.Append("<tr><td>" + General.ReportHead(rpthead) + "</td></tr>");
             if (employeeid > 0)
             {
-                sbReport.Append("<tr><td>" + employeename + "</td></tr>");
+                sbReport.Append("<tr><td>" + HttpUtility.HtmlEncode(employeename) + "</td></tr>");
             }
             sbReport.Append("<tr><td valign='top'>");
             sbReport.Append("<table cellspacing='0' cellpadding='2' width='100%'>");
@@ -473,7 +473,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                 {
                     if (employeeid == 0)
                     {
-                        sbReport.Append("<tr><td colspan='7'><span class='reportHeading1'>Department :&nbsp;</span><span class='reportData1'>" + arrdeptname[deptindex] + "</span></td></tr>");
+                        sbReport.Append("<tr><td colspan='7'><span class='reportHeading1'>Department :&nbsp;</span><span class='reportData1'>" + HttpUtility.HtmlEncode(arrdeptname[deptindex]) + "</span></td></tr>");
                     }
                     sbReport.Append("<tr class='reportHeading1'><td>Sl.No</td>" + (employeeid == 0 ? "<td align='left'>E.Code</td><td align='left'>E.Name</td>" : ""));
                     sbReport.Append("<td align='left'>Date</td><td>Time (Min)</td></tr>");
@@ -482,8 +482,8 @@ public class Employee_attendancereports : System.Web.UI.Page
                         sbReport.Append("<tr class='reportData1'><td>" + srno + "</td>");
                         if (employeeid == 0)
                         {
-                            sbReport.Append("<td align='left'>" + drow["EmployeeCode"].ToString() + "</td>");
-                            sbReport.Append("<td align='left'>" + drow["EmployeeName"].ToString() + "</td>");
+                            sbReport.Append("<td align='left'>" + HttpUtility.HtmlEncode(drow["EmployeeCode"].ToString()) + "</td>");
+                            sbReport.Append("<td align='left'>" + HttpUtility.HtmlEncode(drow["EmployeeName"].ToString()) + "</td>");
                         }
                         sbReport.Append("<td align='left'>" + drow["PDate"].ToString() + "</td>");
                         sbReport.Append("<td>" + drow["PermissionTime"].ToString() + "</td></tr>");
@@ -531,7 +531,7 @@ public class Employee_attendancereports : System.Web.UI.Page
             sbReport.Append("</td></tr>");
             if (employeeid > 0)
             {
-                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + employeename + "</td></tr>");
+                sbReport.Append("<tr><td align='center' class='reportHeading2'>" + HttpUtility.HtmlEncode(employeename) + "</td></tr>");
             }
             sbReport.Append("<tr><td><hr/></td></tr>");
             sbReport.Append("<tr><td  valign='top'>");
@@ -582,7 +582,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                 {
                     if (employeeid == 0)
                     {
-                        sbReport.Append("<tr class='reportHeading2WithBackground'><td  align='left' colspan='" + (cols + 6) + "'><span class='reportHeading1'>Department :&nbsp;</span><span class='reportData1'>" + arrdeptname[deptindex] + "</span></td></tr>");
+                        sbReport.Append("<tr class='reportHeading2WithBackground'><td  align='left' colspan='" + (cols + 6) + "'><span class='reportHeading1'>Department :&nbsp;</span><span class='reportData1'>" + HttpUtility.HtmlEncode(arrdeptname[deptindex]) + "</span></td></tr>");
                     }
                     sbReport.Append(sbheadinfo.ToString());                    
                     foreach (DataRow drow in drows)
@@ -594,8 +594,8 @@ public class Employee_attendancereports : System.Web.UI.Page
                         sbReport.Append("<td class='cellBorder'>" + srno + "</td>");
                         if (employeeid == 0)
                         {
-                            sbReport.Append("<td align='left' class='cellBorder'>" + drow["EmployeeCode"].ToString() + "</td>");
-                            sbReport.Append("<td align='left' class='cellBorder'>" + drow["EmployeeName"].ToString() + "</td>");
+                            sbReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drow["EmployeeCode"].ToString()) + "</td>");
+                            sbReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drow["EmployeeName"].ToString()) + "</td>");
                         }
                         while (fdate <= tdate)
                         {
@@ -823,8 +823,8 @@ public class Employee_attendancereports : System.Web.UI.Page
                         fdate = DateTime.Parse(fromdate);
                         sbRep.Append("<tr>");
                         sbRep.Append("<td class='cellBorder'>" + srno + "</td>");
-                        sbRep.Append("<td class='cellBorder'>" + drow["employeecode"].ToString() + "</td>");
-                        sbRep.Append("<td class='cellBorder'>" + drow["employeename"].ToString() + "</td>");
+                        sbRep.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drow["employeecode"].ToString()) + "</td>");
+                        sbRep.Append("<td class='cellBorder'>" + HttpUtility.HtmlEncode(drow["employeename"].ToString()) + "</td>");
                         while (fdate <= tdate)
                         {
                             sbRep.Append("<td class='cellBorder' style='color:Red'>A</td>");
@@ -915,7 +915,7 @@ public class Employee_attendancereports : System.Web.UI.Page
                 if (drows.Length != 0)
                 {
                     sbReport.Append("<tr>");
-                    sbReport.Append("<td  align='left' colspan='" + Convert.ToString(cols + 3) + "' class='cellBorder'><span class='reportHeading2'>Department :&nbsp;" + arrdeptname[deptindex] + "</span></td>");
+                    sbReport.Append("<td  align='left' colspan='" + Convert.ToString(cols + 3) + "' class='cellBorder'><span class='reportHeading2'>Department :&nbsp;" + HttpUtility.HtmlEncode(arrdeptname[deptindex]) + "</span></td>");
                     sbReport.Append("</tr>");
                     sbReport.Append(sbheadinfo.ToString());
                     foreach (DataRow drow in drows)
@@ -958,8 +958,8 @@ public class Employee_attendancereports : System.Web.UI.Page
                         {
                             sbReport.Append("<tr>");
                             sbReport.Append("<td class='cellBorder'>" + srno + "</td>");
-                            sbReport.Append("<td align='left' class='cellBorder'>" + drow["EmployeeCode"].ToString() + "</td>");
-                            sbReport.Append("<td align='left' class='cellBorder'>" + drow["EmployeeName"].ToString() + "</td>");
+                            sbReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drow["EmployeeCode"].ToString()) + "</td>");
+                            sbReport.Append("<td align='left' class='cellBorder'>" + HttpUtility.HtmlEncode(drow["EmployeeName"].ToString()) + "</td>");
                             sbReport.Append(punch.ToString());
                             sbReport.Append("</tr>");
                             srno++;

@@ -10,7 +10,7 @@ namespace CAP.Tests
         const string Staff = @"INSERT INTO tblDepartments VALUES (1, 'Computer Science', 'CSE'), (2, 'Mechanical', 'MEC');
             INSERT INTO tblEmployees (EmployeeId, EmployeeCode, EmployeeName, ShortName, DepartmentId, EmployeeType, DeviceId) VALUES
                 (1, 'E001', 'Asha Rao', 'ASHA', 1, 'T', '101'), (2, 'E002', 'Ravi Kumar', 'RAVI', 1, 'T', '102'), (3, 'E003', 'Sita Devi', 'SITA', 1, 'N', '103'),
-                (4, 'E004', 'Gopal Nair', 'GOPAL', 2, 'T', '104'), (5, 'E005', 'New Joinee', 'NEW', 1, 'T', NULL);
+                (4, 'E004', 'Gopal Nair', 'GOPAL', 2, 'T', '104'), (5, 'E005', 'New Joinee', 'NEW', 1, 'T', NULL), (6, 'E006', 'Rao <Jr>', 'RAO', 1, 'T', '106');
             INSERT INTO checkinout (Userid, CheckTime, CheckType) VALUES ('101', '2026-01-05 09:05:00', 'I'), ('101', '2026-01-05 17:10:00', 'O'),
                 ('101', '2026-01-06 09:25:00', 'I'), ('102', '2026-01-05 09:40:00', 'I');";
 
@@ -34,6 +34,7 @@ namespace CAP.Tests
                 Assert.Contains("<td title='05:10 PM'>", html);
                 Assert.Contains("<td title='09:40 AM'>", html);
                 Assert.Contains("disabled='disabled' title=''", html);   // no device id
+                Assert.Contains("<td align='left'>Rao &lt;Jr&gt;</td>", html);
                 Assert.DoesNotContain("Sita Devi", html);                // non-teaching
                 Assert.DoesNotContain("Gopal Nair", html);               // other department
                 Assert.DoesNotContain("09:25", html);                    // other day
@@ -66,6 +67,7 @@ namespace CAP.Tests
                 db.Exec(Staff);
                 string list = (string)TestDb.Ajax(typeof(Employee_attendance_exception), "FillEmployees", 1)["value"];
                 Assert.Contains("<option value='3'>SITA      Sita Devi</option>", list);
+                Assert.Contains("Rao &lt;Jr&gt;</option>", list);
                 Assert.DoesNotContain("Gopal", list);
 
                 Assert.Equal("Saved", TestDb.Ajax(typeof(Employee_attendance_exception), "StaffAttendanceException", "3", "06/01/2026", "05:15 PM", "O")["value"]);

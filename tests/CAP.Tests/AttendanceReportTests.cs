@@ -35,6 +35,12 @@ namespace CAP.Tests
             return Rows(answer["value"]);
         }
 
+        // The report's HTML; the name the employee list shows goes into it as text.
+        static string Html(string method, params object[] args)
+        {
+            return (string)TestDb.Ajax(typeof(Employee_attendancereports), method, args)["value"];
+        }
+
         [Fact]
         public void LateInListsFirstPunchesAfterTheOnDutyTimeAndItsAllowance()
         {
@@ -46,6 +52,7 @@ namespace CAP.Tests
                 Assert.Contains("2|E001|Asha Rao|06-01-2026|09:10 AM|09:30 AM|00:20|", rows);
                 Assert.DoesNotContain("05-01-2026|09:10 AM|09:08 AM", rows);   // within the allowance
                 Assert.DoesNotContain("Sita", rows);
+                Assert.Contains("'reportHeading2'>E002 Kumar &lt;Jr&gt;</td>", Html("ShowLateInReportAll", "04/01/2026", "08/01/2026", 1, 2, "E002 Kumar <Jr>"));
             }
         }
 
@@ -60,6 +67,7 @@ namespace CAP.Tests
                 Assert.Contains("|E001|Asha Rao|06-01-2026|05:00 PM|01:00 PM|04:00|", rows);
                 Assert.Contains("|E003|Sita Devi|05-01-2026|05:00 PM|No out punch|", rows);
                 Assert.DoesNotContain("05:10 PM", rows);
+                Assert.Contains("'reportHeading2'>E002 Kumar &lt;Jr&gt;</td>", Html("ShowEarlyOutReportAll", "04/01/2026", "08/01/2026", 1, 2, "E002 Kumar <Jr>"));
             }
         }
 
@@ -75,6 +83,7 @@ namespace CAP.Tests
                 Assert.Contains("2|E002|Ravi Kumar|S|HD|CL|H|A|2.5|1.5|1|", rows);
                 Assert.Contains("3|E004|Nila Das|S|A|A|H|A|0|5|0|", rows);
                 Assert.DoesNotContain("Sita", rows);
+                Assert.Contains("'reportHeading2'>E002 Kumar &lt;Jr&gt;</td>", Html("ShowStaffAttendanceMusterAll", "04/01/2026", "08/01/2026", 1, 2, "E002 Kumar <Jr>", new[] { 1 }, new[] { "Computer Science" }));
             }
         }
 
@@ -90,6 +99,7 @@ namespace CAP.Tests
                 Assert.Contains("06/01/2026|Tuesday|||CL|", rows);
                 Assert.Contains("05/01/2026|Monday|||Absent|", rows);
                 Assert.DoesNotContain("Sita", rows);
+                Assert.Contains("'reportHeading2'>E002 Kumar &lt;Jr&gt;</div>", Html("ShowAllRegister", "04/01/2026", "08/01/2026", 1, 2, "E002 Kumar <Jr>"));
             }
         }
 
@@ -107,6 +117,9 @@ namespace CAP.Tests
                 Assert.Contains("Department : Computer Science|\nSl.No|E.Code|E.Name|Date|Time (Min)|\n1|E001|Asha Rao|05/01/2026|30|", permissions);
                 Assert.Contains("Department : Mechanical|\nSl.No|E.Code|E.Name|Date|Time (Min)|\n2|E003|Sita Devi|06/01/2026|45|", permissions);
                 Assert.Contains("Sl.No|Date|Time (Min)|\n1|05/01/2026|30|", Report("ShowPermissionregisterAll", "04/01/2026", "08/01/2026", 1, 1, "Asha Rao", new[] { 1 }, new[] { "Computer Science" }));
+                Assert.Contains("'reportHeading2'>E002 Kumar &lt;Jr&gt;</td>", Html("ShowLeaveregisterAll", "04/01/2026", "08/01/2026", 1, 2, "E002 Kumar <Jr>", 0, Depts, DeptNames));
+                Assert.Contains("<tr><td>E001 Rao &lt;Jr&gt;</td></tr>", Html("ShowPermissionregisterAll", "04/01/2026", "08/01/2026", 1, 1, "E001 Rao <Jr>", new[] { 1 }, new[] { "Computer Science" }));
+                Assert.Contains("'reportData1'>R&amp;D</span>", Html("ShowPermissionregisterAll", "04/01/2026", "08/01/2026", 0, 0, "", new[] { 2 }, new[] { "R&D" }));
             }
         }
 
@@ -120,6 +133,7 @@ namespace CAP.Tests
                 Assert.Contains("1|E004|Nila Das|A|A|A|A|A|", department);
                 Assert.DoesNotContain("Asha", department);
                 Assert.Contains("1||Nila Das|A|A|A|A|A|", Report("ShowAbsentees", 4, 1, new[] { 1 }, new[] { "Computer Science" }, "04/01/2026", "08/01/2026", "Nila Das"));
+                Assert.Contains(">E004 Das &lt;Jr&gt;</td>", Html("ShowAbsentees", 4, 1, new[] { 1 }, new[] { "Computer Science" }, "04/01/2026", "08/01/2026", "E004 Das <Jr>"));
                 Assert.DoesNotContain("Asha", Report("ShowAbsentees", 1, 1, new[] { 1 }, new[] { "Computer Science" }, "04/01/2026", "08/01/2026", "Asha Rao"));
             }
         }
@@ -135,6 +149,8 @@ namespace CAP.Tests
                 Assert.Contains("|E004|Nila Das|-|A|A|-|A|", rows);
                 Assert.Contains("|E003|Sita Devi|-|-|A|-|A|", rows);
                 Assert.DoesNotContain("Asha", rows);
+                db.Exec("UPDATE tblEmployees SET EmployeeName = 'Nila <Das>' WHERE EmployeeId = 4;");
+                Assert.Contains(">Nila &lt;Das&gt;</td>", Html("ShowNotPunchesStaff", "04/01/2026", "08/01/2026", Depts, DeptNames, 0));
             }
         }
 
