@@ -101,7 +101,7 @@ public partial class Employee_attendance_exception : System.Web.UI.Page
             string Emp = "";
             foreach (DataRow dr in dtEmp.Rows)
             {         
-                Emp = dr["ShortName"].ToString().PadRight(10, ' ') + dr["EmployeeName"].ToString();                                            
+                Emp = dr["ShortName"].ToString().PadRight(10, '\u00A0') + dr["EmployeeName"].ToString();                                            
                 sb.Append("<option value='" + dr["EmployeeId"].ToString() + "'>" + HttpUtility.HtmlEncode(Emp) + "</option>");
                 
             }

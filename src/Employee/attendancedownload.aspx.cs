@@ -27,7 +27,7 @@ public partial class Employee_attendancedownload : System.Web.UI.Page
         response.ClearContent();
         response.ClearHeaders();
 
-        response.ContentType = "Application/octet_stream";
+        response.ContentType = "application/octet-stream";
         response.AddHeader("Content-Disposition", "filename=Welritix-IN.dat");
         if (dwdFile.HasFile)
         {

@@ -66,7 +66,7 @@ namespace CAP.Tests
             {
                 db.Exec(Staff);
                 string list = (string)TestDb.Ajax(typeof(Employee_attendance_exception), "FillEmployees", 1)["value"];
-                Assert.Contains("<option value='3'>SITA      Sita Devi</option>", list);
+                Assert.Contains("<option value='3'>SITA&#160;&#160;&#160;&#160;&#160;&#160;Sita Devi</option>", list);
                 Assert.Contains("Rao &lt;Jr&gt;</option>", list);
                 Assert.DoesNotContain("Gopal", list);
 
