@@ -57,7 +57,7 @@ public partial class Employee_empoffline : System.Web.UI.Page
                 string empType = "T";
                 if (dtSource.Columns.Contains("EmployeeType"))
                 {
-                    DataRow[] dr1 = dtSource.Select("Designation='" + drDes["Designation"].ToString() + "'");
+                    DataRow[] dr1 = dtSource.Select("Designation='" + drDes["Designation"].ToString().Replace("'", "''") + "'");
                     if (dr1.Length > 0)
                     {
                         if (dr1[0]["EmployeeType"].ToString().Trim() != string.Empty)
@@ -90,7 +90,7 @@ public partial class Employee_empoffline : System.Web.UI.Page
                         string empName = dr["EmpName"].ToString().Trim();
                         if (surName != "") { empName = surName + ". " + empName; }
                         string empShortName = dr["ShortName"].ToString().Trim();
-                        DataRow[] drDg = dtDesignation.Select("Designation='" + dr["Designation"].ToString().Trim() + "'");
+                        DataRow[] drDg = dtDesignation.Select("Designation='" + dr["Designation"].ToString().Trim().Replace("'", "''") + "'");
                         Int16 desId = 0;
                         char desType = 'T';
                         if (drDg.Length > 0)
@@ -98,7 +98,7 @@ public partial class Employee_empoffline : System.Web.UI.Page
                             desId = Convert.ToInt16(drDg[0]["DesignationId"]);
                             desType = Convert.ToChar(drDg[0]["DesignationType"]);
                         }
-                        drDg = dtDepartment.Select("DepartmentName='" + dr["Department"].ToString().Trim() + "'");
+                        drDg = dtDepartment.Select("DepartmentName='" + dr["Department"].ToString().Trim().Replace("'", "''") + "'");
                         Int16 depId = 0;
                         if (drDg.Length > 0)
                         {
@@ -106,7 +106,7 @@ public partial class Employee_empoffline : System.Web.UI.Page
                         }
                         else
                         {
-                            drDg = dtDepartment.Select("DepartmentCode='" + dr["Department"].ToString().Trim() + "'");
+                            drDg = dtDepartment.Select("DepartmentCode='" + dr["Department"].ToString().Trim().Replace("'", "''") + "'");
                             if (drDg.Length > 0) { depId = Convert.ToInt16(drDg[0]["DepartmentId"]); }
                         }
                         if (depId == 0)
@@ -307,12 +307,12 @@ public partial class Employee_empoffline : System.Web.UI.Page
                                         string caste = dr["caste"].ToString().Trim();
                                         Int16 categoryid = 0;
                                         Int16 casteid = 0;
-                                        DataRow[] drCast = dtCastes.Select("castename='" + category + "'");
+                                        DataRow[] drCast = dtCastes.Select("castename='" + category.Replace("'", "''") + "'");
                                         if (drCast.Length > 0)
                                         {
                                             categoryid = Convert.ToInt16(drCast[0]["casteid"]);
                                             DataTable dtSubCaste = adminDAL.GetCastes(Convert.ToInt16(drCast[0]["casteid"]));
-                                            drCast = dtSubCaste.Select("castename='" + caste + "'");
+                                            drCast = dtSubCaste.Select("castename='" + caste.Replace("'", "''") + "'");
                                             if (drCast.Length > 0)
                                             {
                                                 casteid = Convert.ToInt16(drCast[0]["casteid"]);

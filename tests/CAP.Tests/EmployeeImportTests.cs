@@ -95,6 +95,12 @@ namespace CAP.Tests
                 Assert.Equal("1,5,,30000;2,,2,;", Rows(db, "SELECT SerialNo, TeachingExperience, ResearchExperience, Salary FROM tblEmployeeExperience ORDER BY SerialNo"));
                 Assert.Equal("1,Ramesh,F;2,Sita,M;", Rows(db, "SELECT SerialNo, MemberName, Relation FROM tblEmployeeFamily ORDER BY SerialNo"));
                 Assert.False(File.Exists(Path.Combine(TestDb.Site, "TempPhotos", "ED_t.xlsx")));
+
+                // a designation or department written with an apostrophe is found as written
+                db.Exec("INSERT INTO tblDepartments VALUES (2, 'Women''s Studies', 'WS')");
+                Workbook("Staff", "EmpCode=E103;EmpName=Uma;Designation=Director's PA;Department=Women's Studies");
+                Assert.Equal("", Import("Staff"));
+                Assert.Equal("Director's PA,2;", Rows(db, "SELECT Designation, DepartmentId FROM tblEmployees JOIN tblDesignations USING (DesignationId) WHERE EmployeeCode = 'E103'"));
             }
         }
 
