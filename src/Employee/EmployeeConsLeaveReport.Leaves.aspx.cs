@@ -45,12 +45,12 @@ public partial class Employee_EmployeeConsLeaveReport : System.Web.UI.Page
         DataTable dtEmp=null;
         DataTable dtOtherLeave = null;
         DataTable dtLeave = null;
-        DataTable dtCompany = null;
+        DataTable dtDepartment = null;
         if (ds != null && ds.Tables.Count == 4)
         {
             dtEmp = ds.Tables[0];
             dtLeave = ds.Tables[2];
-            dtCompany = ds.Tables[1];
+            dtDepartment = ds.Tables[1];
             dtOtherLeave = ds.Tables[3];
         }
         string header = "NON - TEACHING STAFF CONSOLIDATED LEAVE REPORT FOR THE YEAR " + Year;
@@ -81,30 +81,30 @@ public partial class Employee_EmployeeConsLeaveReport : System.Web.UI.Page
         int sno = 1;
         if (dtOtherLeave != null && dtOtherLeave.Rows.Count > 0)
         {
-            foreach (DataRow company in dtCompany.Rows)
+            foreach (DataRow department in dtDepartment.Rows)
             {
-                DataRow[] drEmps = dtEmp.Select("DepartmentId=" + company["DepartmentId"].ToString(), "hierarchy");
+                DataRow[] drEmps = dtEmp.Select("DepartmentId=" + department["DepartmentId"].ToString(), "hierarchy");
                 if (drEmps.Length > 0)
                 {
-                    sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='" + ((cols * 3) + 3) + "' align='left'><strong>" + HttpUtility.HtmlEncode(company["DepartmentName"].ToString()) + "</strong></td></tr>");
+                    sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='" + ((cols * 3) + 3) + "' align='left'><strong>" + HttpUtility.HtmlEncode(department["DepartmentName"].ToString()) + "</strong></td></tr>");
                 }
                 foreach (DataRow dr in drEmps)
                 {
-                    StringBuilder cl = new StringBuilder();
+                    StringBuilder totalLeave = new StringBuilder();
                     StringBuilder UsedLeave = new StringBuilder();
                     StringBuilder bLeave = new StringBuilder();
-                    foreach (DataRow day in dtLeave.Rows)
+                    foreach (DataRow leaveType in dtLeave.Rows)
                     {
-                        DataRow[] drLs = dtOtherLeave.Select("EmployeeId=" + dr["EmployeeId"].ToString() + " AND LId=" + day["Lid"].ToString());
+                        DataRow[] drLs = dtOtherLeave.Select("EmployeeId=" + dr["EmployeeId"].ToString() + " AND LId=" + leaveType["Lid"].ToString());
                         if (drLs != null && drLs.Length > 0)
                         {
-                            cl.Append("<td>" + drLs[0]["OL"].ToString() + "</td>");
+                            totalLeave.Append("<td>" + drLs[0]["OL"].ToString() + "</td>");
                             UsedLeave.Append("<td>" + drLs[0]["UL"].ToString() + "</td>");
                             bLeave.Append("<td>" + drLs[0]["AL"].ToString() + "</td>");
                         }
                         else
                         {
-                            cl.Append("<td>0</td>");
+                            totalLeave.Append("<td>0</td>");
                             bLeave.Append("<td>0</td>");
                             UsedLeave.Append("<td>0</td>");
                         }
@@ -113,7 +113,7 @@ public partial class Employee_EmployeeConsLeaveReport : System.Web.UI.Page
                     sb.Append("<td>" + sno + "</td>");
                     sb.Append("<td>" + HttpUtility.HtmlEncode(dr["EmployeeCode"].ToString()) + "</td>");
                     sb.Append("<td>" + HttpUtility.HtmlEncode(dr["EmployeeName"].ToString()) + "</td>");
-                    sb.Append(cl.ToString());
+                    sb.Append(totalLeave.ToString());
                     sb.Append(UsedLeave.ToString());
                     sb.Append(bLeave.ToString());
                     sb.Append("</tr>");
