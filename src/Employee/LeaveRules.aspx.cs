@@ -97,7 +97,7 @@ public partial class LeaveRules : System.Web.UI.Page
     {
         StringBuilder strHTML = new StringBuilder();
         CAPEmpDAL objEmp = new CAPEmpDAL();
-        DataTable dtLeaveRules = new DataTable();
+        DataTable dtLeaveRules;
         string output = "";
 
         try
@@ -228,8 +228,7 @@ public partial class LeaveRules : System.Web.UI.Page
 
         dtRuleRows.AcceptChanges();
 
-        string InsLeaves = objEmp.InsertUpdateLeaveRule(Convert.ToInt16(DesigId), char.Parse(DesigType), dtRuleRows);
-        return InsLeaves;
+        return objEmp.InsertUpdateLeaveRule(Convert.ToInt16(DesigId), char.Parse(DesigType), dtRuleRows);
     }
 
 
