@@ -73,8 +73,7 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
         
         if (Year == General.ConvertUTCTimeToIndianTime().Year)
         {
-            DateTime IndianDateTime = General.ConvertUTCTimeToIndianTime();
-            maxMonth = IndianDateTime.Month;
+            maxMonth = General.ConvertUTCTimeToIndianTime().Month;
             if (General.ConvertUTCTimeToIndianTime().Day < 25) { maxMonth--; }
             
         }
