@@ -153,7 +153,7 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
                 
                 sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + HttpUtility.HtmlEncode(dr["DepartmentCode"].ToString()) + "</td></tr>");
                 
-                bool isEmpNotLoggedIn = false;
+                bool hasCredit = false;
                 double ob_cl, ob_sl, ob_el, cr_cl, cr_sl, cr_el;
                 double cn_cl = 0, cn_sl = 0, cn_el = 0;
                 double av_cl, av_sl, av_el;
@@ -230,19 +230,19 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
 
                     if (cn_cl != 0 || cn_el != 0 || cn_sl != 0)
                     {
-                        isEmpNotLoggedIn = true;
+                        hasCredit = true;
                     }
 
                     sb.Append("<td align='left'>" + sno + "</td>");
                     sb.Append("<td align='left' style='display:none;'><input type='text' value='" + Emp["EmployeeId"].ToString() + "' /></td>");
                     sb.Append("<td align='left'>");
-                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); sb.Append("</span>"); }
+                    if (hasCredit) { sb.Append("<span style='color:red;'>"); sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); sb.Append("</span>"); }
                     else { sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); }
                     sb.Append("</td>");
                     sb.Append("<td align='center' nowrap='nowrap'>");
-                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["Doj"].ToString()); sb.Append("</span>"); }
+                    if (hasCredit) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["Doj"].ToString()); sb.Append("</span>"); }
                     else { sb.Append(Emp["Doj"].ToString());}
-                    isEmpNotLoggedIn = false;
+                    hasCredit = false;
                     sb.Append("</td>");
                     sb.Append("<td align='center' style='background-color:#DFEFCD'>");
                     sb.Append("<input type='text'  align='right' style='width:30px; text-align:right;'  value='");
@@ -462,7 +462,7 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
 
                 sb.Append("<tr class='reportData1' style='background-color:White'><td colspan='17'>" + HttpUtility.HtmlEncode(dr["DepartmentCode"].ToString()) + "</td></tr>");
 
-                bool isEmpNotLoggedIn = false;
+                bool hasCredit = false;
                 
 
                 foreach (DataRow Emp in dRows)
@@ -475,19 +475,19 @@ public partial class Employee_EmployeeLeavesReport :System.Web.UI.Page
                     cn_sl = double.Parse(Emp["SLCredit"].ToString());
                     if (cn_cl > 0 || cn_el > 0 || cn_sl > 0)
                     {
-                        isEmpNotLoggedIn = true;
+                        hasCredit = true;
                     }
 
                     sb.Append("<td align='left'>" + sno + "</td>");
                     sb.Append("<td align='left' style='display:none;'><input type='text' value='" + Emp["EmployeeId"].ToString() + "' /></td>");
                     sb.Append("<td align='left'>");
-                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); sb.Append("</span>"); }
+                    if (hasCredit) { sb.Append("<span style='color:red;'>"); sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); sb.Append("</span>"); }
                     else { sb.Append(HttpUtility.HtmlEncode(Emp["EmployeeName"].ToString())); }
                     sb.Append("</td>");
                     sb.Append("<td align='center' nowrap='nowrap'>");
-                    if (isEmpNotLoggedIn) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["Doj"].ToString()); sb.Append("</span>"); }
+                    if (hasCredit) { sb.Append("<span style='color:red;'>"); sb.Append(Emp["Doj"].ToString()); sb.Append("</span>"); }
                     else { sb.Append(Emp["Doj"].ToString()); }
-                    isEmpNotLoggedIn = false;
+                    hasCredit = false;
                     sb.Append("</td>");
                     sb.Append("<td align='center'>");
                     sb.Append(Emp["CLOpen"].ToString());
