@@ -279,7 +279,7 @@ CREATE TABLE tblEmployeeMonthlyLeaves (
     PRIMARY KEY (EmployeeId, Month, Year)
 );
 
--- Employee records (issue 11): the package's screens, whose LinkPage is stored encrypted
+-- Employee records: the package's screens, whose LinkPage is stored encrypted
 -- (General.EncryptFromBase64String(page, "CHANGEME")), and the promotion history.
 CREATE TABLE tblScreens (
     ScreenId INTEGER PRIMARY KEY,
@@ -300,7 +300,7 @@ CREATE TABLE tblEmployeePromotion (
     InsertedOn DATETIME
 );
 
--- Attendance download (issue 9): the time of the newest punch taken from the attendance device, one row.
+-- Attendance download: the time of the newest punch taken from the attendance device, one row.
 CREATE TABLE tblAttendanceDownload (
     LastDownloadDate DATETIME NOT NULL
 );

@@ -58,7 +58,7 @@ namespace CAP.Tests
             return table;
         }
 
-        // Calls an [AjaxMethod] through the Ajax stand-in's handler, as the page's script does; answers {value, error}.
+        // Calls an [AjaxMethod] through the Ajax handler of stubs/Ajax, as the page's script does; answers {value, error}.
         public static Dictionary<string, object> Ajax(Type type, string method, params object[] args)
         {
             var json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
