@@ -229,7 +229,7 @@ namespace NsCAPDAL
             string _select = "SELECT e.DepartmentId, e.EmployeeType, e.EmployeeId, e.EmployeeName, strftime('%d/%m/%Y', e.DOJ) AS Doj";
             string _figures = "";
             string[] _names = { "CL", "SL", "EL" };
-            for (int i = 0; i < 3; i++)
+            for (int i = 0; i < _names.Length; i++)
             {
                 string _open = "IFNULL(p." + _names[i] + "Closed, 0.0)";
                 string _credit = "CAST(IFNULL((SELECT NoOfDays FROM tblLeaveRules r WHERE r.DesigId = e.DesignationId AND r.LId = " + (i + 1) + "), 0) * 2 / 12 AS INTEGER) / 2.0";
@@ -509,7 +509,7 @@ namespace NsCAPDAL
         }
 
         // Adds (employeeId 0; its new id comes back) or updates an employee's personal details; "" when done, else the error.
-        // dob, doj: dd-MMM-yyyy; marriageDate as the sheet gives it; p11, p17: always empty (their meaning is lost).
+        // dob, doj: dd-MMM-yyyy; marriageDate as the sheet gives it; p11, p17: unused, the import passes them empty.
         public string InsertUpdateEmployee(int employeeId, char designationType, string employeeName, string shortName, short designationId, short departmentId, char gender, string dob, string doj, string address, string p11,
             string phoneNo, string mobileNo, string emailId, out int newEmployeeId, string employeeCode, string p17, string deviceId, string maritalStatus, string marriageDate, string bankName, string accountNo,
             string pfNo, string panNo, string aadharNo, string ifscCode, string rtgsNo, short shiftId)
