@@ -34,9 +34,8 @@ public partial class Employee_staffvscourse : Page, IRequiresSessionState
             {
                 _builder.Append("<table width='100%' cellspacing='0' id='tblBranches' class='popupTable'>");
                 _builder.Append("<tr class='gvHeaderStyle'><td><input type='checkbox' onclick=\"OnClickHeaderCheckBox('tblBranches',0,this)\"/></td><td>Branches</td></tr>");
-                foreach (DataRow _row_loopVariable in _branchTable.Rows)
+                foreach (DataRow _branch in _branchTable.Rows)
                 {
-                    DataRow _branch = _row_loopVariable;
                     _builder.Append("<tr><td><input type='checkbox' title='" + _branch["BranchId"].ToString() + "' onclick=\"OnClickRowCheckBox('tblBranches',0)\"></td>");
                     _builder.Append("<td>" + _branch["Branch"].ToString() + "</td></tr>");
                 }
@@ -46,9 +45,8 @@ public partial class Employee_staffvscourse : Page, IRequiresSessionState
             _builder.Append("<table width='100%' class='popupTable' id='tblSemesters' cellspacing='0'>");
             _builder.Append("<tr class='gvHeaderStyle'><td><input type='checkbox' onclick=\"OnClickHeaderCheckBox('tblSemesters',0,this)\"/></td><td align='left'>Semesters</td></tr>");
             bool _needToShow = false;
-            foreach (DataRow _row_loopVariable in _semesterTable.Rows)
+            foreach (DataRow _semester in _semesterTable.Rows)
             {
-                DataRow _semester = _row_loopVariable;
                 _builder.Append("<tr><td><input type='checkbox' title='" + _semester["SemesterId"].ToString() + "' onclick=\"OnClickRowCheckBox('tblSemesters',0)\"/></td>");
                 _builder.Append("<td align='left'>" + _semester["SemesterName"].ToString() + "</td></tr>");
                 _needToShow = true;
@@ -149,9 +147,8 @@ public partial class Employee_staffvscourse : Page, IRequiresSessionState
             _builder.Append("<td></td>");
             _builder.Append("</tr>");
             int _serial = 1;
-            foreach (DataRow _row_loopVariable in _table.Rows)
+            foreach (DataRow _row in _table.Rows)
             {
-                DataRow _row = _row_loopVariable;
                 _builder.Append("<tr>");
                 _builder.Append("<td>" + _serial + "</td>");
                 _builder.Append("<td><input type='checkbox' onclick=\"OnClickRowCheckBox('tblstaffcourses',1,null)\"  value='" + _row["serialno"].ToString() + "'/></td>");
@@ -202,8 +199,7 @@ public partial class Employee_staffvscourse : Page, IRequiresSessionState
             this.ddlDept.DataSource = _table;
             this.ddlDept.DataBind();
             this.ddlDept.Attributes.Add("onchange", "_fillEmployees()");
-            var _tableArray = this.objAdmin.GetCourses(false);
-            _table = _tableArray[0];
+            _table = this.objAdmin.GetCourses(false)[0];
             _row = _table.NewRow();
             _row["CourseId"] = 0;
             _row["CourseName"] = "-Select Course-";
