@@ -25,7 +25,7 @@ public partial class EmployeeEdit : System.Web.UI.Page, IRequiresSessionState
             if (Request.QueryString.AllKeys.Contains("empid"))
             {
                 CAPEmpDAL dalEmpObj = new NsCAPDAL.CAPEmpDAL();
-                string strEmpId = Convert.ToString(Request.QueryString["empid"]);
+                string strEmpId = Request.QueryString["empid"];
                 string strEmpName = string.Empty;
                 string strEmpEmail = string.Empty;
                 long iStaffContactNo = 0;

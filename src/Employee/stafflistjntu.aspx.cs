@@ -48,7 +48,7 @@ public partial class Employee_stafflistjntu : System.Web.UI.Page
             
             if (Request.QueryString["rtype"] != null)
             {
-                ddlDept.Attributes.Add("title", Request.QueryString["rtype"].ToString());
+                ddlDept.Attributes.Add("title", Request.QueryString["rtype"]);
             }
             else
             {

@@ -69,7 +69,7 @@ public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessi
 			 if (deptcode !="0")
             {
 	              /////Code to check if the given dept has the given course
-	              DataRow[] drdept = dtdeptcourse.Select("UnitCode ='" + (deptcode ?? "").Replace("'", "''") + "' and courseid =" + Convert.ToInt32(CourseId ) );
+	              DataRow[] drdept = dtdeptcourse.Select("UnitCode ='" + (deptcode ?? "").Replace("'", "''") + "' and courseid =" + CourseId );
 	              if (drdept.Length == 0 )
 	               {
 	                   return "0";                   
