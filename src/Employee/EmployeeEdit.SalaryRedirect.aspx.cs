@@ -30,9 +30,7 @@ public partial class EmployeeEdit : System.Web.UI.Page, IRequiresSessionState
                 string strEmpEmail = string.Empty;
                 long iStaffContactNo = 0;
 
-                DataTable dtEmpBasicData = new DataTable();
-
-                dtEmpBasicData = dalEmpObj.GetAllEmployeesBasicData(strEmpId);
+                DataTable dtEmpBasicData = dalEmpObj.GetAllEmployeesBasicData(strEmpId);
                 if (dtEmpBasicData != null && dtEmpBasicData.Rows.Count > 0)
                 {
                     strEmpName = Convert.ToString(dtEmpBasicData.Rows[0]["stname"]);

@@ -37,8 +37,7 @@ public partial class EmployeeEdit : System.Web.UI.Page,IRequiresSessionState
             if (curUserLevelId == 1 || Session["EmpCode"].ToString() == empcode)
             {
                 CAPEmpDAL objemp = new CAPEmpDAL();
-                DataSet ds = new DataSet();
-                ds = objemp.GetEmployeeDetails(empcode);
+                DataSet ds = objemp.GetEmployeeDetails(empcode);
                 if (ds.Tables[0].Rows.Count > 0)
                 {
                     CAPAdminDAL objAdmin = new CAPAdminDAL();

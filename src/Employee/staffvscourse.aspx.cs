@@ -57,14 +57,11 @@ public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessi
         try
         {
             CAPEmpDAL dal = new CAPEmpDAL();
-            DataTable dtStaffByDept = new DataTable();
-            DataTable dtStaffByCourse = new DataTable();
-            DataTable dtdeptcourse = new DataTable();
 
             StringBuilder strFormData = new StringBuilder();
-            dtStaffByDept = dal.GetStaffByDept(deptcode);
-            dtStaffByCourse = dal.GetStaffByCourse(CourseId );
-            dtdeptcourse = dal.getDeptCourse();
+            DataTable dtStaffByDept = dal.GetStaffByDept(deptcode);
+            DataTable dtStaffByCourse = dal.GetStaffByCourse(CourseId );
+            DataTable dtdeptcourse = dal.getDeptCourse();
 
 			 if (deptcode !="0")
             {
@@ -161,10 +158,9 @@ public partial class Employee_staffvscourse : System.Web.UI.Page, IRequiresSessi
         try
         {
             CAPEmpDAL dal = new CAPEmpDAL();
-            DataTable dt = new DataTable();
 
             StringBuilder strFormData = new StringBuilder();
-            dt = dal.GetCourse(deptcode);
+            DataTable dt = dal.GetCourse(deptcode);
             strFormData.Append("<table cellspacing='0' border='0' style='width:100%'>");
             strFormData.Append("<tr>");
             strFormData.Append("<td style='width:140px'><span class='subMainHead' style='width:130px;'>Course</span></td>");
