@@ -259,8 +259,7 @@ public partial class Employee_empofferletter : System.Web.UI.Page
     public string GenerateAppoinementOrder(string deptName, string designation, string interviewdate, string empName, string gender, string address)
     {
         string msg = "";
-        Rectangle one = new Rectangle(594.9f, 841.35f);
-        Document doc = new Document(one, 1.16f, 1.16f, 1.16f, 1.16f);
+        Document doc = new Document(new Rectangle(594.9f, 841.35f), 1.16f, 1.16f, 1.16f, 1.16f);
         Font pagefoot = FontFactory.GetFont("Monotype Corsiva", 9, Font.NORMAL, BaseColor.Black);
         Font etext = FontFactory.GetFont("Arial", 9, Font.BOLD, BaseColor.Black);
         Font Page_Certify = FontFactory.GetFont("Times-Roman", 22, Font.BOLD, BaseColor.Black);
