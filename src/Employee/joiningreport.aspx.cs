@@ -165,7 +165,7 @@ public partial class Employee_joiningreport : System.Web.UI.Page
     [Ajax.AjaxMethod(HttpSessionStateRequirement.ReadWrite)]
     public string GenerateJoiningReport(string deptName,  string designation, string orderDate, string reportDate, string empName, string fathername,string gender,string address)
     {
-        string mode = "";
+        string strResult = "";
         float topmargin = 1.16f, rightmargin = 1.16f, bottommargin = 1.16f, leftmargin = 1.16f;
         Document doc = new Document(new iTextSharp.text.Rectangle(594.9f, 841.35f), leftmargin, rightmargin, topmargin, bottommargin);
         Font fn2 = FontFactory.GetFont(FontFactory.TIMES_ROMAN, 22, iTextSharp.text.Font.BOLD, iTextSharp.text.BaseColor.Black);
@@ -287,18 +287,18 @@ public partial class Employee_joiningreport : System.Web.UI.Page
             }
             catch (Exception ex)
             {
-                mode = ex.Message;
+                strResult = ex.Message;
             }
             finally
             {
                 doc.Close();
-                if (mode == string.Empty)
+                if (strResult == string.Empty)
                 {
-                    mode = "success";
+                    strResult = "success";
                     HttpContext.Current.Session["receiptno"] = "jt_" + Session.SessionID + ".pdf";
                 }
             }
        }
-        return mode;
+        return strResult;
     }
 }
