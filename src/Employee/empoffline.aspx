@@ -3,7 +3,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="CapPlaceHolder" runat="Server">
 
 <script runat="server">
-    // The uploader of the package's shell, in its plainest form: keeps the workbook as ~/TempPhotos/ED_<SessionID><ext> for the import.
+    // Keeps the uploaded workbook as ~/TempPhotos/ED_<SessionID><ext> for the import.
     protected void btnUpload_Click(object sender, EventArgs e)
     {
         if (fuExcel.HasFile)
