@@ -25,7 +25,6 @@ public partial class StaffAttendance : Page, IRequiresSessionState
     [AjaxMethod]
     public string FillStaff(int deptId, string empType, string doa)
     {
-        DataRow _row;
         bool _needToShow;
         DateTime _punchIn;
         DateTime _punchOut;
@@ -70,9 +69,8 @@ public partial class StaffAttendance : Page, IRequiresSessionState
             _minutes.RenderControl(_wr2);
             _meridian.RenderControl(_wr3);
             _needToShow = false;
-            foreach (DataRow _row_loopVariable in _table.Rows)
+            foreach (DataRow _row in _table.Rows)
             {
-                _row = _row_loopVariable;
                 _builder.Append("<tr>");
                 _builder.Append("<td><input type='checkbox' ");
                 if ((_row["inpunch"].ToString() != string.Empty) || (_row["outpunch"].ToString() != string.Empty))
