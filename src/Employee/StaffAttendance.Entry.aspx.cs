@@ -26,8 +26,6 @@ public partial class StaffAttendance : Page, IRequiresSessionState
     public string FillStaff(int deptId, string empType, string doa)
     {
         bool _needToShow;
-        DateTime _punchIn;
-        DateTime _punchOut;
         DropDownList _hours;
         DropDownList _minutes;
         DropDownList _meridian;
@@ -88,8 +86,7 @@ public partial class StaffAttendance : Page, IRequiresSessionState
                 _temp = string.Empty;
                 if (_row["InTime"] != DBNull.Value)
                 {
-                    _punchIn = Convert.ToDateTime(_row["InTime"]);
-                    _temp = _punchIn.ToString("hh:mm tt");
+                    _temp = Convert.ToDateTime(_row["InTime"]).ToString("hh:mm tt");
                 }
                 _builder.Append("<td title='" + _temp + "'>");
                 _builder.Append("<div style='float:left'>" + _wr1.InnerWriter.ToString() + "</div>");
@@ -99,8 +96,7 @@ public partial class StaffAttendance : Page, IRequiresSessionState
                 _temp = string.Empty;
                 if (_row["OutTime"] != DBNull.Value)
                 {
-                    _punchOut = Convert.ToDateTime(_row["OutTime"]);
-                    _temp = _punchOut.ToString("hh:mm tt");
+                    _temp = Convert.ToDateTime(_row["OutTime"]).ToString("hh:mm tt");
                 }
                 _builder.Append("<td title='" + _temp + "'>");
                 _builder.Append("<div style='float:left'>" + _wr1.InnerWriter.ToString() + "</div>");
