@@ -40,12 +40,9 @@ public partial class StaffAttendance : Page, IRequiresSessionState
             _builder.Append("<tr class='gvHeaderStyle'><td style='width:5%'><input type='checkbox' checked='checked' id='chkHead' onclick=\"OnClickHeaderCheckBox('tblStaff',0,this)\"/></td>");
             _builder.Append("<td style='width:10%' align='left'>E.Code</td><td align='left' style='width:35%'>E.Name</td><td style='width:20%'>In</td><td style='width:20%'s>Out</td>");
             _builder.Append("</tr>");
-            StringWriter _sw1 = new StringWriter();
-            StringWriter _sw2 = new StringWriter();
-            StringWriter _sw3 = new StringWriter();
-            HtmlTextWriter _wr1 = new HtmlTextWriter(_sw1);
-            HtmlTextWriter _wr2 = new HtmlTextWriter(_sw2);
-            HtmlTextWriter _wr3 = new HtmlTextWriter(_sw3);
+            HtmlTextWriter _hoursWriter = new HtmlTextWriter(new StringWriter());
+            HtmlTextWriter _minutesWriter = new HtmlTextWriter(new StringWriter());
+            HtmlTextWriter _meridianWriter = new HtmlTextWriter(new StringWriter());
             _hours = new DropDownList();
             _minutes = new DropDownList();
             _meridian = new DropDownList();
@@ -63,9 +60,9 @@ public partial class StaffAttendance : Page, IRequiresSessionState
             }
             _meridian.Items.Add(new ListItem("AM", "AM"));
             _meridian.Items.Add(new ListItem("PM", "PM"));
-            _hours.RenderControl(_wr1);
-            _minutes.RenderControl(_wr2);
-            _meridian.RenderControl(_wr3);
+            _hours.RenderControl(_hoursWriter);
+            _minutes.RenderControl(_minutesWriter);
+            _meridian.RenderControl(_meridianWriter);
             _needToShow = false;
             foreach (DataRow _row in _table.Rows)
             {
@@ -89,9 +86,9 @@ public partial class StaffAttendance : Page, IRequiresSessionState
                     _temp = Convert.ToDateTime(_row["InTime"]).ToString("hh:mm tt");
                 }
                 _builder.Append("<td title='" + _temp + "'>");
-                _builder.Append("<div style='float:left'>" + _wr1.InnerWriter.ToString() + "</div>");
-                _builder.Append("<div style='float:left'>" + _wr2.InnerWriter.ToString() + "</div>");
-                _builder.Append("<div style='float:left'>" + _wr3.InnerWriter.ToString() + "</div>");
+                _builder.Append("<div style='float:left'>" + _hoursWriter.InnerWriter.ToString() + "</div>");
+                _builder.Append("<div style='float:left'>" + _minutesWriter.InnerWriter.ToString() + "</div>");
+                _builder.Append("<div style='float:left'>" + _meridianWriter.InnerWriter.ToString() + "</div>");
                 _builder.Append("</td>");
                 _temp = string.Empty;
                 if (_row["OutTime"] != DBNull.Value)
@@ -99,9 +96,9 @@ public partial class StaffAttendance : Page, IRequiresSessionState
                     _temp = Convert.ToDateTime(_row["OutTime"]).ToString("hh:mm tt");
                 }
                 _builder.Append("<td title='" + _temp + "'>");
-                _builder.Append("<div style='float:left'>" + _wr1.InnerWriter.ToString() + "</div>");
-                _builder.Append("<div style='float:left'>" + _wr2.InnerWriter.ToString() + "</div>");
-                _builder.Append("<div style='float:left'>" + _wr3.InnerWriter.ToString() + "</div>");
+                _builder.Append("<div style='float:left'>" + _hoursWriter.InnerWriter.ToString() + "</div>");
+                _builder.Append("<div style='float:left'>" + _minutesWriter.InnerWriter.ToString() + "</div>");
+                _builder.Append("<div style='float:left'>" + _meridianWriter.InnerWriter.ToString() + "</div>");
                 _builder.Append("</td>");
                 _builder.Append("</tr>");
                 _needToShow = true;
