@@ -137,7 +137,7 @@ public partial class Employee_attendancedownload : System.Web.UI.Page
                     {
                         gbCultureInfo = new System.Globalization.CultureInfo("en-GB");
 
-                        if (dtpLastDownloadDate.ToString("d", gbCultureInfo) == DateTime.UtcNow.AddMinutes(330).ToString("d", gbCultureInfo))
+                        if (dtpLastDownloadDate.ToString("d", gbCultureInfo) == General.ConvertUTCTimeToIndianTime().ToString("d", gbCultureInfo))
                         {
                             cmd.CommandText = "Select employeecodeindevice UserId,convert(smalldatetime,InTime) intime ,convert(smalldatetime,outtime) outtime,attendancedate,indeviceid,outdeviceid  From attendancelogs t1 inner join employees t2 on t1.employeeid=t2.employeeid Where convert(varchar(10),convert(smalldatetime,intime),103)=@LastDate order by convert(smalldatetime,intime)";
                             cmd.Parameters.AddWithValue("@LastDate", dtpLastDownloadDate.ToString("d", gbCultureInfo));
