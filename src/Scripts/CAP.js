@@ -1,4 +1,4 @@
-// Site-wide helpers that the Employee pages call, in their plainest form.
+// Site-wide helpers that the Employee pages call.
 
 // The pages run in an iframe of the package's shell, which they ask to fit them.
 function ResizeIFrame() {
