@@ -115,9 +115,9 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             dtTempPaySlipEarningDeduction.Columns.Add("SeqNo", typeof(int));
 
             DataTable dtEmp = new DataTable();
-            DataTable dtEarnings = new DataTable();
+            DataTable dtEmpDeductions = new DataTable();
             DataTable dtLeaves = new DataTable();
-            DataTable dtHolidaysData = new DataTable();
+            DataTable dtSalaryHeads = new DataTable();
             DataTable dtDeductionSlab = new DataTable();
             DataTable dtDeductions = new DataTable();
             DataTable dtAdditionalHolidays = new DataTable();
@@ -128,9 +128,9 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             DataSet dsEmpEarnings = _capEmpDAL.getPayslipHeadAmountByEmployee();
 
             dtEmp = dsEmpEarnings.Tables[0];
-            dtEarnings = dsEmpEarnings.Tables[1];
+            dtEmpDeductions = dsEmpEarnings.Tables[1];
             dtLeaves = dsEmpEarnings.Tables[2];
-            dtHolidaysData = dsEmpEarnings.Tables[3];
+            dtSalaryHeads = dsEmpEarnings.Tables[3];
             dtDeductionSlab = dsEmpEarnings.Tables[4];
             dtDeductions = dsEmpEarnings.Tables[5];
             dtAdditionalHolidays = dsEmpEarnings.Tables[6];
@@ -139,7 +139,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             string[] _depts = deptIds.Split(',');
             string[] _deptNames = deptNames.Split(',');
             int deptIndex = 1;
-            int _totEarningsRows = dtHolidaysData.Rows.Count;
+            int _totEarningsRows = dtSalaryHeads.Rows.Count;
             int _totDeductionsRows = dtDeductions.Rows.Count;
 
             if (_dtUsers.Rows.Count > 0)
@@ -179,7 +179,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                     dtTempMusterReportPrint.Rows.Add(dr);
 
                     int headIndex = 1;
-                    foreach(DataRow drPay in dtHolidaysData.Rows)
+                    foreach(DataRow drPay in dtSalaryHeads.Rows)
                     {
                         DataRow drEarn;
                         string _HeadName = drPay["HeadName"].ToString().ToLower();
@@ -240,12 +240,12 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                     DataRow[] _dEmpDeduct;
                     string _selDeductRow = Year + "-" + Month + "-01";
                     string _strfilter = "EmployeeId=" + _EmpId;
-                    _dEmpDeduct = dtEarnings.Select(_strfilter);
+                    _dEmpDeduct = dtEmpDeductions.Select(_strfilter);
                     if (_dEmpDeduct != null && _dEmpDeduct.Length > 0 && _dEmpDeduct[0]["StartMonth"].ToString() != "")
                     {
                         _strfilter = "EmployeeId=" + _EmpId + " and #" + _selDeductRow + "#>=StartMonth and #" + _selDeductRow + "#<=EndMonth";
                     }
-                    _dEmpDeduct = dtEarnings.Select(_strfilter);
+                    _dEmpDeduct = dtEmpDeductions.Select(_strfilter);
 
                     headIndex = 1;
                     foreach (DataRow drDeduct in dtDeductions.Rows)
@@ -365,7 +365,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             DataRow[] drEarnHeads = dtEarnDeduct.Select("Type='E'", "SeqNo ASC");
             DataRow[] drDeductHeads = dtEarnDeduct.Select("Type='D'", "SeqNo ASC"); 
             //------------------
-            DataTable dtLeaveTypes = dsPaySlipEmployeesInformation.Tables[2];
+            DataTable dtDepartments = dsPaySlipEmployeesInformation.Tables[2];
             DataView dvLeaveHeads = dsPaySlipEmployeesInformation.Tables[3].DefaultView;
             DataTable dtLeaveHeads = dvLeaveHeads.ToTable(true, "Lid", "LName", "LSName");
             int _totLeaves = 0;
@@ -433,7 +433,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             sbHeader.Append("</tr>");
 
             int _totRowsAdded = 1;
-            foreach (DataRow dRowDept in dtLeaveTypes.Rows)
+            foreach (DataRow dRowDept in dtDepartments.Rows)
             {
                 sbRowByDept.Append("<tr class='reportData1' style='background-color:White'><td align='left' colspan='" + _totHeaderColSpan + "'><b>Department : " + dRowDept["DepartmentName"].ToString() + "</b></td></tr>");
                 DataRow[] drEmployees = dsPaySlipEmployeesInformation.Tables[0].Select("Department='" + dRowDept["DepartmentCode"].ToString() + "'");
@@ -679,9 +679,9 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             dtTempPaySlipEarningDeduction.Columns.Add("SeqNo", typeof(int));
 
             DataTable dtEmp = new DataTable();
-            DataTable dtEarnings = new DataTable();
+            DataTable dtEmpDeductions = new DataTable();
             DataTable dtLeaves = new DataTable();
-            DataTable dtHolidaysData = new DataTable();
+            DataTable dtSalaryHeads = new DataTable();
             DataTable dtDeductionSlab = new DataTable();
             DataTable dtDeductions = new DataTable();
             DataTable dtAdditionalHolidays = new DataTable();
@@ -692,9 +692,9 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             DataSet dsEmpEarnings = _capEmpDAL.getPayslipHeadAmountByEmployee();
 
             dtEmp = dsEmpEarnings.Tables[0];
-            dtEarnings = dsEmpEarnings.Tables[1];
+            dtEmpDeductions = dsEmpEarnings.Tables[1];
             dtLeaves = dsEmpEarnings.Tables[2];
-            dtHolidaysData = dsEmpEarnings.Tables[3];
+            dtSalaryHeads = dsEmpEarnings.Tables[3];
             dtDeductionSlab = dsEmpEarnings.Tables[4];
             dtDeductions = dsEmpEarnings.Tables[5];
             dtAdditionalHolidays = dsEmpEarnings.Tables[6];
@@ -703,7 +703,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             string[] _depts = deptIds.Split(',');
             string[] _deptNames = deptNames.Split(',');
             int deptIndex = 1;
-            int _totEarningsRows = dtHolidaysData.Rows.Count;
+            int _totEarningsRows = dtSalaryHeads.Rows.Count;
             int _totDeductionsRows = dtDeductions.Rows.Count;
 
             if (_dtUsers.Rows.Count > 0)
@@ -743,7 +743,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                     dtTempMusterReportPrint.Rows.Add(dr);
 
                     int headIndex = 1;
-                    foreach(DataRow drPay in dtHolidaysData.Rows)
+                    foreach(DataRow drPay in dtSalaryHeads.Rows)
                     {
                         DataRow drEarn;
                         string _HeadName = drPay["HeadName"].ToString().ToLower();
@@ -804,12 +804,12 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                     DataRow[] _dEmpDeduct;
                     string _selDeductRow = Year + "-" + Month + "-01";
                     string _strfilter = "EmployeeId=" + _EmpId;
-                    _dEmpDeduct = dtEarnings.Select(_strfilter);
+                    _dEmpDeduct = dtEmpDeductions.Select(_strfilter);
                     if (_dEmpDeduct != null && _dEmpDeduct.Length > 0 && _dEmpDeduct[0]["StartMonth"].ToString() != "")
                     {
                         _strfilter = "EmployeeId=" + _EmpId + " and #" + _selDeductRow + "#>=StartMonth and #" + _selDeductRow + "#<=EndMonth";
                     }
-                    _dEmpDeduct = dtEarnings.Select(_strfilter);
+                    _dEmpDeduct = dtEmpDeductions.Select(_strfilter);
 
                     headIndex = 1;
                     foreach (DataRow drDeduct in dtDeductions.Rows)
@@ -928,7 +928,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             DataRow[] drEarnHeads = dtEarnDeduct.Select("Type='E'", "SeqNo ASC");
             DataRow[] drDeductHeads = dtEarnDeduct.Select("Type='D'", "SeqNo ASC"); 
             //------------------
-            DataTable dtLeaveTypes = dsPaySlipEmployeesInformation.Tables[2];
+            DataTable dtDepartments = dsPaySlipEmployeesInformation.Tables[2];
             DataView dvLeaveHeads = dsPaySlipEmployeesInformation.Tables[3].DefaultView;
             DataTable dtLeaveHeads = dvLeaveHeads.ToTable(true, "Lid", "LName", "LSName");
             int _totLeaves = 0;
@@ -995,7 +995,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             sbHeader.Append("</tr>");
 
             int _totRowsAdded = 1;
-            foreach (DataRow dRowDept in dtLeaveTypes.Rows)
+            foreach (DataRow dRowDept in dtDepartments.Rows)
             {
                 sbRowByDept.Append("<tr class='reportData1' style='background-color:White'><td align='left' colspan='" + _totHeaderColSpan + "'><b>Department : " + dRowDept["DepartmentName"].ToString() + "</b></td></tr>");
                 DataRow[] drEmployees = dsPaySlipEmployeesInformation.Tables[0].Select("Department='" + dRowDept["DepartmentCode"].ToString() + "'");
@@ -1244,9 +1244,9 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                 dtTempPaySlipEarningDeduction.Columns.Add("SeqNo", typeof(int));
 
                 DataTable dtEmp = new DataTable();
-                DataTable dtEarnings = new DataTable();
+                DataTable dtEmpDeductions = new DataTable();
                 DataTable dtLeaves = new DataTable();
-                DataTable dtHolidaysData = new DataTable();
+                DataTable dtSalaryHeads = new DataTable();
                 DataTable dtDeductionSlab = new DataTable();
                 DataTable dtDeductions = new DataTable();
                 DataTable dtAdditionalHolidays = new DataTable();
@@ -1256,9 +1256,9 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
 
                 DataSet dsEmpEarnings = _capEmpDAL.getPayslipHeadAmountByEmployee();
                 dtEmp = dsEmpEarnings.Tables[0];
-                dtEarnings = dsEmpEarnings.Tables[1];
+                dtEmpDeductions = dsEmpEarnings.Tables[1];
                 dtLeaves = dsEmpEarnings.Tables[2];
-                dtHolidaysData = dsEmpEarnings.Tables[3];
+                dtSalaryHeads = dsEmpEarnings.Tables[3];
                 dtDeductionSlab = dsEmpEarnings.Tables[4];
                 dtDeductions = dsEmpEarnings.Tables[5];
                 dtAdditionalHolidays = dsEmpEarnings.Tables[6];
@@ -1267,7 +1267,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                 string[] _depts = deptIds.Split(',');
                 string[] _deptNames = deptNames.Split(',');
                 int deptIndex = 1;
-                int _totEarningsRows = dtHolidaysData.Rows.Count;
+                int _totEarningsRows = dtSalaryHeads.Rows.Count;
                 int _totDeductionsRows = dtDeductions.Rows.Count;
 
                 if (_dtUsers.Rows.Count > 0)
@@ -1308,7 +1308,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                         dtTempMusterReportPrint.Rows.Add(dr);
 
                         int headIndex = 1;
-                        foreach (DataRow drPay in dtHolidaysData.Rows)
+                        foreach (DataRow drPay in dtSalaryHeads.Rows)
                         {
                             DataRow drEarn;
                             string _HeadName = drPay["HeadName"].ToString().ToLower();
@@ -1373,12 +1373,12 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                         DataRow[] _dEmpDeduct;
                         string _selDeductRow = Year + "-" + Month + "-01";
                         string _strfilter = "EmployeeId=" + _EmpId;
-                        _dEmpDeduct = dtEarnings.Select(_strfilter);
+                        _dEmpDeduct = dtEmpDeductions.Select(_strfilter);
                         if (_dEmpDeduct != null && _dEmpDeduct.Length > 0 && _dEmpDeduct[0]["StartMonth"].ToString() != "")
                         {
                             _strfilter = "EmployeeId=" + _EmpId + " and #" + _selDeductRow + "#>=StartMonth and #" + _selDeductRow + "#<=EndMonth";
                         }
-                        _dEmpDeduct = dtEarnings.Select(_strfilter);
+                        _dEmpDeduct = dtEmpDeductions.Select(_strfilter);
 
                         headIndex = 1;
                         foreach (DataRow drDeduct in dtDeductions.Rows)
@@ -1529,7 +1529,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                 DataRow[] drEarnDAHeads = dtEarnDeduct.Select("Type='E' and (headname<>'BASIC' and headname<>'AGP')","SeqNo ASC");
                 DataRow[] drDeductHeads = dtEarnDeduct.Select("Type='D'", "SeqNo ASC");
                 //------------------
-                DataTable dtLeaveTypes = dsPaySlipEmployeesInformation.Tables[2];
+                DataTable dtDepartments = dsPaySlipEmployeesInformation.Tables[2];
                 DataView dvLeaveHeads = dsPaySlipEmployeesInformation.Tables[3].DefaultView;
                 DataTable dtLeaveHeads = dvLeaveHeads.ToTable(true, "Lid", "LName", "LSName");
                 int _totLeaves = 0;
@@ -1604,7 +1604,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                 sbHeader.Append("</tr>");
                 int _totRowsAdded = 1;
 
-                foreach (DataRow dRowDept in dtLeaveTypes.Rows)
+                foreach (DataRow dRowDept in dtDepartments.Rows)
                 {
                     DataRow[] drEmployees = dsPaySlipEmployeesInformation.Tables[0].Select("Department='" + dRowDept["DepartmentCode"].ToString() + "'");
                     if (drEmployees.Length > 0)
