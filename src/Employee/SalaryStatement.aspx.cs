@@ -272,14 +272,14 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                                         DataRow[] drSlabRow =dtDeductionSlab.Select(_strfilterDeduction);
                                         if (drSlabRow != null && drSlabRow.Length > 0)
                                         {
-                                            double _finalDedPer = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
-                                            double _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
-                                            if (_finalDedPer > 0)
+                                            double _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
+                                            double _finalDedPer = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
+                                            if (_finalDedAmt > 0)
                                             {
-                                                _finalAmt = _finalDedPer;
+                                                _finalAmt = _finalDedAmt;
                                                 break;
                                             }
-                                            _finalAmt = Math.Round(_grossPay * _finalDedAmt / 100, MidpointRounding.AwayFromZero);
+                                            _finalAmt = Math.Round(_grossPay * _finalDedPer / 100, MidpointRounding.AwayFromZero);
                                             break;
                                         }
                                         break;
@@ -836,14 +836,14 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                                         DataRow[] drSlabRow =dtDeductionSlab.Select(_strfilterDeduction);
                                         if (drSlabRow != null && drSlabRow.Length > 0)
                                         {
-                                            double _finalDedPer = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
-                                            double _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
-                                            if (_finalDedPer > 0)
+                                            double _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
+                                            double _finalDedPer = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
+                                            if (_finalDedAmt > 0)
                                             {
-                                                _finalAmt = _finalDedPer;
+                                                _finalAmt = _finalDedAmt;
                                                 break;
                                             }
-                                            _finalAmt = Math.Round(_grossPay * _finalDedAmt / 100, MidpointRounding.AwayFromZero);
+                                            _finalAmt = Math.Round(_grossPay * _finalDedPer / 100, MidpointRounding.AwayFromZero);
                                             break;
                                         }
                                         break;
@@ -1386,7 +1386,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                             string _Deduction = drDeduct["DeductionHead"].ToString().ToLower();
                             double _perc = 0, _Amt = 0, _finalAmt = 0;
                             int _DeductionId = System.Convert.ToInt16(drDeduct["deductionid"]);
-                            double _finalDedAmt = 0;
+                            double _finalDedPer = 0;
                             //employee level
                             if (_DeductionId > 3)
                             {
@@ -1409,14 +1409,14 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                                                 DataRow[] drSlabRow = dtDeductionSlab.Select(_strfilterDeduction);
                                                 if (drSlabRow != null && drSlabRow.Length > 0)
                                                 {
-                                                    double _finalDedAmts = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
-                                                    _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
-                                                    if (_finalDedAmts > 0)
+                                                    double _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
+                                                    _finalDedPer = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
+                                                    if (_finalDedAmt > 0)
                                                     {
-                                                        _finalAmt = _finalDedAmts;
+                                                        _finalAmt = _finalDedAmt;
                                                         break;
                                                     }
-                                                    _finalAmt = Math.Round(_grossPay * _finalDedAmt / 100, MidpointRounding.AwayFromZero);
+                                                    _finalAmt = Math.Round(_grossPay * _finalDedPer / 100, MidpointRounding.AwayFromZero);
                                                     break;
                                                 }
                                                 break;
@@ -1436,15 +1436,15 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                                 DataRow[] drSlabRow = dtDeductionSlab.Select(_strfilterDeduction);
                                 if (drSlabRow != null && drSlabRow.Length > 0)
                                 {
-                                    double _finalDedAmts = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
-                                    _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
-                                    if (_finalDedAmts > 0)
+                                    double _finalDedAmt = Convert.ToDouble(drSlabRow[0]["DedAmt"].ToString());
+                                    _finalDedPer = Convert.ToDouble(drSlabRow[0]["DedPerc"].ToString());
+                                    if (_finalDedAmt > 0)
                                     {
-                                        _finalAmt = _finalDedAmts;
+                                        _finalAmt = _finalDedAmt;
                                     }
                                     else
                                     {
-                                        _finalAmt = Math.Round(_grossPay * _finalDedAmt / 100, MidpointRounding.AwayFromZero);
+                                        _finalAmt = Math.Round(_grossPay * _finalDedPer / 100, MidpointRounding.AwayFromZero);
 
                                     }
                                 }
