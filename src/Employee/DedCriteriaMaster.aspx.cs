@@ -76,9 +76,7 @@ public class Employee_PFMaster : System.Web.UI.Page, IRequiresSessionState
         try
         {
             StringBuilder strformData = new StringBuilder();
-            DataTable dt = new DataTable();
-
-            dt = dalEmpObj.getDeductionMasterDetails(DedId);
+            DataTable dt = dalEmpObj.getDeductionMasterDetails(DedId);
             if (dt != null)
             {
 
@@ -138,13 +136,11 @@ public class Employee_PFMaster : System.Web.UI.Page, IRequiresSessionState
     {
         try
         {
-            string strResult = "";
             if (AmtTo == "0" || AmtTo == "")
             {
                 AmtTo = "500000";
             }
-            strResult = dalEmpObj.InsertUpdateDeductionMaster (char .Parse (mode), Id, AmtFrom, AmtTo, DedAmt, DedPerc, DedId);           
-            return strResult;
+            return dalEmpObj.InsertUpdateDeductionMaster (char .Parse (mode), Id, AmtFrom, AmtTo, DedAmt, DedPerc, DedId);
         }
         catch(Exception ex )
         {

@@ -42,8 +42,7 @@ public partial class Payslip : System.Web.UI.Page
     {
         StringBuilder sb = new StringBuilder();
         dalEmp = new CAPEmpDAL();
-        DataSet dsPaySlip = new DataSet();
-        dsPaySlip = dalEmp.GeneratePaySlip(DesigId, MonthNYear);
+        DataSet dsPaySlip = dalEmp.GeneratePaySlip(DesigId, MonthNYear);
 
         if (dsPaySlip != null && dsPaySlip.Tables.Count == 3)
         {

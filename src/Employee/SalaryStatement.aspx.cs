@@ -123,7 +123,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             DataTable dtAdditionalHolidays = new DataTable();
             DataTable dtIndividualHolidays = new DataTable();
 
-            string strMonthName = General.GetMonthName(Month, true).ToString();
+            string strMonthName = General.GetMonthName(Month, true);
 
             DataSet dsEmpEarnings = _capEmpDAL.getPayslipHeadAmountByEmployee();
 
@@ -687,7 +687,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
             DataTable dtAdditionalHolidays = new DataTable();
             DataTable dtIndividualHolidays = new DataTable();
 
-            string strMonthName = General.GetMonthName(Month, true).ToString();
+            string strMonthName = General.GetMonthName(Month, true);
 
             DataSet dsEmpEarnings = _capEmpDAL.getPayslipHeadAmountByEmployee();
 
@@ -1252,7 +1252,7 @@ public partial class Employee_SalaryStatement : System.Web.UI.Page
                 DataTable dtAdditionalHolidays = new DataTable();
                 DataTable dtIndividualHolidays = new DataTable();
 
-                string strMonthName = General.GetMonthName(Month, true).ToString();
+                string strMonthName = General.GetMonthName(Month, true);
 
                 DataSet dsEmpEarnings = _capEmpDAL.getPayslipHeadAmountByEmployee();
                 dtEmp = dsEmpEarnings.Tables[0];
