@@ -52,13 +52,13 @@ public class Employee_PFMaster : System.Web.UI.Page, IRequiresSessionState
 
             dalEmpObj = new CAPEmpDAL();
             DataTable dtAllHeads = dalEmpObj.GetDeductionHeads();
-            DataRow[] drTeachHeads = dtAllHeads.Select("DeductionId>0");
+            DataRow[] drDeductionHeads = dtAllHeads.Select("DeductionId>0");
 
             this.ddlDeductionHead.Items.Add(new ListItem("-Select-", "0"));
             //Binding the HeadIds
-            for (int i = 0; i < drTeachHeads.Length; i++)
+            for (int i = 0; i < drDeductionHeads.Length; i++)
             {
-                this.ddlDeductionHead.Items.Add(new ListItem(drTeachHeads[i]["deductionhead"].ToString(), drTeachHeads[i]["deductionid"].ToString()));
+                this.ddlDeductionHead.Items.Add(new ListItem(drDeductionHeads[i]["deductionhead"].ToString(), drDeductionHeads[i]["deductionid"].ToString()));
             }
 
             ddlDeductionHead.Attributes.Add("onchange", "loadTable()");

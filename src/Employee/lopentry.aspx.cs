@@ -95,7 +95,7 @@ public partial class Employee_lopentry : System.Web.UI.Page
     {
         if (lopDate != null && lopDate.Length == 7) lopDate = "01/" + lopDate; // a month's LOP (MM/yyyy) is kept on its first day
         string _safeDate = (lopDate ?? string.Empty).Replace("'", "''");
-        string _mode=@"Delete From tblLOPStaff Where EmployeeId In(Select EmployeeId From tblEmployees Where DepartmentId="+deptId+") And Convert(Varchar(10),LOPDate,103)='"+_safeDate+"'";
+        string _deleteSql=@"Delete From tblLOPStaff Where EmployeeId In(Select EmployeeId From tblEmployees Where DepartmentId="+deptId+") And Convert(Varchar(10),LOPDate,103)='"+_safeDate+"'";
         lopDate = General.DateConversion(lopDate);
         DataTable _dtLOP = new DataTable();
         _dtLOP.Columns.Add("LOPDate",typeof(DateTime));
@@ -114,6 +114,6 @@ public partial class Employee_lopentry : System.Web.UI.Page
             }
         }
         objEmp = new CAPEmpDAL();
-        return objEmp.SaveLOPStaff(_mode, _dtLOP);
+        return objEmp.SaveLOPStaff(_deleteSql, _dtLOP);
     }
 }
