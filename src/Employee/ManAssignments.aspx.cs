@@ -62,7 +62,7 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
                 foreach (DataRow dr in dtbl.Rows)
                 {
                     str = "Download";
-                    attachmentNames = Convert.ToString(dr["Attachments"].ToString());
+                    attachmentNames = dr["Attachments"].ToString();
                     if (attachmentNames.Equals(""))
                     {
                         attachmentNames = "No Attachments";
