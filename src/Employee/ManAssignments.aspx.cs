@@ -56,22 +56,22 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
                 strbui.Append("<table id = 'tblAssignments' cellspacing='0' cellpadding='2' class='popupTable' >");
                 strbui.Append("<tr class = 'gvHeaderStyle'><td class='cellBorder'><input type = 'checkbox' id = 'chk_' checked = 'checked' onclick = 'onCBClick()'/><span class = 'spanLink' onclick = 'deleteAssignments()' >Delete</span></td><td class='cellBorder'>Sl.No</td><td class='cellBorder'>Date</td><td class='cellBorder'>Assignment</td><td clas='cellBorder'colspan = '2'>Attachments</td></tr>");
                 int i = 1;
-                string attachmentNames,str;
+                string attachmentNames,downloadText;
                 DateTime aDate;
                 int assignmentId;
                 foreach (DataRow dr in dtbl.Rows)
                 {
-                    str = "Download";
+                    downloadText = "Download";
                     attachmentNames = dr["Attachments"].ToString();
                     if (attachmentNames.Equals(""))
                     {
                         attachmentNames = "No Attachments";
-                        str = "No Attachments";
+                        downloadText = "No Attachments";
                     }
                     aDate = Convert.ToDateTime(dr["ADate"].ToString());
                     assignmentId = Convert.ToInt32(dr["AID"].ToString());
                     strbui.Append("<tr>");
-                    strbui.Append("<td class = 'cellBorder' align = 'center' ><input type = 'checkbox' id = 'chk1_" + i + "' checked = 'checked' name =  '" + assignmentId + "' /></td><td class = 'cellBorder' align = 'center'>" + i + "</td><td class = 'cellBorder' align = 'center'>" + aDate.ToShortDateString() + " </td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'showAssignedStaff(" + assignmentId + ")' >" + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</span></td><td class = 'cellBorder' align = 'center'>" + HttpUtility.HtmlEncode(attachmentNames) + "</td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'attachmentsDownload(" + assignmentId + " )'>" + str + "</span></td>");
+                    strbui.Append("<td class = 'cellBorder' align = 'center' ><input type = 'checkbox' id = 'chk1_" + i + "' checked = 'checked' name =  '" + assignmentId + "' /></td><td class = 'cellBorder' align = 'center'>" + i + "</td><td class = 'cellBorder' align = 'center'>" + aDate.ToShortDateString() + " </td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'showAssignedStaff(" + assignmentId + ")' >" + HttpUtility.HtmlEncode(dr["Assignment"].ToString()) + "</span></td><td class = 'cellBorder' align = 'center'>" + HttpUtility.HtmlEncode(attachmentNames) + "</td><td class = 'cellBorder' align = 'center'><span class = 'spanLink' onclick = 'attachmentsDownload(" + assignmentId + " )'>" + downloadText + "</span></td>");
                     strbui.Append("</tr>");
                     i++;
                 }
@@ -98,9 +98,9 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         if (dtbl != null && dtbl.Rows.Count > 0)
         {
             HttpResponse resp = HttpContext.Current.Response;
-            foreach (DataRow dt in dtbl.Rows)
+            foreach (DataRow dr in dtbl.Rows)
             {
-                string filePath = Server.MapPath("~/Employee/Assignments/" + dt["Attachments"]);
+                string filePath = Server.MapPath("~/Employee/Assignments/" + dr["Attachments"]);
                 resp.Clear();
                 resp.ClearContent();
                 resp.ClearHeaders();
@@ -153,22 +153,22 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         {
             int i = 1;
             strbuil.Append("<table id = 'tblDetails' cellspacing='0' cellpadding='2' style='background-color:White;'>");
-            string str;
+            string status;
             string ecode;
             strbuil.Append("<tr class = 'gvHeaderStyle'><td class='cellBorder'><span class = 'spanLink' onclick = 'deleteStaff(" + aid + " )' >Delete</span></td><td class='cellBorder'>Sl.No</td><td class='cellBorder'>E.Code</td><td class='cellBorder'>Employee Name</td><td clas='cellBorder'>Department</td><td clas='cellBorder'>Designation</td><td clas='cellBorder'>Status</td><td class = 'cellBorder' ><span class = 'spanLink' onclick = 'changeStatus(" + aid + ")'>Change Status</span></td></tr>");
             foreach (DataRow dr in dtbl.Rows)
             {
                 if (dr["AStatus"].ToString().Equals("o"))
                 {
-                    str = "Open";
+                    status = "Open";
                 }
                 else
                 {
-                    str = "Closed";
+                    status = "Closed";
                 }
                 ecode = HttpUtility.HtmlEncode(HttpUtility.JavaScriptStringEncode(dr["ECode"].ToString()));
                 strbuil.Append("<tr>");
-                strbuil.Append("<td align = 'center' class = 'cellBorder'><input type = 'checkbox' id = 'chb_" + i + "' title = ' " + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + " ' /></td><td align = 'center' class = 'cellBorder'>" + i + "</td><td align = 'center' class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + "</td><td align = 'center' class = 'cellBorder'><span class = 'spanLink' onclick = 'showStaffResponses(" + aid + ",\"" + ecode + "\")'>" + HttpUtility.HtmlEncode(dr["EName"].ToString()) + "</span></td><td align = 'center' class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Department"].ToString()) + "</td><td align = 'center' class = 'cellBorder'> " + HttpUtility.HtmlEncode(dr["Designation"].ToString()) + "</td><td align = 'center' class = 'cellBorder'> " + str + "</td><td class = 'cellBorder'><input type = 'checkbox' id = 'chk3_" + i + "' name = '" + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + "'  /></td>");
+                strbuil.Append("<td align = 'center' class = 'cellBorder'><input type = 'checkbox' id = 'chb_" + i + "' title = ' " + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + " ' /></td><td align = 'center' class = 'cellBorder'>" + i + "</td><td align = 'center' class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + "</td><td align = 'center' class = 'cellBorder'><span class = 'spanLink' onclick = 'showStaffResponses(" + aid + ",\"" + ecode + "\")'>" + HttpUtility.HtmlEncode(dr["EName"].ToString()) + "</span></td><td align = 'center' class = 'cellBorder'>" + HttpUtility.HtmlEncode(dr["Department"].ToString()) + "</td><td align = 'center' class = 'cellBorder'> " + HttpUtility.HtmlEncode(dr["Designation"].ToString()) + "</td><td align = 'center' class = 'cellBorder'> " + status + "</td><td class = 'cellBorder'><input type = 'checkbox' id = 'chk3_" + i + "' name = '" + HttpUtility.HtmlEncode(dr["ECode"].ToString()) + "'  /></td>");
                 strbuil.Append("</tr>");
                 i++;
             }
@@ -317,9 +317,9 @@ public class Employee_ManAssignments : System.Web.UI.Page, IRequiresSessionState
         {
             return false;
         }
-        int _eid = Convert.ToInt32(Session["UserId"]);
+        int eid = Convert.ToInt32(Session["UserId"]);
         objAdmin = new CAPAdminDAL();
-        return objAdmin.showAssignments(null, _eid).Select("AID = " + aid).Length > 0 || (assignee && objAdmin.showSelfAssignments(_eid).Select("AID = " + aid).Length > 0);
+        return objAdmin.showAssignments(null, eid).Select("AID = " + aid).Length > 0 || (assignee && objAdmin.showSelfAssignments(eid).Select("AID = " + aid).Length > 0);
     }
 
 }
