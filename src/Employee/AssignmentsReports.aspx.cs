@@ -25,15 +25,15 @@ public partial class Employee_AssignmentsReports : System.Web.UI.Page
             DataTable dtDepartment = objAdmin.GetDepartments(0);
             ddlDepartments.DataSource = dtDepartment;
             ddlDepartments.DataBind();
-            ListItem list = new ListItem();
-            list.Text = "Select";
-            list.Value = "0";
-            ddlDepartments.Items.Insert(0, list);
+            ListItem selectItem = new ListItem();
+            selectItem.Text = "Select";
+            selectItem.Value = "0";
+            ddlDepartments.Items.Insert(0, selectItem);
 
-            ListItem list1 = new ListItem();
-            list1.Text = "All";
-            list1.Value = "0";
-            ddlEmployees.Items.Insert(0, list1);
+            ListItem allItem = new ListItem();
+            allItem.Text = "All";
+            allItem.Value = "0";
+            ddlEmployees.Items.Insert(0, allItem);
             ddlDepartments.Attributes.Add("onchange", "fillStaff()");
             
         }
