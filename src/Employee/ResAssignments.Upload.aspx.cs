@@ -40,7 +40,7 @@ public partial class Employee_ResAssignments : System.Web.UI.Page,IRequiresSessi
         get { return this.Context.ApplicationInstance; }
     }
 
-    // The folders the responses' files pass through; the plainest upload puts a file into ~/tmpAttachments under its name and "_" and the
+    // The folders the responses' files pass through; an upload puts a file into ~/tmpAttachments under its name and "_" and the
     // uploader's id (no page or config runs under that name), from where saveResponse moves the uploader's own files.
     protected void Page_Init(object sender, EventArgs e)
     {
